@@ -1,0 +1,83 @@
+using System;
+using System.Linq;
+using NXOpen;
+using MtNxHelper.ElectrodeInfo;
+using MtImsLibrary;
+using MtNxHelper.Utils;
+using MtEntity;
+using MtNxHelper.BasePre;
+using MtNxHelper.ElectrodeTools;
+using MtNxHelper.Utils.TeamcenterAPI;
+using MtNxHelper.ImsTools;
+using MtEntity.UI;
+using MtNxHelper.DataInterfacePlatform;
+using MtNxHelper.DataInterfacePlatform.EDMNextPartsRecord;
+using MtNxHelper.EDMNextPart;
+using MtNxHelper.ProcessDataExtracktion;
+using MtEntity.Config;
+using MtNxHelper.Tools.PartLayout;
+using MtNxHelper.ElectrodeTools.FiguresGroup;
+using MtNxHelper.Utils.Data;
+using MtNxHelper.Entity;
+
+namespace MtNxHelper.ElectrodeBase
+{
+    /// <summary>
+    /// 删除电极
+    /// </summary>
+    public class DeleteElectrodeBase
+    {
+
+        public static void Main()
+        {
+            var tags = ElectrodeInfoEntrance.GetElectrodeBodyTags();
+            if (tags.Count == 0)
+            {
+                return;
+            }
+
+            DeleteElectrodeBaseHelper deleteElectrodeBaseHelper = new DeleteElectrodeBaseHelper(tags.ToArray());
+            deleteElectrodeBaseHelper.ToDelete();
+        }
+
+        public static void MainDeleteProperty()
+        {
+
+          // Passing true selects electrode bodies for removing their properties instead of
+          // deleting them.
+          var tags = ElectrodeInfoEntrance.GetElectrodeBodyTags(true);
+            if (tags.Count == 0)
+            {
+                return;
+            }
+            
+            foreach (var tag in tags)
+            {
+                DeleteBodyProperty(NXObjectManager.Get(tag) as Body);
+            }
+
+        }
+
+        /// <summary>
+        /// Removes the engraved text, the Object_Type attribute on the body, and every
+        /// DatumFaceEnum attribute from each face.
+        /// </summary>
+        public static void DeleteBodyProperty(Body electrodeBody)
+        {
+
+            //删除属性
+            CarveCharacters.DeleteCarveCharacters(electrodeBody.Tag);
+            ElectrodeAttribute ea = new ElectrodeAttribute();
+
+            PropertyTool.DeleteAttribute(electrodeBody, AttributTypeEnum.Object_Type.ToString());
+           var faces = electrodeBody.GetFaces();
+            foreach (var item in faces)
+            {
+                foreach (var t in Enum.GetValues(typeof(DatumFaceEnum)))
+                {
+                    PropertyTool.DeleteAttribute(item, t.ToString());
+                }
+            }
+        }
+    }
+}
