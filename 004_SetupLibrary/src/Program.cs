@@ -9,12 +9,13 @@ namespace SetupLibrary
         /// 应用程序的主入口点。
         /// </summary>
         [STAThread]
-        static void Main()
+        static void Main(string[] args)
         {
             Application.EnableVisualStyles();
             // Must run before any window is created, or it throws.
             Application.SetCompatibleTextRenderingDefault(false);
-            Application.Run(new SetupForm());
+            // 安装程序把插件文件夹作为第一个参数传入
+            Application.Run(new SetupForm { InstallPath = args.Length > 0 ? args[0] : null });
         }
     }
 }

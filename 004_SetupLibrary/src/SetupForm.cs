@@ -34,6 +34,7 @@ namespace SetupLibrary
                 MessageBox.Show(Res.Failed_to_modify, "Error");
                 settingCustomDirs = true;
                 Close();
+                return;
             }
 
             FileInfo fi = new FileInfo(InstallPath + "\\");
