@@ -15,6 +15,12 @@ namespace MtImsLibrary
         CNC = 0,
 
         /// <summary>
+        /// 对刀: CNC touch-off, the default craft (index 0 of the dialogs' enum blocks).
+        /// </summary>
+        [EnumMember]
+        对刀 = 0,
+
+        /// <summary>
         /// 电火花
         /// </summary>
         [EnumMember]

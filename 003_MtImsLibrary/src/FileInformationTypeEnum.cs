@@ -4,6 +4,7 @@ namespace MtImsLibrary
 
     /// <summary>
     /// 文件类型枚举类
+    /// The code names some types several ways; such names share one number.
     /// </summary>
     [DataContract]
     public enum FileInformationTypeEnum
@@ -27,10 +28,22 @@ namespace MtImsLibrary
         Jt = 2,
 
         /// <summary>
+        /// jt文件, the name the electrode explorer uses.
+        /// </summary>
+        [EnumMember]
+        JtFile = 2,
+
+        /// <summary>
         /// 截图
         /// </summary>
         [EnumMember]
         Image = 3,
+
+        /// <summary>
+        /// 截图, the name the electrode explorer uses.
+        /// </summary>
+        [EnumMember]
+        image = 3,
 
         /// <summary>
         /// cnc文件(件号)
@@ -39,15 +52,45 @@ namespace MtImsLibrary
         Cnc = 4,
 
         /// <summary>
+        /// cnc文件: a post-processed NC program.
+        /// </summary>
+        [EnumMember]
+        CutProgram = 4,
+
+        /// <summary>
         /// pdf
         /// </summary>
         [EnumMember]
         PDF = 5,
 
         /// <summary>
+        /// pdf, the name the drawing export uses.
+        /// </summary>
+        [EnumMember]
+        Pdf = 5,
+
+        /// <summary>
+        /// pdf, the name the electrode explorer uses.
+        /// </summary>
+        [EnumMember]
+        PdfFile = 5,
+
+        /// <summary>
+        /// pdf: an electrode drawing.
+        /// </summary>
+        [EnumMember]
+        图纸文档 = 5,
+
+        /// <summary>
         /// cnc附件
         /// </summary>
         [EnumMember]
-        CncAnnex = 6
+        CncAnnex = 6,
+
+        /// <summary>
+        /// cnc附件: the PDF of an NC program bill.
+        /// </summary>
+        [EnumMember]
+        BillPDF = 6
     }
 }
