@@ -3,7 +3,7 @@ using System.Diagnostics;
 using System.Reflection;
 using System.Windows.Forms;
 using MtDialog;
-using MtEntity.Config.ConfigData;
+using static MtEntity.Config.ConfigData;
 using MtEntity.Server;
 using MtImsLibrary;
 using MtNxHelper.CAM;
@@ -11,13 +11,11 @@ using MtNxHelper.ElectrodeAssembly;
 using MtNxHelper.ElectrodeBase;
 using MtNxHelper.ElectrodeCheckPoint;
 using MtNxHelper.ElectrodeContactSurfaceAnalysis;
-using MtNxHelper.ElectrodeDrawing.Utils;
 using MtNxHelper.ElectrodeInfo;
 using MtNxHelper.ElectrodeInitialize;
 using MtNxHelper.ElectrodeInputOut;
 using MtNxHelper.ElectrodeTools;
 using MtNxHelper.Utils;
-using MtNxHelper.Utils.PubVar;
 using MtServerInterfaceV9;
 using NXOpen;
 using NXOpen.MenuBar;
@@ -786,7 +784,7 @@ namespace FenroRia
         /// <param name="menu"></param>
         /// <param name="props"></param>
         /// <returns></returns>
-        public static int ConfigureContextMenu(ContextMenu menu, ContextMenuProperties props)
+        public static int ConfigureContextMenu(NXOpen.MenuBar.ContextMenu menu, ContextMenuProperties props)
         {
             int app_id;
             // The host reports the active application module as a numeric id. The button is added

@@ -10,7 +10,7 @@ using NXOpen.BlockStyler;
 
 namespace MtNxHelper.Base
 {
-    public abstract class DialogBase
+    public abstract class DialogBase : IDisposable
     {
         // class members
         protected static Session theSession;
@@ -89,7 +89,7 @@ namespace MtNxHelper.Base
         /// </summary>
         /// <param name="DialogMode"></param>
         /// <returns></returns>
-        public NXOpen.Selection.Response Show(BlockDialog.DialogMode? DialogMode)
+        public NXOpen.Selection.Response Show(BlockDialog.DialogMode? DialogMode = null)
         {
             NXOpen.Selection.Response dialogResponse;
             try

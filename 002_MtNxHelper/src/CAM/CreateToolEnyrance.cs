@@ -13,7 +13,7 @@ namespace MtNxHelper.CAM
         {
             CreateToolDialog toolDialog = new CreateToolDialog();
 
-            toolDialog.ToolType = ToolTypeEnum.Drill;
+            toolDialog.ToolType = ToolTypeEnum.StdDrill;
 
 
 

@@ -761,10 +761,10 @@ namespace MtNxHelper.CAM
                         case ToolTypeEnum.SphericalMill:
                             ToolHelper.CreateSphericalMill(tool, null);
                             break;
-                        case ToolTypeEnum.Tcutter:
+                        case ToolTypeEnum.TCutter:
                             ToolHelper.CreateTcutter(tool, null);
                             break;
-                        case ToolTypeEnum.ThreadMill:
+                        case ToolTypeEnum.Thread:
                             ToolHelper.CreateThreadMill(tool, null);
                             break;
                         case ToolTypeEnum.DovetailMill:
@@ -773,13 +773,13 @@ namespace MtNxHelper.CAM
                         case ToolTypeEnum.StdDrill:
                             ToolHelper.CreateStdDrill(tool, null);
                             break;
-                        case ToolTypeEnum.Centerdrill:
+                        case ToolTypeEnum.CenterDrill:
                             ToolHelper.CreateCenterdrill(tool, null);
                             break;
                         case ToolTypeEnum.SpotDrill:
                             ToolHelper.CreateSpotDrill(tool, null);
                             break;
-                        case ToolTypeEnum.Reamer:
+                        case ToolTypeEnum.Remamer:
                             ToolHelper.CreateReamer(tool, null);
                             break;
                         case ToolTypeEnum.Tap:

@@ -1028,16 +1028,16 @@ namespace MtNxHelper.CAM
                     switch (CurrentToolData.ToolType)
                     {
                         case ToolTypeEnum.Mill:
-                            ToolHelper.CreateMillTool(CurrentToolData);
+                            ToolHelper.CreateMillTool(CurrentToolData, null);
                             break;
                         case ToolTypeEnum.BallMill:
-                            ToolHelper.CreateBallMill(CurrentToolData);
+                            ToolHelper.CreateBallMill(CurrentToolData, null);
                             break;
-                        case ToolTypeEnum.Chamfer:
-                            ToolHelper.CreateChamferMill(CurrentToolData);
+                        case ToolTypeEnum.ChamferMill:
+                            ToolHelper.CreateChamferMill(CurrentToolData, null);
                             break;
                         case ToolTypeEnum.StdDrill:
-                            ToolHelper.CreateStdDrill(CurrentToolData);
+                            ToolHelper.CreateStdDrill(CurrentToolData, null);
                             break;
                         // 其他刀具类型暂不支持
                         default:

@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using NXOpen;
 using NXOpen.Utilities;
 using NXOpen.UF;
-using MtDialogService;
 
 namespace MtNxHelper.CAM
 {

@@ -159,6 +159,35 @@ namespace MtNxHelper.Config
             return 0;
         }
 
+        /// <summary>
+        /// Appends a new label node at the root level, made as InitDialog makes each property's
+        /// node. It names no property yet: its ID is one more than the highest in use, and its text
+        /// is "Label" with that ID, e.g. "Label1" for the first node added.
+        /// </summary>
+        private void AddNewNode()
+        {
+            try
+            {
+                int id = keyValuePairs.Count == 0 ? 1 : keyValuePairs.Values.Max(p => p.ID) + 1;
+                MtEntity.Config.PropertyNameData propertyData = new MtEntity.Config.PropertyNameData()
+                {
+                    ID = id,
+                    Name = string.Empty,
+                    DisplayText = "Label" + id,
+                };
+                Node node = tree_controlLabels.CreateNode(propertyData.DisplayText);
+                tree_controlLabels.InsertNode(node, null, null, NXOpen.BlockStyler.Tree.NodeInsertOption.Last);
+                node.SetColumnDisplayText(0, propertyData.DisplayText);
+                node.DisplayIcon = "Mt_Component_g";
+                node.SelectedIcon = "Mt_Component_g";
+                keyValuePairs.Add(node, propertyData);
+            }
+            catch (Exception ex)
+            {
+                theUI.NXMessageBox.Show("Add Node", NXMessageBox.DialogType.Error, ex.ToString());
+            }
+        }
+
         private void DeleteSelectedNode()
         {
 

@@ -14,7 +14,6 @@ using System.Text;
 using UFModle = NXOpen.UF.UFModl;
 using MtEntity.Config;
 using static System.Runtime.Remoting.Metadata.W3cXsd2001.SoapHexBinary;
-using Project = MtEntity.Project;
 using MtEntity;
 using NXOpen.Graphics;
 

@@ -10,7 +10,6 @@ using NXOpen.UF;
 using NXOpen.Utilities;
 using MtNxHelper.Utils;
 using MtEntity.Config;
-using MtEntity.PluginEntity;
 using MtNxHelper.Base;
 using MtImsLibrary;
 using Util = MtNxHelper.Utils;

@@ -11,7 +11,7 @@ namespace MtNxHelper.ElectrodeBase
     using global::MtNxHelper.Entity;
     using global::MtNxHelper.Utils;
     using global::MtNxHelper.Utils.Data;
-    using global::MtNxHelper.Utils.SelectObjtctTools;
+    using static global::MtNxHelper.Utils.SelectObjtctTools;
 
     using NXOpen;
     using NXOpen.Assemblies;
@@ -213,7 +213,7 @@ namespace MtNxHelper.ElectrodeBase
             data.FixtureData.LongPoleTranslucency = config.LongPoleTranslucency;
             data.FixtureData.EDMHeadTranslucency = config.EDMHeadTranslucency;
 
-            data.ElectrodeData.GraphicData = new ElectrodeGraphicData();
+            data.ElectrodeData.GraphicData = new Entity.ElectrodeGraphicData();
             data.ElectrodeData.Attribute = data.PartASM.GetProperty<ElectrodeAttribute>();
 
             data.IsNonStandard = this.NonStandard;
@@ -271,7 +271,7 @@ namespace MtNxHelper.ElectrodeBase
             data.FixtureData.LongPoleTranslucency = config.LongPoleTranslucency;
             data.FixtureData.EDMHeadTranslucency = config.EDMHeadTranslucency;
 
-            data.ElectrodeData.GraphicData = new ElectrodeGraphicData();
+            data.ElectrodeData.GraphicData = new Entity.ElectrodeGraphicData();
             data.ElectrodeData.Attribute = data.PartASM.GetProperty<ElectrodeAttribute>();
 
             data.IsNonStandard = this.NonStandard;

@@ -1,6 +1,5 @@
 using MtEntity;
 using MtImsLibrary;
-using MtNxHelper.Tools;
 using MtNxHelper.Utils;
 using NXOpen;
 using NXOpen.Layer;

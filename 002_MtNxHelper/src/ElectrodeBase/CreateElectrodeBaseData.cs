@@ -1,9 +1,8 @@
-using MtEntity.Config.ConfigData;
+using MtEntity.Config;
 using MtImsLibrary;
 using MtNxHelper.ElectrodeInfo;
 using MtNxHelper.Utils;
 using MtNxHelper.Utils.Data;
-using MtNxHelper.Utils.Db;
 using NXOpen;
 using NXOpen.Drawings;
 using NXOpen.Utilities;
@@ -243,12 +242,12 @@ namespace MtNxHelper.ElectrodeBase
 
 
             //如果底部有避空 默认增加5mm
-            if (CutDatumX != DatumCutEnum.NoCut)
+            if (CutDatumX != CutDatumType.None)
             {
                 BaseLength += 5;
             }
 
-            if (CutDatumY != DatumCutEnum.NoCut)
+            if (CutDatumY != CutDatumType.None)
             {
                 BaseWidth += 5;
             }
@@ -350,7 +349,7 @@ namespace MtNxHelper.ElectrodeBase
                 }
 
                 //如果切顶部则增加划框高度
-                if ((CutDatumX != DatumCutEnum.NoCut || CutDatumY != DatumCutEnum.NoCut) && BaseHeight < 8)
+                if ((CutDatumX != CutDatumType.None || CutDatumY != CutDatumType.None) && BaseHeight < 8)
                 {
                     BaseHeight += 2;
                 }
@@ -751,7 +750,7 @@ namespace MtNxHelper.ElectrodeBase
 
             // A facing-prisms middle type or any datum cut makes the object a middle sheet;
             // everything else is a prism.
-            eAttr.Object_Type = (MiddleType == MiddleTypeEnum.FacingPrisms || CutDatumX != DatumCutEnum.NoCut || CutDatumY != DatumCutEnum.NoCut) ? ObjectTypeEnum.MiddleSheet : ObjectTypeEnum.Prisms;
+            eAttr.Object_Type = (MiddleType == MiddleTypeEnum.FacingPrisms || CutDatumX != CutDatumType.None || CutDatumY != CutDatumType.None) ? ObjectTypeEnum.MiddleSheet : ObjectTypeEnum.Prisms;
 
             eAttr.Remarks = ElectrodeUse();
             eAttr.ObjectWeight = GetMassWeight();

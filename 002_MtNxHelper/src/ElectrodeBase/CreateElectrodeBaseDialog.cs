@@ -1,5 +1,4 @@
 using MtNxHelper;
-using MtNxHelper.ElectrodeBase.Node;
 using MtNxHelper.Utils;
 using System.Collections.Generic;
 using NXOpen;
@@ -700,17 +699,17 @@ namespace MtNxHelper.ElectrodeBase
             // cut editing is enabled only for the axes that have a datum, and Z cut editing is
             // always enabled. With no datum on either axis, all three cut fields are disabled and
             // direction editing is enabled.
-            if (Data.CutDatumX != CreateElectrodeBaseDialogData.ComparisonDatumType.无基准 || Data.CutDatumY != CreateElectrodeBaseDialogData.ComparisonDatumType.无基准)
+            if (Data.CutDatumX != CutDatumType.None || Data.CutDatumY != CutDatumType.None)
             {
                 toggleEditDischargeDir.Enable = false;
                 doubleXCut.Enable = false;
                 doubleYCut.Enable = false;
 
-                if (Data.CutDatumX != CreateElectrodeBaseDialogData.ComparisonDatumType.无基准)
+                if (Data.CutDatumX != CutDatumType.None)
                 {
                     doubleXCut.Enable = true;
                 }
-                if (Data.CutDatumY != CreateElectrodeBaseDialogData.ComparisonDatumType.无基准)
+                if (Data.CutDatumY != CutDatumType.None)
                 {
                     doubleYCut.Enable = true;
                 }

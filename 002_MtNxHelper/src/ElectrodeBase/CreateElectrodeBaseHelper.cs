@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using MtEntity;
 using MtImsLibrary;
-using MtNxHelper.Assemblys;
 using MtNxHelper.Entity;
 using MtNxHelper.Utils;
 using MtNxHelper.Utils.Data;

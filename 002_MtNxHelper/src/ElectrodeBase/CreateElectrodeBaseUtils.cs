@@ -43,7 +43,7 @@ namespace MtNxHelper.ElectrodeBase
                         layer = body.Layer;
                     else
                         layer = component.Layer;
-                    if (NXOpen.Session.GetSession().Parts.Display.Layers.GetState(layer) == Layer.State.Hidden)
+                    if (NXOpen.Session.GetSession().Parts.Display.Layers.GetState(layer) == NXOpen.Layer.State.Hidden)
                         continue;
                     // An empty member list means no reference set matched, and then every body
                     // passes this filter.

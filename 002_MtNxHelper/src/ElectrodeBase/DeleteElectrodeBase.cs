@@ -5,18 +5,9 @@ using MtNxHelper.ElectrodeInfo;
 using MtImsLibrary;
 using MtNxHelper.Utils;
 using MtEntity;
-using MtNxHelper.BasePre;
 using MtNxHelper.ElectrodeTools;
-using MtNxHelper.Utils.TeamcenterAPI;
-using MtNxHelper.ImsTools;
 using MtEntity.UI;
-using MtNxHelper.DataInterfacePlatform;
-using MtNxHelper.DataInterfacePlatform.EDMNextPartsRecord;
-using MtNxHelper.EDMNextPart;
-using MtNxHelper.ProcessDataExtracktion;
 using MtEntity.Config;
-using MtNxHelper.Tools.PartLayout;
-using MtNxHelper.ElectrodeTools.FiguresGroup;
 using MtNxHelper.Utils.Data;
 using MtNxHelper.Entity;
 
@@ -53,7 +44,7 @@ namespace MtNxHelper.ElectrodeBase
             
             foreach (var tag in tags)
             {
-                DeleteBodyProperty(NXObjectManager.Get(tag) as Body);
+                DeleteBodyProperty(NXOpen.Utilities.NXObjectManager.Get(tag) as Body);
             }
 
         }

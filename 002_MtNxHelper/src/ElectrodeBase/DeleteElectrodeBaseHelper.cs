@@ -7,7 +7,6 @@ using NXOpen.UF;
 using System;
 using System.Collections.Generic;
 using System.IO;
-using MtNxHelper.ElectrodeBase.Common.ModifyForm;
 
 namespace MtNxHelper.ElectrodeBase
 {

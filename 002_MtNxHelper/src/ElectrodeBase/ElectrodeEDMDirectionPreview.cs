@@ -1,6 +1,5 @@
 using DocumentFormat.OpenXml.Math;
 using MtEntity.Config;
-using MtEntity.Database;
 using MtNxHelper.ElectrodeBase;
 using MtNxHelper.ElectrodeTools;
 using MtNxHelper.Utils;
@@ -8,7 +7,6 @@ using MtNxHelper.Utils.Data;
 using NXOpen;
 using System;
 using System.Collections.Generic; 
-using static MtNxHelper.Utils.LinkedList; 
 
 namespace MtNxHelper.ElectrodeBase
 {

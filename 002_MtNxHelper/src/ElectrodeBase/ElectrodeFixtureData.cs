@@ -1,10 +1,8 @@
 using MtEntity.Config;
-using MtEntity.Database;
 using MtNxHelper.Utils;
 using NXOpen;
 using System.Linq;
 using System.Collections.Generic;
-using static MtNxHelper.Utils.LinkedList;
 using System;
 using MtNxHelper.Utils.Data;
 using DocumentFormat.OpenXml.Spreadsheet;

@@ -1,14 +1,9 @@
 using DocumentFormat.OpenXml.Spreadsheet;
 using MtEntity.Config;
-using MtEntity.Database;
 using MtNxHelper.ElectrodeTools;
 using MtNxHelper.Entity;
-using MtNxHelper.ESFileBase;
-using MtNxHelper.ESFileBase.GuiDataStore;
-using MtNxHelper.ESFileBase.SteelPlate;
 using MtNxHelper.Utils;
 using MtNxHelper.Utils.Data;
-using MtNxHelper.Utils.Foundation;
 using NXOpen;
 using System;
 using static MtNxHelper.ElectrodeTools.CreateBlockGraphic;

@@ -1,6 +1,5 @@
 using MtEntity;
-using MtEntity.NxChamferData;
-using MtEntity.NxQuickAttribute;
+using static MtEntity.NxQuickAttribute;
 using MtImsLibrary;
 using MtNxHelper.Utils;
 using MtNxHelper.Utils.Compare;
@@ -466,7 +465,7 @@ namespace MtNxHelper.ElectrodeBase
                 }
                 else
                 {
-                    EleData.BaseConfig.BaseClampingHeight = Config.ConfigData.Config.DefaultElectrodeBaseConfig.BaseClampingHeight;
+                    EleData.BaseConfig.BaseClampingHeight = MtEntity.Config.ConfigData.Config.DefaultElectrodeBaseConfig.BaseClampingHeight;
                 }
             }
 

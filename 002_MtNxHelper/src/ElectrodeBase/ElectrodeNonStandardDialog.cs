@@ -1,14 +1,11 @@
-using _ELECTRODE_BASE.ElectrodeNonStandard;
 using MtDialog;
 using MtEntity.Config;
 using MtImsLibrary;
 using MtNxHelper.Base;
-using MtNxHelper.SysImp;
 using MtNxHelper.Utils;
 using MtNxHelper.Utils.Data;
 using NXOpen;
 using NXOpen.BlockStyler;
-using NXOpen.IDRDExtension;
 using NXOpen.UF;
 using NXOpen.Utilities;
 using System;
@@ -192,7 +189,7 @@ namespace MtNxHelper.ElectrodeBase
             }
         }
 
-        protected override System.Resources.ResourceManager DlxLableResource => global::CreateElectrodeBaseRes.ResourceManager;
+        protected override System.Resources.ResourceManager DlxLableResource => CreateElectrodeBaseRes.ResourceManager;
         /// <summary>
         /// Every block is looked up by its layout name; if a name does not exist, the cast or a
         /// later access fails and the error is shown in the message box.

@@ -1,6 +1,5 @@
 using MtEntity;
 using MtImsLibrary;
-using MtNxHelper.ElectrodeBase.Common.ModifyForm;
 using MtNxHelper.Utils;
 using MtNxHelper.Utils.Data;
 using NXOpen;

@@ -1,6 +1,4 @@
-using MtDialog.Base;
 using MtImsLibrary;
-using MtNxHelper.Components;
 using MtNxHelper.Utils;
 using NXOpen;
 using NXOpen.Assemblies;

@@ -1,4 +1,5 @@
 using MtEntity;
+using MtImsLibrary;
 using MtNxHelper.Entity;
 using MtNxHelper.Utils;
 using MtNxHelper.Utils.Data;

@@ -1,7 +1,7 @@
 using MtEntity;
 using MtNxHelper.ElectrodeInputOut;
 using MtNxHelper.Utils;
-using MtNxHelper.Utils.SelectObjtctTools;
+using static MtNxHelper.Utils.SelectObjtctTools;
 using NXOpen;
 using NXOpen.UF;
 using NXOpen.Utilities;
@@ -122,7 +122,7 @@ namespace MtNxHelper.ElectrodeBase
                 otherElectrode.NonExistAttribute = true;
                 Type enumT = typeof(OtherAttributeTypeToLanrelorEnum);
                 otherElectrode.Information = enumT.GetField(OtherAttributeTypeToLanrelor.ToString()).GetItemDispName()
-                    + OtherElectrodeAttributeToLanrelorRes.There_is_no_attribute_information;
+                    + OtherElectrodeAttributeToLanrelor.OtherElectrodeAttributeToLanrelorRes.There_is_no_attribute_information;
             }
             // Example: three same-named bodies on one layer give Quantity 3 and this notice; after
             // conversion two are deleted.

@@ -1,7 +1,6 @@
 using MtNxHelper.ElectrodeInfo;
-using MtNxHelper.ElectrodeInfo.BatchRenameIDs;
 using NXOpen;
-using NXOpen.BlockStyler.BlockDialog;
+using static NXOpen.BlockStyler.BlockDialog;
 using NXOpen.Selection;
 using System;
 

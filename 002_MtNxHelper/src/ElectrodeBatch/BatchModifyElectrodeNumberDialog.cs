@@ -157,7 +157,7 @@ namespace MtNxHelper.ElectrodeBatch
                 this.tree_control0 = (Tree)theDialog.TopBlock.FindBlock("tree_control0");
                 this.scrolledWindow1 = (ScrolledWindow)theDialog.TopBlock.FindBlock("scrolledWindow1");
                 this.enumProcessType = (Enumeration)theDialog.TopBlock.FindBlock("enumProcessType");
-                this.selection0 = (SelectObject)theDialog.TopBlock.FindBlock("selection0");
+                this.selection0 = (NXOpen.BlockStyler.SelectObject)theDialog.TopBlock.FindBlock("selection0");
                 this.toggleCreateLayer = (Toggle)theDialog.TopBlock.FindBlock("toggleCreateLayer");
                 this.group = (Group)theDialog.TopBlock.FindBlock("group");
                 this.integerStartLayer = (IntegerBlock)theDialog.TopBlock.FindBlock("integerStartLayer");

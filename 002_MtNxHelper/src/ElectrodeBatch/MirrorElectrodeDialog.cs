@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using MtNxHelper.Base;
-using MtNxHelper.InformationForm;
 using MtNxHelper.ElectrodeBase;
 using MtImsLibrary;
 using MtNxHelper.ElectrodeInfo;

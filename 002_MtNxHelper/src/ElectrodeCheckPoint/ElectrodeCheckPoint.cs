@@ -2,7 +2,6 @@ using MtEntity;
 using MtEntity.Config;
 using MtImsLibrary;
 using MtNxHelper.Utils;
-using MtNxHelper.Utils.PropertyTypes;
 using NXOpen;
 using NXOpen.Assemblies;
 using NXOpen.UF;

@@ -1,10 +1,9 @@
-using MtDialog.Utils;
 using MtEntity.Config;
 using MtImsLibrary;
 using MtNxHelper.Base;
 using MtNxHelper.Entity;
 using MtNxHelper.Utils;
-using MtNxHelper.Utils.SelectObjtctTools;
+using static MtNxHelper.Utils.SelectObjtctTools;
 using NXOpen;
 using NXOpen.BlockStyler;
 using NXOpen.UF;

@@ -2,7 +2,7 @@ using MtEntity;
 using MtImsLibrary;
 using MtNxHelper.ElectrodeDrawing;
 using MtNxHelper.Utils;
-using MtNxHelper.Utils.PubTools;
+using static MtNxHelper.Utils.PubTools;
 using NXOpen;
 using NXOpen.Annotations;
 using NXOpen.Features;

@@ -1,13 +1,10 @@
 using System;
-using MtNxHelper.ElectrodeDBInterface;
 using MtEntity;
 using NXOpen.Utilities;
 using NXOpen.BlockStyler;
 using MtNxHelper.Utils;
-using NXOpen.BlockStyler.UIBlockStyler;
 using MtImsLibrary;
 using System.Linq;
-using MtNxHelper.Utils.PropertyTypes;
 using NXOpen.Drawings;
 using NXOpen.Layer;
 using MtNxHelper.Entity;

@@ -2,7 +2,6 @@ using System;
 using MtEntity;
 using MtImsLibrary;
 using MtNxHelper.ElectrodeContactSurfaceAnalysis;
-using MtNxHelper.ElectrodeDBInterface;
 using MtNxHelper.Entity;
 using MtNxHelper.Utils;
 using MtNxHelper.Utils.Data;

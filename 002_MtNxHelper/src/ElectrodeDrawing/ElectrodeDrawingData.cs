@@ -1319,9 +1319,9 @@ namespace MtNxHelper.ElectrodeDrawing
                 foreach (var item in Workpiece.PartNXobjects)
                 {
                     var name = item.Name;
-                    if (item is Assemblies.Component)
+                    if (item is NXOpen.Assemblies.Component)
                     {
-                        var com = item as Assemblies.Component;
+                        var com = item as NXOpen.Assemblies.Component;
                         name = com.DisplayName;
                     }
                     else if (item is Body)

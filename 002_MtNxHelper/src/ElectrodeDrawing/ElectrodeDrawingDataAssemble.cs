@@ -5,7 +5,7 @@ using MtImsLibrary;
 using MtNxHelper.ElectrodeBase;
 using MtNxHelper.Utils;
 using MtNxHelper.Utils.Data;
-using MtNxHelper.Utils.SelectObjtctTools;
+using static MtNxHelper.Utils.SelectObjtctTools;
 using NXOpen;
 using NXOpen.Assemblies;
 using NXOpen.UF;

@@ -7,7 +7,7 @@ using MtNxHelper.ElectrodeInfo;
 using MtNxHelper.ElectrodeInputOut;
 using MtNxHelper.Utils;
 using MtNxHelper.Utils.Data;
-using MtNxHelper.Utils.SelectObjtctTools;
+using static MtNxHelper.Utils.SelectObjtctTools;
 using NXOpen;
 using NXOpen.Assemblies;
 using NXOpen.UF;

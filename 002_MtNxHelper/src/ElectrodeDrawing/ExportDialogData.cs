@@ -14,15 +14,11 @@ using MtImsLibrary;
 using MtImsLibrary.Server;
 using Point = NXOpen.Point;
 using System.IO;
-using MtNxHelper.Error;
 using MtEntity;
-using MtNxHelper.Automation.Origin.Data;
 using System.Windows.Interop;
-using MtEntity.Data;
 using NXOpen.Utilities;
 using System.Threading;
-using MtEntity.Config.ConfigData;
-using MtNxHelper.PpwRemote;
+using static MtEntity.Config.ConfigData;
 
 namespace MtNxHelper.ElectrodeDrawing
 {
@@ -376,7 +372,7 @@ namespace MtNxHelper.ElectrodeDrawing
 
                 int sourWorkLayer;
                 ufs.Layer.AskWorkLayer(out sourWorkLayer);
-                int copyWorkLayer = Config.DefaultElectrodeBaseConfig.CopyElectrodeCamLayer;
+                int copyWorkLayer = MtEntity.Config.ConfigData.Config.DefaultElectrodeBaseConfig.CopyElectrodeCamLayer;
 
 
                 // The configured CAM layer becomes the work layer. The loop then deactivates every

@@ -1,12 +1,10 @@
 using System.Collections.Generic;
 using NXOpen;
-using MtNxHelper.NxOpenUI;
 using MtEntity;
 using NXOpen.Assemblies;
 using NXOpen.UF;
 using MtNxHelper.Utils.Data;
 using MtNxHelper.ElectrodeInfo;
-using MtNxHelper.NXCommon;
 using NXOpen.DraftingOptions;
 using MtImsLibrary;
 using MtNxHelper.Utils;

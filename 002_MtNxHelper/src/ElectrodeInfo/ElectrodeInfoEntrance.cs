@@ -2,7 +2,7 @@ using MtEntity.Config;
 using MtImsLibrary;
 using MtNxHelper.ElectrodeInputOut;
 using MtNxHelper.Utils;
-using MtNxHelper.Utils.SelectObjtctTools;
+using static MtNxHelper.Utils.SelectObjtctTools;
 using NXOpen;
 using NXOpen.Assemblies;
 using NXOpen.Drawings;

@@ -12,6 +12,7 @@ using System.Reflection;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using System.Data;
+using TableColumn = MtEntity.Config.Report.TableColumn;
 
 namespace MtNxHelper.ElectrodeInfo
 {

@@ -5,7 +5,6 @@ using MtNxHelper.Entity;
 using MtNxHelper.PostProcess.Entitys;
 using MtNxHelper.Utils;
 using MtNxHelper.Utils.Data;
-using MtNxHelper.Utils.Entity;
 using NXOpen;
 using NXOpen.CAM;
 using System;

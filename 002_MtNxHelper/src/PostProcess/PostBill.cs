@@ -481,7 +481,7 @@ namespace MtNxHelper.PostProcess
                 foreach (PostNXObject rowData in pp.PostNXObjects)
                 {
                     if (!rowData.Selected) continue;
-                    PostProcess.Entitys.NxSheetTableRowData mergeRowData = null;
+                    Entitys.NxSheetTableRowData mergeRowData = null;
                     foreach (CAMObject nxObject in rowData.NXObjects)
                     {
                         // The first operation of a row fills the row itself. Later operations are
@@ -496,7 +496,7 @@ namespace MtNxHelper.PostProcess
                         }
                         else
                         {
-                            PostProcess.Entitys.NxSheetTableRowData newRow = new PostProcess.Entitys.NxSheetTableRowData();
+                            Entitys.NxSheetTableRowData newRow = new Entitys.NxSheetTableRowData();
                             GetRowData(newRow, (Operation)nxObject, outToolIdErrs);
                             pp.CutTime = pp.CutTime + newRow.CutTime;
                             // A merge fails when the tool number changes inside one row. The
@@ -532,7 +532,7 @@ namespace MtNxHelper.PostProcess
             return WringInfos.Count == 0;
         }
 
-        private void GetRowData(PostProcess.Entitys.NxSheetTableRowData rowData, Operation operation,
+        private void GetRowData(Entitys.NxSheetTableRowData rowData, Operation operation,
             List<string> outToolIdErrs)
         {
             Tool camTool = (Tool)operation.GetParent(CAMSetup.View.MachineTool);
@@ -596,7 +596,7 @@ namespace MtNxHelper.PostProcess
         /// <param name="rowData"></param>
         /// <param name="operation"></param>
         /// <param name="camTool"></param>
-        private void GetToolInformation(PostProcess.Entitys.NxSheetTableRowData rowData, Operation operation, Tool camTool)
+        private void GetToolInformation(Entitys.NxSheetTableRowData rowData, Operation operation, Tool camTool)
         {
             UFSession session = UFSession.GetUFSession();
             int toolNumber;

@@ -1,6 +1,5 @@
 using MtEntity.Config;
 using MtNxHelper.ElectrodeDrawing;
-using MtNxHelper.NxMachine;
 using MtNxHelper.Utils;
 using NXOpen;
 using NXOpen.CAM;

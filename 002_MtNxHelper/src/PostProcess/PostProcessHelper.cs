@@ -7,7 +7,6 @@ using MtNxHelper.ElectrodeInfo;
 using MtNxHelper.Export.DataExportTools;
 using MtNxHelper.Upload;
 using MtNxHelper.Utils;
-using MtNxHelper.VerifyOfElectrode;
 using NXOpen;
 using NXOpen.CAM;
 using NXOpen.Drawings;

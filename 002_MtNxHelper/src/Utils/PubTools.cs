@@ -1,6 +1,5 @@
 using MtDialog;
 using MtEntity.Config;
-using MtNxHelper.Forms;
 using NXOpen;
 using NXOpen.Assemblies;
 using NXOpen.Tooling;
@@ -331,7 +330,7 @@ public static class PubTools
     /// <param name="referenceFile"></param>
     /// <param name="itesm"></param>
     /// <returns></returns>
-    public static string GetFileFullNameByReferenceFile(string referenceFile, string[] itesm)
+    public static string GetFileFullNameByReferenceFile(string referenceFile, params string[] itesm)
     {
         var fileInfo = new FileInfo(referenceFile);
         var joinPaths = new List<string>();

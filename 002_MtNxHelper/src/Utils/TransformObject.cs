@@ -43,8 +43,9 @@ namespace MtNxHelper.Utils
 
         /// <summary>
         /// The arrays are stored by reference, not copied.
+        /// Left out, the objects are moved in place: a layer of 0 keeps each object's own layer.
         /// </summary>
-        public TransformObject(Tag[] OriginalTags, TransTypeEnum TranType, int DesLayer)
+        public TransformObject(Tag[] OriginalTags, TransTypeEnum TranType = TransTypeEnum.move, int DesLayer = 0)
         {
             this.OriginalTags = OriginalTags;
             this.TranType = TranType;

@@ -54,7 +54,7 @@ namespace MtNxHelper.ET.CreateElectrodeBody
 
         private NXOpen.BlockStyler.Group group0;
         private Enumeration enumSelectFilters;
-        private SelectObject selection_Object;
+        private NXOpen.BlockStyler.SelectObject selection_Object;
         private IntegerBlock integerOffsetValue;
         private Toggle toggleBoolSubtract;
         private LayerBlock layerLayerOptions;
@@ -119,7 +119,7 @@ namespace MtNxHelper.ET.CreateElectrodeBody
             {
                 group0 = (NXOpen.BlockStyler.Group)theDialog.TopBlock.FindBlock("group0");
                 enumSelectFilters = (Enumeration)theDialog.TopBlock.FindBlock("enumSelectFilters");
-                selection_Object = (SelectObject)theDialog.TopBlock.FindBlock("selection_Object");
+                selection_Object = (NXOpen.BlockStyler.SelectObject)theDialog.TopBlock.FindBlock("selection_Object");
                 integerOffsetValue = (IntegerBlock)theDialog.TopBlock.FindBlock("integerOffsetValue");
                 toggleBoolSubtract = (Toggle)theDialog.TopBlock.FindBlock("toggleBoolSubtract");
                 layerLayerOptions = (LayerBlock)theDialog.TopBlock.FindBlock("layerLayerOptions");

@@ -19,7 +19,7 @@ namespace MtNxHelper.ET.ElectrodeDesignTools
     internal class ElectrodeDesignToolsDialog : DialogBase
     {
         private Group group1;
-        private SelectObject selection_Object;
+        private NXOpen.BlockStyler.SelectObject selection_Object;
         private SpecifyOrientation manip_XYZ;
         private Enumeration enumSelectFilters;
         private Group group3;
@@ -103,7 +103,7 @@ namespace MtNxHelper.ET.ElectrodeDesignTools
             try
             {
                 group1 = (Group)theDialog.TopBlock.FindBlock("group1");
-                selection_Object = (SelectObject)theDialog.TopBlock.FindBlock("selection_Object");
+                selection_Object = (NXOpen.BlockStyler.SelectObject)theDialog.TopBlock.FindBlock("selection_Object");
                 manip_XYZ = (SpecifyOrientation)theDialog.TopBlock.FindBlock("manip_XYZ");
                 enumSelectFilters = (Enumeration)theDialog.TopBlock.FindBlock("enumSelectFilters");
                 group3 = (Group)theDialog.TopBlock.FindBlock("group3");

@@ -137,6 +137,14 @@ namespace MtNxHelper.ET.RibStrengthenTop
 
         #endregion
 
+        /// <summary>
+        /// The values are read in update_cb and the rib is made after OK, so applying does nothing.
+        /// </summary>
+        public override int apply_cb()
+        {
+            return 0;
+        }
+
         #region 控件值改变回调
 
         /// <summary>

@@ -39,6 +39,11 @@ namespace MtDialog.Properties
         public static byte[] ColumnSetupDialog => GetDialog(nameof(ColumnSetupDialog));
 
         /// <summary>
+        /// The ComponentManagerDialog dialog definition.
+        /// </summary>
+        public static byte[] ComponentManagerDialog => GetDialog(nameof(ComponentManagerDialog));
+
+        /// <summary>
         /// The CoordinateManagementDialog dialog definition.
         /// </summary>
         public static byte[] CoordinateManagementDialog => GetDialog(nameof(CoordinateManagementDialog));
@@ -92,6 +97,11 @@ namespace MtDialog.Properties
         /// The DrawingTemplateDialog dialog definition.
         /// </summary>
         public static byte[] DrawingTemplateDialog => GetDialog(nameof(DrawingTemplateDialog));
+
+        /// <summary>
+        /// The EditElectrodeEDMDirectionDialog dialog definition.
+        /// </summary>
+        public static byte[] EditElectrodeEDMDirectionDialog => GetDialog(nameof(EditElectrodeEDMDirectionDialog));
 
         /// <summary>
         /// The EditElectrodeInformationDialog dialog definition.
@@ -164,9 +174,19 @@ namespace MtDialog.Properties
         public static byte[] OtherElectrodeAttributeTypeDialog => GetDialog(nameof(OtherElectrodeAttributeTypeDialog));
 
         /// <summary>
+        /// The PartBodyNamingDialog dialog definition.
+        /// </summary>
+        public static byte[] PartBodyNamingDialog => GetDialog(nameof(PartBodyNamingDialog));
+
+        /// <summary>
         /// The PostProcessDialog dialog definition.
         /// </summary>
         public static byte[] PostProcessDialog => GetDialog(nameof(PostProcessDialog));
+
+        /// <summary>
+        /// The ProgramRemarkDialog dialog definition.
+        /// </summary>
+        public static byte[] ProgramRemarkDialog => GetDialog(nameof(ProgramRemarkDialog));
 
         /// <summary>
         /// The RibStrengthenSideDialog dialog definition.

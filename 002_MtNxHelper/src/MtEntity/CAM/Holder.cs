@@ -10,6 +10,10 @@ namespace MtEntity.CAM
         public Holder()
         {
         }
+        /// <summary>
+        /// Name shown in the holder library; it is also the holder's file name.
+        /// </summary>
+        public string? HolderName { get; set; }
         public string? Name { get; set; }
         public string? GroupName { get; set; }
         public string? Description { get; set; }

@@ -27,7 +27,7 @@ namespace MtEntity.CAM
         public int ToolNumber { get; set; } = 0;
         public int AdjustRegister { get; set; } = 0;
         public int CutcomRegister { get; set; } = 0;
-        public string? ToolType { get; set; }
+        public ToolTypeEnum ToolType { get; set; }
         public string? ToolName { get; set; }
         /// <summary>
         /// When false, the three Shank fields are never read.
@@ -51,5 +51,11 @@ namespace MtEntity.CAM
         public double BellDiameter { get; set; } = 0;
         public double BarrelRadius { get; set; } = 0;
         public double Ycenter { get; set; } = 0;
+        public double ChamferAngle { get; set; } = 0;
+        public double MinHoleDiameter { get; set; } = 0;
+        public double InsertSize { get; set; } = 0;
+        public double FrontInsertLength { get; set; } = 0;
+        public double BackInsertLength { get; set; } = 0;
+        public double LeadAngle { get; set; } = 0;
     }
 }

@@ -12,6 +12,14 @@ public class DetailedBox
     {
     }
 
+    /// <summary>
+    /// The box of the object along the axes of the work part's current WCS.
+    /// </summary>
+    public DetailedBox(NXOpen.Tag tag)
+        : this(tag, NXOpen.Tag.Null)
+    {
+    }
+
     public DetailedBox(NXOpen.Tag tag, NXOpen.Tag csys)
     {
         Tag = tag;

@@ -17,6 +17,7 @@ using MtEntity.Server;
 using MtNxHelper.Utils;
 using NXOpen;
 using DataGridView = MtEntity.Base.MtDataGridView;
+using Point = System.Drawing.Point;
 using static MtEntity.Config.ConfigData;
 using static MtEntity.Server.Server;
 
@@ -26,7 +27,7 @@ namespace MtNxHelper.ElectrodeInfo
     /// Test variant of the electrode material list. The title shows whether the grid used prebuilt
     /// or generated columns.
     /// </summary>
-    public class ElectrodeMaterialListFormTest : Form
+    public class ElectrodeMaterialListForm : Form
     {
         /// <summary>
         /// The same key is given to the manager and to the grid, so both address one stored
@@ -100,7 +101,7 @@ namespace MtNxHelper.ElectrodeInfo
 
         public bool NeedSave { get; set; } = false;
 
-        public ElectrodeMaterialListFormTest()
+        public ElectrodeMaterialListForm()
         {
             InitializeComponent();
             _customizeManager = new ElectrodeMaterialListFormManager(this, CustomizeGuiKey);
@@ -157,7 +158,7 @@ namespace MtNxHelper.ElectrodeInfo
         private void LoadReportTemplates()
         {
             tsPrintTemplate.Items.Clear();
-            foreach (var item in Config.ElectrodeReportTemplates)
+            foreach (var item in MtEntity.Config.ConfigData.Config.ElectrodeReportTemplates)
             {
                 tsPrintTemplate.Items.Add(item);
             }
@@ -364,7 +365,7 @@ namespace MtNxHelper.ElectrodeInfo
         {
             // A negative Result means the query failed. Nothing has been saved or sent at that
             // point.
-            var result = Server.ServerEntrance.GetMk_MouldResDemandIds("Pole", Bill.Mould_ID, Config.DefaultAutomationServerConfig);
+            var result = Server.ServerEntrance.GetMk_MouldResDemandIds("Pole", Bill.Mould_ID, MtEntity.Config.ConfigData.Config.DefaultAutomationServerConfig);
             if (result.Result < 0)
             {
                 MessageBox.Show(result.ResultInfo, ToolsRes.Error, MessageBoxButtons.OK, MessageBoxIcon.Warning);
@@ -398,7 +399,7 @@ namespace MtNxHelper.ElectrodeInfo
             if (!string.IsNullOrEmpty(path))
             {
                 var electrodes = Bill.ElectrodePropertys;
-                RunResult electrodeResult = Server.ServerEntrance.UpdateElestrodeList(electrodes, null, Config.DefaultAutomationServerConfig);
+                RunResult electrodeResult = Server.ServerEntrance.UpdateElestrodeList(electrodes, null, MtEntity.Config.ConfigData.Config.DefaultAutomationServerConfig);
                 if (electrodeResult.Result < 0)
                 {
                     MessageBox.Show(electrodeResult.ResultInfo, ToolsRes.Error, MessageBoxButtons.OK, MessageBoxIcon.Warning);
@@ -409,7 +410,7 @@ namespace MtNxHelper.ElectrodeInfo
                 NeedSave = false;
                 
                 // 更新电极材料清单信息（工艺需求信息）
-                RunResult materialBillResult = Server.ServerEntrance.UpdateElectrodeMaterialBill(new List<ElectrodeMaterialBill>() { Bill }, null, Config.DefaultAutomationServerConfig);
+                RunResult materialBillResult = Server.ServerEntrance.UpdateElectrodeMaterialBill(new List<ElectrodeMaterialBill>() { Bill }, null, MtEntity.Config.ConfigData.Config.DefaultAutomationServerConfig);
                 if (materialBillResult.Result < 0)
                 {
                     MessageBox.Show(materialBillResult.ResultInfo, ToolsRes.Error, MessageBoxButtons.OK, MessageBoxIcon.Warning);

@@ -1,9 +1,12 @@
-namespace MtImsLibrary.Config
-{
-    using System.Runtime.Serialization;
+using MtImsLibrary.Config;
+using System.Runtime.Serialization;
 
+namespace MtNxHelper.PostProcess.Entitys
+{
     /// <summary>
-    /// NX 程序单行: a program row as it is read from the NX program groups.
+    /// One row of a program sheet as it is read from the part's NC program groups: the bill row
+    /// (ProgramRow) plus what only the NX side knows, whether the row is ticked and the holder and
+    /// machine tool lengths.
     /// </summary>
     [DataContract]
     public class NxSheetTableRowData : ProgramRow
