@@ -42,7 +42,7 @@ namespace NXOpen.UF
             var p = UFModelTools.ToPoint(point);
             var abs = inputCsys == UFConstants.UF_CSYS_ROOT_COORDS ? p : Affine.FromFrame(wcs.Origin, wcs.Orientation.Element).Apply(p);
             var mapped = outputCsys == UFConstants.UF_CSYS_ROOT_COORDS ? abs : Affine.ToFrame(wcs.Origin, wcs.Orientation.Element).Apply(abs);
-            UFModelTools.Fill(result, mapped);
+            UFModelTools.Fill(result, Affine.Round(mapped));
         }
 
         /// <summary>A temporary coordinate system of the work part (not listed, not saved).</summary>

@@ -4,7 +4,7 @@ using NXOpen.StandIn;
 
 namespace NXOpen.UF
 {
-    /// <summary>Shared work of the UF stand-in: objects by tag, WCS mapping, 9-value matrices.</summary>
+    /// <summary>Shared work of the UF stand-in: objects by tag, the work part, the WCS, 9-value matrices.</summary>
     internal static class UFModelTools
     {
         /// <summary>The object with this tag as T; an NXException when there is none.</summary>

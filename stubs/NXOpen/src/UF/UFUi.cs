@@ -4,6 +4,7 @@
 // Without an answer a pick ends as a cancel.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using NXOpen.StandIn;
 
@@ -102,11 +103,12 @@ namespace NXOpen.UF
 
             Point3d o;
             Matrix3x3 m;
-            if (answer.Split(',').Length >= 3 && double.TryParse(answer.Split(',')[0], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out _))
+            var values = answer.Split(',');
+            if (values.Length >= 3 && double.TryParse(values[0], NumberStyles.Float, CultureInfo.InvariantCulture, out _))
             {
                 var d = Answers.Numbers(answer, 12);
                 o = new Point3d(d[0], d[1], d[2]);
-                m = answer.Split(',').Length >= 12 ? UFModelTools.ToMatrix(d.Skip(3).ToArray()) : Matrix3x3.StandInIdentity;
+                m = values.Length >= 12 ? UFModelTools.ToMatrix(d.Skip(3).ToArray()) : Matrix3x3.StandInIdentity;
             }
             else
             {
