@@ -56,6 +56,7 @@ namespace NxHost
                     Answers.Load(answers);
                 }
 
+                FormDriver.Start();
                 var plugin = Assembly.LoadFrom(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "FenroRia.dll"));
                 var startup = plugin.GetType("FenroRia.MainClass", true).GetMethod("Startup", BindingFlags.Public | BindingFlags.Static);
                 Console.WriteLine("Startup: " + startup.Invoke(null, null));
@@ -74,6 +75,7 @@ namespace NxHost
                     }
                 }
 
+                FormDriver.Wait(TimeSpan.FromMinutes(2));
                 if (save != null)
                 {
                     var saved = Session.GetSession().Parts.Display ?? part;
