@@ -141,8 +141,8 @@ namespace MtNxHelper.ET.RibStrengthenSide2
         }
 
         /// <summary>
-        /// P3 takes the face point. XC, YC and ZC are differences of index pairs (1,0), (3,2) and
-        /// (5,4) of the face box.
+        /// P3 takes the face point. XC, YC and ZC are the face box's sizes along X, Y and Z (the box
+        /// is [xmin, ymin, zmin, xmax, ymax, zmax]).
         /// </summary>
         public void GetFaceData()
         {
@@ -150,14 +150,13 @@ namespace MtNxHelper.ET.RibStrengthenSide2
             double[] Origion = new double[3];
             double[] FaceNormal = new double[3];
             double[] FaceBox = new double[6];
-            Tag wcsTag = ManipGetWcsID();
             ufs.Modl.AskFaceData(SelectFaceTag, out nf, Origion, FaceNormal, FaceBox, out double Area, out double p, out int r);
 
             Point3d point3D = new Point3d(Origion[0], Origion[1], Origion[2]);
             P3 = point3D;
-            XC = FaceBox[1] - FaceBox[0];
-            YC = FaceBox[3] - FaceBox[2];
-            ZC = FaceBox[5] - FaceBox[4];
+            XC = FaceBox[3] - FaceBox[0];
+            YC = FaceBox[4] - FaceBox[1];
+            ZC = FaceBox[5] - FaceBox[2];
         }
 
         /// <summary>
