@@ -340,7 +340,7 @@ namespace MtNxHelper.ET.RibStrengthenSide
                 Tag tag;
                 // The cylinder axis is the Z column of M3, the rib frame's up direction, so it
                 // grows up from the top centre.
-                ufs.Modl.CreateCylinder(p2, Tag.Null, workPoint, Convert.ToString(Diam1), Convert.ToString(Lenth), new double[] { Data.M3.Zx, Data.M3.Zy, Data.M3.Zz }, out tag);
+                ufs.Modl.CreateCylinder(p2, Tag.Null, workPoint, Convert.ToString(Lenth), Convert.ToString(Diam1), new double[] { Data.M3.Zx, Data.M3.Zy, Data.M3.Zz }, out tag);
 
                 ufs.Modl.AskFeatBody(tag, out RibBase_body_tag);
             }
