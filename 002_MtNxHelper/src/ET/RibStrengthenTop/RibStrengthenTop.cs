@@ -1,5 +1,6 @@
 using NXOpen;
 using MtNxHelper.Utils;
+using MtNxHelper.Utils.Data;
 using NXOpen.UF;
 
 namespace MtNxHelper.ET.RibStrengthenTop
@@ -33,8 +34,25 @@ namespace MtNxHelper.ET.RibStrengthenTop
             }
         }
 
+        /// <summary>
+        /// Builds the rib standing on the centre of the body's top (WCS), raised by Bias_Z: a block
+        /// Length x Width x Height with its four upright edges rounded when toggleRadius is on, or a
+        /// cylinder of diameter Length and height Height.
+        /// </summary>
         private static void CreateBody(RibStrengthenTopData data)
         {
+            DetailedBox box = new DetailedBox(data.SelectBodyTag);
+            double[] topCenter = { box.WcsMinX + box.WcsLength / 2, box.WcsMinY + box.WcsWidth / 2, box.WcsMaxZ + data.Bias_Z };
+            if (data.CreateType == RibStrengthenTopData.CreateTypeEnum.Circular)
+            {
+                BodyTools.CreateCylinder(topCenter, data.Length, data.Height);
+                return;
+            }
+            Tag rib = BodyTools.CreateBlock(topCenter, data.Length, data.Width, data.Height);
+            if (data.toggleRadius && rib != Tag.Null && BodyTools.GetBodyByVerticalEdges(rib, out var edges))
+            {
+                UFSession.GetUFSession().Modl.CreateBlend(data.RoundRadius.ToString(), edges.ToArray(), 0, 0, 0, 0.01, out Tag blend);
+            }
         }
     }
 
@@ -70,8 +88,19 @@ namespace MtNxHelper.ET.RibStrengthenTop
 
         public double Bias_Z { get; set; }
 
+        /// <summary>
+        /// Reads the body's size along the WCS and proposes a rib as the side-rib analysis does: as
+        /// long as the body, 4 wider across its thinner side, 2 high.
+        /// </summary>
         public void GetBodyData()
         {
+            DetailedBox box = new DetailedBox(SelectBodyTag);
+            Body_L = box.WcsLength;
+            Body_W = box.WcsWidth;
+            Body_H = box.WcsHeight;
+            Length = Body_W > Body_L ? Body_L + 4 : Body_L;
+            Width = Body_W > Body_L ? Body_W : Body_W + 4;
+            Height = 2;
         }
 
         /// <summary>
