@@ -260,6 +260,7 @@ namespace FenroRia
                 Mt_Tool_Library); // 刀具库，请勿修改
             ui.MenuBarManager.AddMenuAction("Mt_Holder_Library",
                 Mt_Holder_Library); // 刀柄库，请勿修改
+            ui.MenuBarManager.AddMenuAction("Mt_Create_Box", CreateBox);
             // Registers the right-click callback under these two names. ConfigureContextMenu below
             // then adds a button to the menu each time it opens.
             ui.MenuBarManager.RegisterConfigureContextMenuCallback("Lanrelor", "MT_Right_menu",
