@@ -1,0 +1,130 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Tests.Support;
+using Xunit;
+
+namespace Tests.Tools
+{
+    /// <summary>
+    /// The tool jobs run from NxHost on tests/Data/Tools: Rib.prt (a plate, a rib 30 x 4 x 15 standing
+    /// on it at (40,28,20), the rib's +Y face named RIBSIDE) and Contact.prt (a steel block and an
+    /// electrode E1 standing on it, its top face marked as the datum plane).
+    /// </summary>
+    public class ToolJobsTests
+    {
+        private static NxHostRun Run(string part, string action, params string[] answers)
+        {
+            return NxHostRun.Start(Path.Combine("Tools", part), action, string.Join("\n", answers));
+        }
+
+        /// <summary>Contact analysis with the electrodes kept as bodies on layers (layer management).</summary>
+        private static NxHostRun RunContact(string part)
+        {
+            return NxHostRun.Start(Path.Combine("Tools", part), "Mt_Electrode_Contact_Surface_Analyze", "", folder =>
+            {
+                string config = Path.Combine(folder, "application", "SystemConfig.xml");
+                File.WriteAllText(config, File.ReadAllText(config).Replace(">Component</ElectrodeManagementType>", ">Layer</ElectrodeManagementType>"));
+            });
+        }
+
+        /// <summary>The bodies the job added to the part (the sample has ids below 1000 before saving).</summary>
+        private static List<Dictionary<string, string>> NewBodies(NxHostRun run)
+        {
+            Assert.True(run.Saved != null, run.Output);
+            return run.Saved.Of("body").Where(b => PartFile.Get(b, "name") == null).ToList();
+        }
+
+        private static void AssertBox(Dictionary<string, string> body, string min, string max)
+        {
+            Assert.Equal(min, PartFile.Get(body, "min"));
+            Assert.Equal(max, PartFile.Get(body, "max"));
+        }
+
+        [Fact]
+        public void TopRibStandsOnTheBodysTopCentre()
+        {
+            var run = Run("Rib.prt", "Mt_Rib_Strengthen_Top",
+                "Select=RIB", "RibStrengthenTopDialog.baH=5", "RibStrengthenTopDialog.doubleMaxZ=1",
+                "RibStrengthenTopDialog.toggleRadius=true", "RibStrengthenTopDialog.doubleRadius=1.5", "RibStrengthenTopDialog=Ok",
+                "Select=RIB", "RibStrengthenTopDialog.enum0=Circular", "RibStrengthenTopDialog.baL=6", "RibStrengthenTopDialog=Ok");
+
+            var ribs = NewBodies(run);
+            Assert.Equal(2, ribs.Count);
+            // Proposed 30 long, 4 + 4 wide across the thin side; 5 high, raised 1 above the top (35).
+            AssertBox(ribs[0], "40,26,36", "70,34,41");
+            Assert.Contains(run.Saved.Of("feature.edit"), f => PartFile.Get(f, "p.type") == "BLEND" && PartFile.Get(f, "p.radius") == "1.5");
+            // Circular: diameter 6 (baL), the proposed height 2.
+            AssertBox(ribs[1], "52,27,35", "58,33,37");
+        }
+
+        [Fact]
+        public void SideRibTakesTheFaceSizeAndFifteenAcrossIt()
+        {
+            var run = Run("Rib.prt", "Mt_Rib_Strengthen_Side", "Select=RIBSIDE", "RibStrengthenSideDialog=Ok");
+
+            // The face spans 30 along X and 15 along Z at y = 32; the block starts at its centre point.
+            AssertBox(NewBodies(run).Single(), "55,32,27.5", "85,47,42.5");
+        }
+
+        [Fact]
+        public void ElectrodeBodyIsTheSelectionsBoxGrownByTheOffsetAndSideExtensions()
+        {
+            var run = Run("Rib.prt", "Mt_Create_Electrode_Body",
+                "CreateElectrodeBodyDialog.enumSelectFilters=Body", "CreateElectrodeBodyDialog.selection_Object=RIB",
+                "CreateElectrodeBodyDialog.doubleOffsetValue=1", "CreateElectrodeBodyDialog.dim_X1=2",
+                "CreateElectrodeBodyDialog.colorPicker=36", "CreateElectrodeBodyDialog.integerBodyTransparent=40", "CreateElectrodeBodyDialog=Ok");
+
+            var blank = NewBodies(run).Single();
+            AssertBox(blank, "39,27,19", "73,33,36");
+            Assert.Equal("36", PartFile.Get(blank, "color"));
+            Assert.Equal("40", PartFile.Get(blank, "translucency"));
+            Assert.Empty(run.Saved.Of("feature.block"));
+        }
+
+        [Fact]
+        public void DesignToolsLeaveOneTranslucentBlockAndNoPreviewLines()
+        {
+            var run = Run("Rib.prt", "Mt_Electrode_Design_Tools",
+                "ElectrodeDesignToolsDialog.selection_Object=RIB", "ElectrodeDesignToolsDialog.colorPicker=42",
+                "ElectrodeDesignToolsDialog.dim_Z1=3", "ElectrodeDesignToolsDialog=Ok");
+
+            // Offset 2 on every side, Z1 = 3 more below.
+            var block = NewBodies(run).Single();
+            AssertBox(block, "38,26,15", "72,34,37");
+            Assert.Equal("42", PartFile.Get(block, "color"));
+            Assert.Equal("50", PartFile.Get(block, "translucency"));
+            Assert.Empty(run.Saved.Of("line"));
+        }
+
+        [Fact]
+        public void CreateBoxPutsTheBoxCornerAtThePickedPoint()
+        {
+            var run = Run("Rib.prt", "Mt_Create_Box",
+                "CreateBoxDialog.pointDrop=10,20,30", "CreateBoxDialog.doubleLength=40", "CreateBoxDialog.doubleHeight=5", "CreateBoxDialog=Ok");
+
+            AssertBox(NewBodies(run).Single(), "10,20,30", "50,120,35");
+        }
+
+        [Fact]
+        public void ContactAnalysisColoursTheElectrodeFaceOnTheSteel()
+        {
+            var run = RunContact("Contact.prt");
+
+            Assert.True(run.Saved != null, run.Output);
+            string electrode = run.Saved.Of("body", "E1").Single()["id"];
+            var coloured = run.Saved.Of("face").Where(f => PartFile.Get(f, "body") == electrode && PartFile.Get(f, "color") == "186");
+            Assert.Equal("4", PartFile.Get(coloured.Single(), "index"));
+            Assert.Contains("快速分析", run.Output);
+        }
+
+        [Fact]
+        public void ContactAnalysisWithoutElectrodesSaysSo()
+        {
+            var run = RunContact("Rib.prt");
+
+            Assert.Contains("Please select electrodes", run.Output);
+            Assert.DoesNotContain("186", run.Saved.Text);
+        }
+    }
+}
