@@ -197,7 +197,7 @@ public static class PubTools
     {
         if (CheckWorkPrtExist())
         {
-            Process.Start(GetPartPath(), "/select");
+            Process.Start("explorer.exe", $"\"{GetPartPath()}\"");
         }
     }
 
@@ -275,9 +275,9 @@ public static class PubTools
     private static void Button_Click(object sender, EventArgs e)
     {
         var button1 = sender as Button;
-        // The button text is the path itself and is opened by the shell. The form stays open after
+        // The button text is the path itself and is opened in Explorer. The form stays open after
         // the click.
-        Process.Start(button1.Text);
+        Process.Start("explorer.exe", $"\"{button1.Text}\"");
     }
 
     public static string GetPartPath()
