@@ -1,10 +1,12 @@
 // Stand-in for the NX host program: the user in front of the plug-in's WinForms windows. A timer on
 // NxHost's thread looks at the top window while a form is shown, prints what it shows, applies the
-// answers given for it ("FormName.control=value", "FormName=Ok|Cancel|Close") one step a tick, and
-// closes it when they end. A window with no answers left is closed with Cancel; a message box is
-// answered with "MessageBox=Yes|No|Ok|Cancel", or its default button.
+// answers given for it ("FormName.control=value", "FormName=Ok|Cancel|Close"; a window or control
+// without a name is named by its text) one step a tick, and closes it when they end. A window with
+// no answers left is closed with Cancel; a message box is answered with
+// "MessageBox=Yes|No|Ok|Cancel", or its default button.
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -51,7 +53,8 @@ namespace NxHost
 
             if (!Steps.TryGetValue(form, out var steps))
             {
-                Steps[form] = steps = new Queue<KeyValuePair<string, string>>(Answers.TakeDialog(form.Name));
+                string name = form.Name.Length > 0 ? form.Name : form.Text;
+                Steps[form] = steps = new Queue<KeyValuePair<string, string>>(Answers.TakeDialog(name));
                 Console.WriteLine("Form " + form.Name + ": " + form.Text);
                 Print(form);
             }
@@ -109,10 +112,12 @@ namespace NxHost
             }
         }
 
-        /// <summary>Sets one control as a user would: a click, a text, a check, a choice by text or index.</summary>
+        /// <summary>Sets one control as a user would: a click, a text, a check, a choice by text or index,
+        /// a property grid's "Property=value".</summary>
         private static void Apply(Form form, string name, string value)
         {
-            var item = form.Controls.Find(name, true).FirstOrDefault();
+            var item = form.Controls.Find(name, true).FirstOrDefault()
+                ?? AllControls(form).FirstOrDefault(c => c.Name.Length == 0 && c.Text == name);
             if (item == null)
             {
                 var toolItem = AllToolItems(form).FirstOrDefault(t => t.Name == name);
@@ -157,12 +162,30 @@ namespace NxHost
                     int index = items.Cast<object>().Select(o => choice.GetItemText(o)).ToList().IndexOf(value);
                     choice.SelectedIndex = index >= 0 ? index : int.Parse(value);
                     break;
+                case PropertyGrid grid:
+                    int eq = value.IndexOf('=');
+                    var property = TypeDescriptor.GetProperties(grid.SelectedObject)[value.Substring(0, eq)];
+                    property.SetValue(grid.SelectedObject, property.Converter.ConvertFromInvariantString(value.Substring(eq + 1)));
+                    grid.Refresh();
+                    break;
                 case NumericUpDown number:
                     number.Value = decimal.Parse(value, System.Globalization.CultureInfo.InvariantCulture);
                     break;
                 default:
                     item.Text = value;
                     break;
+            }
+        }
+
+        private static IEnumerable<Control> AllControls(Control root)
+        {
+            foreach (Control control in root.Controls)
+            {
+                yield return control;
+                foreach (var child in AllControls(control))
+                {
+                    yield return child;
+                }
             }
         }
 

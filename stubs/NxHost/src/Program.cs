@@ -11,13 +11,15 @@ namespace NxHost
 {
     public static class Program
     {
-        private const string Usage = "NxHost <part file> <menu action>[,<action>...] [--answers file] [--save file]\n"
-            + "  an action written @Context opens the right-click menu in that context and lists its buttons";
+        private const string Usage = "NxHost <part file> <menu action>[,<action>...] [--answers file] [--save file] [--list]\n"
+            + "  an action written @Context opens the right-click menu in that context and lists its buttons;\n"
+            + "  --list prints the menu actions and context-menu callbacks that Startup registered";
 
         [STAThread]
         public static int Main(string[] args)
         {
             string partFile = null, actions = null, answers = null, save = null;
+            bool list = false;
             for (int i = 0; i < args.Length; i++)
             {
                 if (args[i] == "--answers" && i + 1 < args.Length)
@@ -27,6 +29,10 @@ namespace NxHost
                 else if (args[i] == "--save" && i + 1 < args.Length)
                 {
                     save = args[++i];
+                }
+                else if (args[i] == "--list")
+                {
+                    list = true;
                 }
                 else if (partFile == null)
                 {
@@ -56,13 +62,21 @@ namespace NxHost
                     Answers.Load(answers);
                 }
 
+                // The stand-ins of the system's own programs that the plug-in starts (explorer.exe) are
+                // found beside NxHost, as Windows finds its own.
+                Environment.SetEnvironmentVariable("PATH", AppDomain.CurrentDomain.BaseDirectory + Path.PathSeparator + Environment.GetEnvironmentVariable("PATH"));
                 FormDriver.Start();
                 var plugin = Assembly.LoadFrom(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "FenroRia.dll"));
                 var startup = plugin.GetType("FenroRia.MainClass", true).GetMethod("Startup", BindingFlags.Public | BindingFlags.Static);
                 Console.WriteLine("Startup: " + startup.Invoke(null, null));
+                var menus = UI.GetUI().MenuBarManager;
+                if (list)
+                {
+                    Console.WriteLine($"Actions ({menus.StandInActionNames.Count}): " + string.Join(", ", menus.StandInActionNames));
+                    Console.WriteLine("Context-menu callbacks: " + menus.StandInContextMenuCallbacks);
+                }
 
                 var part = Session.GetSession().Parts.OpenDisplay(partFile, out _);
-                var menus = UI.GetUI().MenuBarManager;
                 foreach (var action in actions.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
                 {
                     if (action.StartsWith("@", StringComparison.Ordinal))

@@ -23,12 +23,13 @@ namespace MtEntity.Config
             }
             using (var form = new Form())
             {
+                form.Name = "ConfigMain";
                 form.Text = "系统参数设置";
                 form.ClientSize = new Size(640, 720);
                 form.StartPosition = FormStartPosition.CenterScreen;
-                var grid = new PropertyGrid { Dock = DockStyle.Fill, SelectedObject = ConfigData.Config };
-                var save = new Button { Text = "保存", DialogResult = DialogResult.OK, Dock = DockStyle.Right };
-                var cancel = new Button { Text = "取消", DialogResult = DialogResult.Cancel, Dock = DockStyle.Right };
+                var grid = new PropertyGrid { Name = "grid", Dock = DockStyle.Fill, SelectedObject = ConfigData.Config };
+                var save = new Button { Name = "save", Text = "保存", DialogResult = DialogResult.OK, Dock = DockStyle.Right };
+                var cancel = new Button { Name = "cancel", Text = "取消", DialogResult = DialogResult.Cancel, Dock = DockStyle.Right };
                 var buttons = new Panel { Dock = DockStyle.Bottom, Height = 32 };
                 buttons.Controls.Add(save);
                 buttons.Controls.Add(cancel);
