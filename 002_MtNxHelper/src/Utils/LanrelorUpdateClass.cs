@@ -125,7 +125,8 @@ namespace MtNxHelper.Utils
 
         /// <summary>
         /// Asks whether to update; on Yes copies every file of the update folder, subfolders kept,
-        /// over the plug-in's startup files. The new version runs from the next start of NX.
+        /// over the plug-in's startup files. A file there is first moved aside (to *.old), since the
+        /// running plug-in's own files are in use. The new version runs from the next start of NX.
         /// </summary>
         private void AskAndUpdate()
         {
@@ -141,7 +142,12 @@ namespace MtNxHelper.Utils
             {
                 string destination = Path.Combine(target, file.Substring(source.Length).TrimStart(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar));
                 Directory.CreateDirectory(Path.GetDirectoryName(destination));
-                File.Copy(file, destination, true);
+                if (File.Exists(destination))
+                {
+                    File.Delete(destination + ".old");
+                    File.Move(destination, destination + ".old");
+                }
+                File.Copy(file, destination);
             }
             UI.GetUI().NXMessageBox.Show(ToolsRes.Prompt, NXMessageBox.DialogType.Information, ToolsRes.Completed);
         }
