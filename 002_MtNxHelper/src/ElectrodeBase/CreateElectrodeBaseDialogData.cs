@@ -266,30 +266,6 @@ namespace MtNxHelper.ElectrodeBase
 
         #region 参数化命令加载获得的参数
         /// <summary>
-        /// 电极座XC
-        /// </summary>
-        public double XC { get; set; }
-        /// <summary>
-        /// 电极座YC
-        /// </summary>
-        public double YC { get; set; }
-        /// <summary>
-        /// 电极座ZC
-        /// </summary>
-        public double ZC { get; set; }
-        /// <summary>
-        /// 电极座长度
-        /// </summary>
-        public double BaseLength { get; set; }
-        /// <summary>
-        /// 电极座宽度
-        /// </summary>
-        public double BaseWidth { get; set; }
-        /// <summary>
-        /// 电极座高度
-        /// </summary>
-        public double BaseHeight { get; set; }
-        /// <summary>
         /// 电极座Z偏置
         /// </summary>
         public double BaseStretchZ { get; set; }

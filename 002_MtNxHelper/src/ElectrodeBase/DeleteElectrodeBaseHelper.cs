@@ -51,8 +51,8 @@ namespace MtNxHelper.ElectrodeBase
                 FaceData faceData2 = null;
                 foreach (Face face in faces)
                 {
-                    // Only cylindrical faces are checked here for the datum-plane attributes.
-                    if (face.SolidFaceType == Face.FaceType.Cylindrical)
+                    // Only planar faces are checked here for the datum-plane attributes.
+                    if (face.SolidFaceType == Face.FaceType.Planar)
                     {
                         if (PropertyTool.CheckPropertyExist(face, DatumFaceEnum.Plane_2Dcoordinate.ToString()))
                             faceData1 = new FaceData(face.Tag);

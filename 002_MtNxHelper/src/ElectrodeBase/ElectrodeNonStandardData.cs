@@ -123,6 +123,7 @@ namespace MtNxHelper.ElectrodeBase
             Face[] faces = tbody.GetFaces();
             switch (OtherAttributeTypeToLanrelor)
             {
+                case OtherAttributeTypeToLanrelorEnum.QuickCam:
                 case OtherAttributeTypeToLanrelorEnum.QuickToAngle:
                     foreach (var face in faces)
                     {
@@ -557,7 +558,7 @@ namespace MtNxHelper.ElectrodeBase
                     EleData.ErrorInformation = ToolsRes.Please_select_datum_plane_and_side_face;
                     return false;
                 }
-                if (DatumFaces.Count < 3)
+                if (DatumFaces.Count == 2)
                 {
                     FaceData df = new FaceData(DatumPlans[0]);
                     FaceData dfo = new FaceData(DatumFaces[0]);

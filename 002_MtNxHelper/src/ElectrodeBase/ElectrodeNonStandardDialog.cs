@@ -11,6 +11,7 @@ using NXOpen.Utilities;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Group = NXOpen.BlockStyler.Group;
 
 namespace MtNxHelper.ElectrodeBase
 {

@@ -144,7 +144,7 @@ namespace MtNxHelper.ElectrodeBase
                 {
                     case OtherAttributeTypeToLanrelorEnum.None:
                         return false;
-                    case OtherAttributeTypeToLanrelorEnum.DatasheetJiguang:
+                    case OtherAttributeTypeToLanrelorEnum.QuickCam:
                         string elePropertyName = (string)body.GetAttribute("ATTR_NAME_MARK");
                         if (elePropertyName != "ELECTRODE")
                         {

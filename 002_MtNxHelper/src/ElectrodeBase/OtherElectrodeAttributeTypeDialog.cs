@@ -23,9 +23,8 @@ namespace MtNxHelper.ElectrodeBase
         #region UI events
         public override int apply_cb()
         {
-            // The list omits None, so the index maps to the enum value only if None is the first
-            // member with the value 0 and the rest follow in order.
-            OtherAttributeTypeToLanrelor = (OtherAttributeTypeToLanrelorEnum)enumEleProperty.GetProperties().GetEnum("Value");
+            // The list omits None, the first member (0), so the enum value is the index plus one.
+            OtherAttributeTypeToLanrelor = (OtherAttributeTypeToLanrelorEnum)(enumEleProperty.GetProperties().GetEnum("Value") + 1);
             return 0;
         }
         public override void dialogShown_cb()
