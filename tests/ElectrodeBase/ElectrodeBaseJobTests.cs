@@ -1,0 +1,138 @@
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using MtImsLibrary;
+using Tests.Support;
+using Xunit;
+
+namespace Tests.ElectrodeBase
+{
+    /// <summary>
+    /// The electrode base jobs run through NxHost with electrodes kept on layers of the work part.
+    /// M002-P05 holds the bodies to make electrodes of; M002-P06 is what create base (SHAPE) and
+    /// non-standard (NS, as M002-P05-E02 on layer 102) made of it.
+    /// </summary>
+    public class ElectrodeBaseJobTests
+    {
+        private const string Shapes = "ElectrodeBase/M002-P05.prt";
+        private const string Electrodes = "ElectrodeBase/M002-P06.prt";
+
+        [Fact]
+        public void CreateBase_RefusesAnEmptyNumber_ThenPutsTheNamedElectrodeOnItsLayer()
+        {
+            var run = Run(Shapes, "Mt_Electrode_Create_Base", @"Select=SHAPE
+CreateElectrodeBaseDialog.stringEleID=
+CreateElectrodeBaseDialog=Ok
+CreateElectrodeBaseDialog.stringEleID=M002-P05-E07
+CreateElectrodeBaseDialog.buttonSelectNc=click
+ElectrodeRemarkDialog.lbxRemark=Keep datum
+ElectrodeRemarkDialog=Ok
+CreateElectrodeBaseDialog=Ok");
+
+            Assert.Contains("The number cannot be empty", run.Output);
+            var body = run.Saved.Of("body", "M002-P05-E07").Single();
+            Assert.Equal("101", body["layer"]);
+            Assert.Equal("M002-P05-E07", PartFile.Get(body, "Electorde_ID"));
+            Assert.Equal("Keep datum", PartFile.Get(body, "Processing_Remarks"));
+            // The type the electrode jobs look for (PropertyTool.IsElectrode).
+            Assert.Equal(ObjectTypeEnum.EDM_ELECTRODE.ToString(), PartFile.Get(body, "Object_Type"));
+            Assert.True(double.Parse(body["max"].Split(',')[2]) > 55, "the base stands on the shape");
+            Assert.Contains(run.Saved.Of("face"), f => f["body"] == body["id"] && PartFile.Get(f, "DatumFace") == "1");
+        }
+
+        [Fact]
+        public void NonStandard_AsksForTheDatumFaces_ThenTakesOneSideFace()
+        {
+            var run = Run(Shapes, "Mt_Electrode_Non_Standard", @"Select=NS
+ElectrodeNonStandardDialog=Ok
+ElectrodeNonStandardDialog.faceDatumPlane=NS_TOP
+ElectrodeNonStandardDialog.faceDatumFace=NS_SIDE
+ElectrodeNonStandardDialog=Ok");
+
+            Assert.Contains("Please select datum plane and side face", run.Output);
+            var body = run.Saved.Of("body", "M002-P05-E01").Single();
+            Assert.Equal("101", body["layer"]);
+            Assert.Equal("1", PartFile.Get(run.Saved.Of("face", "NS_TOP").Single(), "Plane_2Dcoordinate"));
+            Assert.Equal("1", PartFile.Get(run.Saved.Of("face", "NS_SIDE").Single(), "Plane_1Coordinate"));
+        }
+
+        [Fact]
+        public void EditNonStandard_WritesTheChangedAttributesBackToTheElectrode()
+        {
+            var run = Run(Electrodes, "Mt_Edit_Electrode_Non_Standard", @"Select=M002-P05-E02
+ElectrodeNonStandardDialog.faceDatumPlane=NS_TOP
+ElectrodeNonStandardDialog.faceDatumFace=NS_SIDE
+ElectrodeNonStandardDialog.stringEDMRemark=EDITED
+ElectrodeNonStandardDialog=Ok");
+
+            var body = run.Saved.Of("body", "M002-P05-E02").Single();
+            Assert.Equal("102", body["layer"]);
+            Assert.Equal("EDITED", PartFile.Get(body, "EDM_Remarks"));
+        }
+
+        [Fact]
+        public void FromOther_ConvertsAQuickCamElectrode_AndRefusesANumberWithASpace()
+        {
+            var run = Run(Shapes, "Mt_From_Other", @"OtherElectrodeAttributeTypeDialog.enumEleProperty=QuickCam
+Select=Q-E01,Q E02
+OtherElectrodeAttributeToLanrelorDialog=Ok");
+
+            Assert.Contains("Numbers are not allowed to contain the character", run.Output);
+            var body = run.Saved.Of("body", "Q-E01").Single();
+            Assert.Equal("Q-E01", PartFile.Get(body, "Electorde_ID"));
+            Assert.Equal("2", PartFile.Get(body, "Fine_Count"));
+            Assert.Contains(run.Saved.Of("face"), f => f["body"] == body["id"] && PartFile.Get(f, "Plane_2Dcoordinate") == "1");
+            Assert.Null(PartFile.Get(run.Saved.Of("body", "Q E02").Single(), "Electorde_ID"));
+        }
+
+        [Fact]
+        public void EditEDMDirection_WritesTheRetreatAttributes()
+        {
+            var run = Run(Electrodes, "Mt_Edit_Electrode_EDM_Direction", @"Select=M002-P05-E01
+EditElectrodeEDMDirectionDialog.enumSideDirectionEDM=+X
+EditElectrodeEDMDirectionDialog.doubleSideDistance=12.5
+EditElectrodeEDMDirectionDialog=Ok");
+
+            var body = run.Saved.Of("body", "M002-P05-E01").Single();
+            Assert.Equal(EDMSideDirectionEnum.PlusX.ToString(), PartFile.Get(body, "Processing_Side_Direction"));
+            Assert.Equal("12.5", PartFile.Get(body, "Processing_Retreat_Distance"));
+            Assert.Contains("+X", PartFile.Get(body, "EDM_Retreat_DistanceRemark"));
+        }
+
+        [Fact]
+        public void DeleteBase_ClearsTheElectrodes_AndFindsTheNonStandardDatumPlane()
+        {
+            var run = Run(Electrodes, "Mt_Delete_Electrode_Base", "Select=M002-P05-E01,M002-P05-E02");
+
+            Assert.Empty(run.Saved.Of("body").Where(b => b.ContainsKey("name") && b["name"].StartsWith("M002-P05-E")));
+            Assert.DoesNotContain(run.Saved.Objects, o => PartFile.Get(o, "Electorde_ID") != null);
+            Assert.All(run.Saved.Of("layer-category"), c => Assert.Equal(string.Empty, c["layers"]));
+            // The standard electrode has no datum-plane attribute: the code says so. The
+            // non-standard one has: its datum face gets back the scribe colour before the trim.
+            Assert.Contains("M002-P05-E01The electrode properties have been deleted. The electrode datum plane was not found", run.Output);
+            Assert.DoesNotContain("M002-P05-E02The electrode properties", run.Output);
+            Assert.Contains(run.Saved.Of("face"), f => f.ContainsKey("color") && f["color"] == "106");
+        }
+
+        [Fact]
+        public void DeleteProperty_RemovesTheTypeAndTheDatumFaceAttributes()
+        {
+            var run = Run(Electrodes, "Mt_Delete_Electrode_Property", "Select=M002-P05-E01");
+
+            var body = run.Saved.Of("body", "M002-P05-E01").Single();
+            Assert.Null(PartFile.Get(body, "Object_Type"));
+            Assert.Equal("M002-P05-E01", PartFile.Get(body, "Electorde_ID"));
+            Assert.DoesNotContain(run.Saved.Of("face"), f => f["body"] == body["id"] && PartFile.Get(f, "DatumFace") != null);
+        }
+
+        /// <summary>Runs the job with the settings' electrode management set to layers.</summary>
+        private static NxHostRun Run(string part, string action, string answers)
+        {
+            return NxHostRun.Start(part, action, answers, folder =>
+            {
+                string config = Path.Combine(folder, "application", "SystemConfig.xml");
+                File.WriteAllText(config, Regex.Replace(File.ReadAllText(config), "<ElectrodeManagementType>\\w+<", "<ElectrodeManagementType>Layer<"));
+            });
+        }
+    }
+}
