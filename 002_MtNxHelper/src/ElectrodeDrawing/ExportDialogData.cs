@@ -94,7 +94,7 @@ namespace MtNxHelper.ElectrodeDrawing
                             }
                             else
                             {
-                                PubTools.ShowListingWindow(item.Attribute.Electorde_ID + ".JT " + tt.Messages);
+                                PubTools.ShowListingWindow(item.Attribute.Electorde_ID + ".pdf " + tt.Messages);
                             }
                         }
                         item.ElectrodeCoordinate.ModifyAt = DateTime.Now;
@@ -122,16 +122,16 @@ namespace MtNxHelper.ElectrodeDrawing
                     // Coordinates are computed before ExportPart, which uses
                     // item.Graphic.Coordinates for the origin and orientation of the new part.
                     item.Graphic.CalcCoordinate();
+                    if (item.ElectrodeGraphic == null)
+                    {
+                        item.ElectrodeGraphic = new ElectrodeGraphicFiles();
+                        item.ElectrodeGraphic.Electorde_ID = item.ElectrodeId;
+                    }
                     var exportPartResut = ExportPart(item, OverwriteOldFile);
                     AddLog(item.Attribute.Electorde_ID + " Part", exportPartResut);
                     if (exportPartResut.Success)
                     {
                         ExportSuccessList.Add(item);
-                        if (item.ElectrodeGraphic == null)
-                        {
-                            item.ElectrodeGraphic = new ElectrodeGraphicFiles();
-                            item.ElectrodeGraphic.Electorde_ID = item.ElectrodeId;
-                        }
 
                         if (MtEntity.Config.ConfigData.Config.DefaultElectrodeBaseConfig.OutPropertyToJmml)
                         {
