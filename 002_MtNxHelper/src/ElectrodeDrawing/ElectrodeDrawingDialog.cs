@@ -300,8 +300,8 @@ namespace MtNxHelper.ElectrodeDrawing
             Data.UploadElectrodeData = toggleUploadElectrodeData.GetProperties().GetLogical("Value");
             ContactSurfaceData.ContactFaceType = (ContactFaceTypeEnum)(enumAnalysisType.GetProperties().GetEnum("Value"));
             ContactSurfaceData.IsPartFaceSetColor = togglePartSetColor.GetProperties().GetLogical("Value");
-            colorPickerPart.GetProperties().SetIntegerVector("Value", new int[] { ContactSurfaceData.PartFaceColorID });
-            colorPickerElectrode.GetProperties().SetIntegerVector("Value", new int[] { ContactSurfaceData.ElectrodeFaceColorID });
+            ContactSurfaceData.PartFaceColorID = colorPickerPart.GetProperties().GetIntegerVector("Value")[0];
+            ContactSurfaceData.ElectrodeFaceColorID = colorPickerElectrode.GetProperties().GetIntegerVector("Value")[0];
 
             int viewAccuracy = enumViewAccuracy.GetProperties().GetEnum("Value");
             if (viewAccuracy == 0)
@@ -409,7 +409,7 @@ namespace MtNxHelper.ElectrodeDrawing
                 }
                 else if (block == buttonSelectExistCsys)
                 {
-                    var coorditanteName = keyValues.Keys.FirstOrDefault().GetColumnDisplayText(1);
+                    var coorditanteName = CurParentNode.GetColumnDisplayText(1);
                     var cart = CoordinateManagement.GetCurCoordinate(coorditanteName);
                     if (cart != null)
                     {
@@ -550,11 +550,11 @@ namespace MtNxHelper.ElectrodeDrawing
                 }
                 else if (block == colorPickerElectrode)
                 {
-                    colorPickerElectrode.GetProperties().SetIntegerVector("Value", new int[] { ContactSurfaceData.ElectrodeFaceColorID });
+                    ContactSurfaceData.ElectrodeFaceColorID = colorPickerElectrode.GetProperties().GetIntegerVector("Value")[0];
                 }
                 else if (block == colorPickerPart)
                 {
-                    colorPickerPart.GetProperties().SetIntegerVector("Value", new int[] { ContactSurfaceData.PartFaceColorID });
+                    ContactSurfaceData.PartFaceColorID = colorPickerPart.GetProperties().GetIntegerVector("Value")[0];
                 }
                 else if (block == togglePartSetColor)
                 {
