@@ -78,6 +78,7 @@ namespace MtNxHelper.ElectrodeDrawing
                 // Each Z label carries a "=0.00" suffix, for example "name=0.00".
                 enumString.Add($"{name}=0.00");
             }
+            enumRemarkZ.GetProperties().SetEnumMembers("Value", enumString.ToArray());
         }
 
         public override int apply_cb()
