@@ -689,14 +689,12 @@ namespace MtNxHelper.ElectrodeDrawing
                     break;
                 case EDMSideDirectionEnum.Offset:
                     co.EDMDirection = "XYZ";
+                    co.EDMRetractDistance = retreatDistance;
                     ed3 = CalcTools.AbsDirToWcsDir(new double[] { sheet.Attribute.Retreat_Vector_X, sheet.Attribute.Retreat_Vector_Y, sheet.Attribute.Retreat_Vector_Z }, co.BackMatrix);
                     break;
                 default:
                     return;
             }
-            // This overwrites the signed retract set in the switch above. The retract distance
-            // always ends up positive here.
-            co.EDMRetractDistance = retreatDistance;
             var endCenterPointList = co.EndCenter.WcsPoint;
             var temp2 = new double[] { endCenterPointList[0] + ed3[0] * retreatDistance, endCenterPointList[1] + ed3[1] * retreatDistance, endCenterPointList[2] + ed3[2] * retreatDistance };
             co.StartCenter = new DimensionPoint(temp2);
