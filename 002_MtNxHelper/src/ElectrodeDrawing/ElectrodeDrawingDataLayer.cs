@@ -281,10 +281,9 @@ namespace MtNxHelper.ElectrodeDrawing
             }
 
             /*  同一图层上的非本图纸电极实体全部要隐藏，保证在后续的布局步骤中为隐藏状态 */
+            sheet.MainElectrodeLayer = fixturesPoint[0].Layer;
             foreach (Body body in DisplayPart.Bodies.ToArray())
             {
-                // This uses the layer value from before the sorted first body's layer is assigned
-                // further down.
                 if (body.Layer != sheet.MainElectrodeLayer)
                 {
                     continue;
@@ -299,7 +298,6 @@ namespace MtNxHelper.ElectrodeDrawing
             dataItem = fixturesPoint[0];
             sheet.SheetCoordinates.ElectrodeM3x3 = dataItem.TopM3x3;
             sheet.SheetCoordinates.InitViewMatrix();
-            sheet.MainElectrodeLayer = dataItem.Layer;
             sheet.ElectrodeCNCPoint = dataItem.Pt3;
         }
         /// <summary>
