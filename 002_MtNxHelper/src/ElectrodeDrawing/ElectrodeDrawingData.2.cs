@@ -489,15 +489,11 @@ namespace MtNxHelper.ElectrodeDrawing
         /// <summary>
         /// Collects planar faces that carry a property named after curFaceType. It returns false
         /// when faces were already collected, because the list is never cleared. It also returns
-        /// false unless curFaceType contains both the Side and the Symmetry flags.
+        /// false unless curFaceType contains the Side or the Symmetry flag.
         /// </summary>
         public bool GetSymmetyFaces(SelectFaceTypeEnum curFaceType)
         {
-            if (SymmetryFaces.Count > 0 || (curFaceType & SelectFaceTypeEnum.Side) == 0 ) 
-            {
-                return false;
-            }
-            if ((curFaceType & SelectFaceTypeEnum.Symmetry) == 0)
+            if (SymmetryFaces.Count > 0 || (curFaceType & (SelectFaceTypeEnum.Side | SelectFaceTypeEnum.Symmetry)) == 0) 
             {
                 return false;
             }
