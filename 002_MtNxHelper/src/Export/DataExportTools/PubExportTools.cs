@@ -177,9 +177,7 @@ namespace MtNxHelper.Export.DataExportTools
             ideDrawingPlotter.Copies = 1;
             ideDrawingPlotter.ThinWidth = 1.0;
             ideDrawingPlotter.NormalWidth = 1.0;
-            // ThinWidth is assigned twice and ThickWidth is never set, so it keeps the builder's
-            // value.
-            ideDrawingPlotter.ThinWidth = 1.0;
+            ideDrawingPlotter.ThickWidth = 1.0;
             ideDrawingPlotter.RasterImages = true;
 
             ideDrawingPlotter.SourceBuilder.SetSheets(new NXObject[] { item });
