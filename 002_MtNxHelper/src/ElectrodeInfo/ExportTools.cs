@@ -138,8 +138,9 @@ namespace MtNxHelper.ElectrodeInfo
                 var watcher = new FileSystemWatcher(fi.DirectoryName);
                 watcher.Filter = fi.Name;
                 // STEP output is signalled by a rename rather than a create, so this watcher
-                // listens to Renamed.
+                // listens to Renamed, and to Created, which is how Mono reports that rename.
                 watcher.Renamed += FileSystemWatcher_Renamed;
+                watcher.Created += FileSystemWatcher_Created;
                 watcher.EnableRaisingEvents = true;
                 stepCreator1 = Session.GetSession().DexManager.CreateStepCreator();
                 stepCreator1.InputFile = InputFile;
