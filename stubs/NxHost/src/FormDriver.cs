@@ -17,6 +17,7 @@ namespace NxHost
     internal static class FormDriver
     {
         private static readonly Dictionary<Form, Queue<KeyValuePair<string, string>>> Steps = new Dictionary<Form, Queue<KeyValuePair<string, string>>>();
+        private static readonly Dictionary<Form, DateTime> Seen = new Dictionary<Form, DateTime>();
         private static Timer timer;
 
         public static void Start()
@@ -55,13 +56,20 @@ namespace NxHost
             {
                 string name = form.Name.Length > 0 ? form.Name : form.Text;
                 Steps[form] = steps = new Queue<KeyValuePair<string, string>>(Answers.TakeDialog(name));
+                Seen[form] = DateTime.Now;
                 Console.WriteLine("Form " + form.Name + ": " + form.Text);
                 Print(form);
             }
 
+            // A window the answers leave alone may close itself (a progress window): it gets a few
+            // seconds before it is cancelled.
             if (steps.Count == 0)
             {
-                Close(form, DialogResult.Cancel);
+                if (DateTime.Now - Seen[form] > TimeSpan.FromSeconds(3))
+                {
+                    Close(form, DialogResult.Cancel);
+                }
+
                 return;
             }
 
@@ -86,6 +94,7 @@ namespace NxHost
         private static void Close(Form form, DialogResult result)
         {
             Steps.Remove(form);
+            Seen.Remove(form);
             form.DialogResult = result;
             if (!form.Modal)
             {
