@@ -2,7 +2,7 @@
 // NxHost's thread looks at the top window while a form is shown, prints what it shows, applies the
 // answers given for it ("FormName.control=value", "FormName=Ok|Cancel|Close"; a window or control
 // without a name is named by its text) one step a tick, and closes it when they end. A window with
-// no answers left is closed with Cancel; a message box is answered with
+// no answers left is closed with Cancel after a few seconds; a message box is answered with
 // "MessageBox=Yes|No|Ok|Cancel", or its default button.
 using System;
 using System.Collections.Generic;
