@@ -65,7 +65,7 @@ namespace MtNxHelper.ElectrodeInitialize
                 Part part1 = (Part)NXObjectManager.Get(tag);
                 // Count 1, reference set "None", and an empty layer argument.
                 Component component = part1.ComponentAssembly.AddMasterPartComponent(workPart, "None", string.Empty, point3D, matrix, c, out var _);
-                PropertyTool.SetProperty(data, part1);
+                PropertyTool.SetProperty(data.ProjectInformaion, part1);
 
                 // Save as
                 FileInfo fileInfo = new FileInfo(workPart.FullPath);
