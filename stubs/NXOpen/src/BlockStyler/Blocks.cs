@@ -267,7 +267,8 @@ namespace NXOpen.BlockStyler
         }
     }
 
-    /// <summary>A plane picked by name (SelectedObjects).</summary>
+    /// <summary>A plane (SelectedObjects): as in NX, the block hands on a Plane, made from the answer
+    /// "x,y,z,i,j,k" (origin and normal) or from the plane, datum plane or face it names.</summary>
     public partial class SpecifyPlane : UIBlock
     {
         public TaggedObject[] GetSelectedObjects()
@@ -277,7 +278,21 @@ namespace NXOpen.BlockStyler
 
         public override void StandInSetDefault(string text)
         {
-            GetProperties().SetTaggedObjectVector("SelectedObjects", StandInDialog.StandInFilter(this, Answers.Objects(text)));
+            var objects = text.Split(',').Length == 6 ? new TaggedObject[0] : Answers.Objects(text);
+            var plane = objects.FirstOrDefault() as Plane ?? new Plane();
+            if (objects.Length == 0)
+            {
+                var d = Answers.Numbers(text, 6);
+                plane = new Plane(new Point3d(d[0], d[1], d[2]), new Vector3d(d[3], d[4], d[5]));
+            }
+            else if (!(objects[0] is Plane))
+            {
+                plane.SetGeometry(new[] { (NXObject)objects[0] });
+                plane.Evaluate();
+            }
+
+            plane.StandInOwner = Session.GetSession().Parts.Work;
+            GetProperties().SetTaggedObjectVector("SelectedObjects", StandInDialog.StandInFilter(this, new TaggedObject[] { plane }));
         }
     }
 
