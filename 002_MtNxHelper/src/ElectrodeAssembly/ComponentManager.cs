@@ -254,7 +254,7 @@ namespace MtNxHelper.ElectrodeAssembly
                         MtComponent component = new MtComponent()
                         {
                             ComponentName = ccc.DisplayName,
-                            NxComponent = ccc,
+                            NxComponent = (NXOpen.Assemblies.Component)NXObjectManager.Get(partTag),
                             Parent = mtComponent,
                             ComponentType = MtComponentTypeEnum.PartComponent,
                             ObjectProerty = new PartAssemblyComponents()
