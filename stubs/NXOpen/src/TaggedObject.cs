@@ -128,7 +128,15 @@ namespace NXOpen
 
         public bool HasUserAttribute(string title, AttributeType type, int index)
         {
-            return FindAttribute(title, type) != null;
+            return ReadAttribute(title, type) != null;
+        }
+
+        /// <summary>Where an object reads the attributes it has not set itself (a component: its part's).</summary>
+        protected virtual NXObject StandInAttributeParent => null;
+
+        private StandInAttribute ReadAttribute(string title, AttributeType type)
+        {
+            return FindAttribute(title, type) ?? StandInAttributeParent?.ReadAttribute(title, type);
         }
 
         public string GetStringUserAttribute(string title, int index)
@@ -197,7 +205,7 @@ namespace NXOpen
 
         private StandInAttribute GetAttributeOrThrow(string title)
         {
-            return FindAttribute(title, AttributeType.Any) ?? throw new NXException("Attribute not found: " + title);
+            return ReadAttribute(title, AttributeType.Any) ?? throw new NXException("Attribute not found: " + title);
         }
     }
 

@@ -52,6 +52,9 @@ namespace NXOpen.Assemblies
 
         public override NXObject Prototype => StandInPart;
 
+        /// <summary>A component shows its part's attributes (and, one level down, its prototype component's).</summary>
+        protected override NXObject StandInAttributeParent => (NXObject)StandInProtoComponent ?? StandInPart;
+
         public override bool IsOccurrence => !StandInIsRoot;
 
         public override Component OwningComponent => StandInParentComponent;
