@@ -3,6 +3,7 @@
 // presses the named menu actions, saves the part if asked, and exits (non-zero on an error).
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using NXOpen;
 using NXOpen.StandIn;
@@ -95,6 +96,7 @@ namespace NxHost
                     var saved = Session.GetSession().Parts.Display ?? part;
                     saved.SaveAs(save);
                     Console.WriteLine("Saved: " + saved.FullPath);
+                    SaveComponentParts(saved);
                 }
 
                 return 0;
@@ -108,6 +110,17 @@ namespace NxHost
 
                 Console.Error.WriteLine("NxHost: " + ex);
                 return 1;
+            }
+        }
+
+        /// <summary>As NX's Save does, the loaded parts of the assembly's components are saved too, each to its own file.</summary>
+        private static void SaveComponentParts(BasePart assembly)
+        {
+            var loaded = Session.GetSession().Parts.Cast<BasePart>().ToList();
+            foreach (var part in Model.ObjectsOf<NXOpen.Assemblies.Component>(assembly).Select(c => c.StandInPart).Where(p => p != assembly && loaded.Contains(p)).Distinct())
+            {
+                part.Save(BasePart.SaveComponents.True, BasePart.CloseAfterSave.False);
+                SaveComponentParts(part);
             }
         }
     }
