@@ -458,11 +458,9 @@ namespace MtNxHelper.ElectrodeCheckPoint
         /// <param name="PointType"></param>
         private void SetSelRoundFinePoint(string PointType)
         {
-            // The title and message are passed in the opposite order from the parameter names of
-            // GetSelectPoints. They are passed on to SelectNxObjects in this same order.
             string title = "选择的点设置为:" + PointType;
             string message = "请选择点";
-            Tag[] tags = GetSelectPoints(title, message);
+            Tag[] tags = GetSelectPoints(message, title);
             if (tags == null || tags.Length < 1) return;
             foreach (Tag selPointTag in tags)
             {
