@@ -3,7 +3,7 @@
 // answers given for it ("FormName.control=value", "FormName=Ok|Cancel|Close"; a window or control
 // without a name is named by its text) one step a tick, and closes it when they end. A window with
 // no answers left is closed with Cancel after a few seconds; a message box is answered with
-// "MessageBox=Yes|No|Ok|Cancel", or its default button.
+// "MessageBox=Yes|No|Ok|Cancel", or its default button; a file window with "FileDialog=file;file".
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -49,6 +49,12 @@ namespace NxHost
             if (form.GetType().Name == "MessageBoxForm")
             {
                 AnswerMessageBox(form);
+                return;
+            }
+
+            if (form.GetType().GetField("owner", BindingFlags.Instance | BindingFlags.NonPublic)?.GetValue(form) is FileDialog fileDialog)
+            {
+                AnswerFileDialog(form, fileDialog);
                 return;
             }
 
@@ -119,6 +125,23 @@ namespace NxHost
             {
                 box.DialogResult = DialogResult.OK;
             }
+        }
+
+        /// <summary>An open or save file window: "FileDialog=file;file" (names in its folder, or paths) picks
+        /// the files as typed into its name box; with no answer it is cancelled.</summary>
+        private static void AnswerFileDialog(Form form, FileDialog dialog)
+        {
+            var answer = Answers.Take("FileDialog");
+            Console.WriteLine("FileDialog " + form.Text + ": " + answer);
+            if (answer == null)
+            {
+                form.DialogResult = DialogResult.Cancel;
+                return;
+            }
+
+            const BindingFlags Own = BindingFlags.Instance | BindingFlags.NonPublic;
+            ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", Own).GetValue(dialog)).Text = answer.Contains(";") ? string.Join(" ", answer.Split(';').Select(f => "\"" + f.Trim() + "\"")) : answer.Trim();
+            ((Button)typeof(FileDialog).GetField("openSaveButton", Own).GetValue(dialog)).PerformClick();
         }
 
         /// <summary>Sets one control as a user would: a click, a text, a check, a choice by text or index,
