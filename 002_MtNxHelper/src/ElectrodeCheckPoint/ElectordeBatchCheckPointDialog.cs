@@ -23,12 +23,21 @@ public class ElectordeBatchCheckPointDialog : DialogBase
 
     private Node CurNode;
 
+    /// <summary>The part each tree row shows.</summary>
+    private readonly System.Collections.Generic.Dictionary<Node, CheckPointViewPart> nodeParts = new System.Collections.Generic.Dictionary<Node, CheckPointViewPart>();
+
     #endregion
 
     #region 重写
 
+    /// <summary>
+    /// Makes and saves the check points of the listed parts (ElectordeBatchCheckPoint lists the
+    /// outcome after the dialog), then shows the rows' new state.
+    /// </summary>
     public override int apply_cb()
     {
+        ElectordeBatchCheckPoint.ToCheckPoint(Data);
+        LoadDataToListView();
         return 0;
     }
     public override void dialogShown_cb()
@@ -48,6 +57,13 @@ public class ElectordeBatchCheckPointDialog : DialogBase
     }
     private void LoadDataToListView()
     {
+        foreach (Node row in nodeParts.Keys)
+        {
+            this.tree_control0.DeleteNode(row);
+        }
+
+        nodeParts.Clear();
+        CurNode = null;
         foreach (var item in Data.ViewParts)
         {
             Node node = this.tree_control0.CreateNode(item.Part.Name);
@@ -62,6 +78,7 @@ public class ElectordeBatchCheckPointDialog : DialogBase
                 node.SelectedIcon = @"Mt_Electrode_Create_Base_a";
             }
             this.tree_control0.InsertNode(node, null, null, Tree.NodeInsertOption.AlwaysFirst);
+            nodeParts.Add(node, item);
         }
     }
 
@@ -143,12 +160,21 @@ public class ElectordeBatchCheckPointDialog : DialogBase
         fileDialog.InitialDirectory = fileInfo.DirectoryName;
         if (fileDialog.ShowDialog() == DialogResult.OK)
         {
+            foreach (string file in fileDialog.FileNames)
+            {
+                Data.AddPart(file);
+            }
 
+            LoadDataToListView();
         }
     }
     void RemovePart()
     {
-
+        if (CurNode != null && nodeParts.TryGetValue(CurNode, out CheckPointViewPart viewPart))
+        {
+            Data.ViewParts.Remove(viewPart);
+            LoadDataToListView();
+        }
     }
 
     #endregion

@@ -6,6 +6,7 @@ using NXOpen;
 using NXOpen.Assemblies;
 using NXOpen.UF;
 using NXOpen.Utilities;
+using System;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -36,6 +37,70 @@ namespace MtNxHelper.ElectrodeCheckPoint
             }
         }
 
+        /// <summary>
+        /// Makes the check points of each listed part (a part that has them already only with
+        /// RebuildAll) with the dialog's pin, tolerances and face settings, saves them beside the
+        /// part (uploaded with UploadData) and lists each part's outcome. Tolerances of 0 and 0
+        /// keep each electrode's own. The assembly is displayed again at the end.
+        /// </summary>
+        public static void ToCheckPoint(ElectordeBatchCheckPointData data)
+        {
+            data.CheckPointConfig.MaxNumberOfFacesForEntities = data.MaximumNumberOfCheckpoints;
+            data.CheckPointConfig.IsAllShapeFaces = data.AllFace;
+            data.CheckPointConfig.IsSimpleShapeFaces = data.SimpleAppearance;
+            data.CheckPointConfig.IsSpecifyFaceColor = data.SpecifyColor;
+            data.CheckPointConfig.ElectrodeShapeFitingFaceColor = data.ColorId;
+            foreach (CheckPointViewPart viewPart in data.ViewParts)
+            {
+                if (viewPart.DataExists && !data.RebuildAll)
+                {
+                    continue;
+                }
+
+                PubTools.SetDisPlay(viewPart.Part);
+                string name = viewPart.Part.JournalIdentifier;
+                var electordePart = new ElectordeCheckPointPart(viewPart.Part) { CheckPointConfig = data.CheckPointConfig, MainProbeStylus = data.CheckPinName };
+                if (data.UpperTolerance != 0 || data.LowerTolerance != 0)
+                {
+                    electordePart.UpperTolerance = data.UpperTolerance;
+                    electordePart.LowerTolerance = data.LowerTolerance;
+                }
+
+                try
+                {
+                    electordePart.Analyze();
+                    if (electordePart.IsLoadDataFinish)
+                    {
+                        electordePart.CreateCheckPointData();
+                    }
+
+                    if (!electordePart.IsLoadDataFinish || electordePart.ElectrodeShapePoints.Count == 0)
+                    {
+                        infos.Add(name + Environment.NewLine + string.Join(Environment.NewLine, electordePart.WarningInfos));
+                    }
+                    else if (!electordePart.CheckDataSort())
+                    {
+                        infos.Add(name + Environment.NewLine + electordePart.PromptInfoation);
+                    }
+                    else
+                    {
+                        electordePart.SaveCheckPointToFile(data.UploadData);
+                        viewPart.DataExists = true;
+                        infos.Add(name + ": " + ElectrodeCheckPointRes.Saved_points + " " + electordePart.AllCheckPoints.Count);
+                    }
+                }
+                catch (Exception ex)
+                {
+                    infos.Add(name + Environment.NewLine + ex.Message);
+                }
+                finally
+                {
+                    electordePart.Destroy();
+                }
+            }
+
+            data.ReturnAsm();
+        }
     }
 
     public class ElectordeBatchCheckPointData
@@ -74,6 +139,8 @@ namespace MtNxHelper.ElectrodeCheckPoint
             ElectrodeEnums.Add(ObjectTypeEnum.ElectrodeComponent);
             ElectrodeEnums.Add(ObjectTypeEnum.ElectrodeBasePart);
             ElectrodeEnums.Add(ObjectTypeEnum.ElectrodeShapePart);
+            ElectrodeEnums.Add(ObjectTypeEnum.Prisms);
+            ElectrodeEnums.Add(ObjectTypeEnum.MiddleSheet);
         }
         List<ObjectTypeEnum> ElectrodeEnums;
         /// <summary>
@@ -127,6 +194,24 @@ namespace MtNxHelper.ElectrodeCheckPoint
                 GetCheckPointData(part);
             }
 
+        }
+
+        /// <summary>
+        /// Adds a part file chosen by the user (opened when it is not loaded yet) to the list,
+        /// once; returns null when the part is listed already.
+        /// </summary>
+        public CheckPointViewPart AddPart(string file)
+        {
+            Part partItem = PubTools.GetPart(file) ?? Session.GetSession().Parts.Open(file, out PartLoadStatus _);
+            if (ViewParts.Any(v => v.Part == partItem))
+            {
+                return null;
+            }
+
+            CheckPointViewPart part = new CheckPointViewPart(partItem);
+            ViewParts.Add(part);
+            GetCheckPointData(part);
+            return part;
         }
 
         /// <summary>
