@@ -119,9 +119,10 @@ namespace MtNxHelper.ElectrodeBatch
         {
             foreach (var item in ParentkeyValuePairs)
             {
-                // A part whose name does not contain the find text gets an empty NewName, which
-                // marks it as not renamed. Replace changes every occurrence, not only the first.
-                if (item.Key.Part.Name.Contains(this.Data.Find))
+                // A part whose name does not contain the find text (or with no find text) gets an
+                // empty NewName, which marks it as not renamed. Replace changes every occurrence,
+                // not only the first.
+                if (!string.IsNullOrEmpty(this.Data.Find) && item.Key.Part.Name.Contains(this.Data.Find))
                 {
                     item.Key.NewName = item.Key.Part.Name.Replace(this.Data.Find, this.Data.Replace);
                 }
@@ -136,7 +137,7 @@ namespace MtNxHelper.ElectrodeBatch
             {
                 // Electrodes are matched on their electrode ID rather than on the node text, with
                 // the same every-occurrence rule as parts.
-                if (item.Key.Attribute.Electorde_ID.Contains(this.Data.Find))
+                if (!string.IsNullOrEmpty(this.Data.Find) && item.Key.Attribute.Electorde_ID.Contains(this.Data.Find))
                 {
                     item.Key.NewName = item.Key.Attribute.Electorde_ID.Replace(this.Data.Find, this.Data.Replace);
 
