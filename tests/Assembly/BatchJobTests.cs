@@ -1,0 +1,58 @@
+using System.IO;
+using System.Linq;
+using Tests.Support;
+using Xunit;
+using static Tests.Assembly.ProjectJobTests;
+
+namespace Tests.Assembly
+{
+    /// <summary>The batch jobs on electrodes as the base creation writes them (Object_Type GeneralElectrode, one
+    /// layer an electrode): rename, renumber, mirror.</summary>
+    public class BatchJobTests
+    {
+        [Fact]
+        public void RenameReplacesTheMouldNumberAndMovesThePartFile()
+        {
+            var run = Run("M001-P01.prt", "Mt_Electrode_Rename", "ElectrodeRenameDialog.stringFind=M001\nElectrodeRenameDialog.stringReplace=M002\n");
+
+            var renamed = new PartFile(Path.Combine(run.Folder, "work", "M002-P01.prt"));
+            Assert.False(File.Exists(Path.Combine(run.Folder, "work", "M001-P01.prt")));
+            Assert.Equal(new[] { "M002-E1", "M002-E1" }, renamed.Of("body").Where(b => PartFile.Get(b, "layer") == "11").Select(b => PartFile.Get(b, "Electorde_ID")));
+            Assert.Single(renamed.Of("body", "M002-E2"));
+            Assert.Single(renamed.Of("layer-category", "M002-E2"));
+            Assert.Equal("M002-E", Attribute(renamed, "Electrode_Number_Prefix"));
+        }
+
+        [Fact]
+        public void RenameWithoutSearchTextShowsItsMessage()
+        {
+            var run = Run("M001-P01.prt", "Mt_Electrode_Rename", "ElectrodeRenameDialog.stringFind=\nElectrodeRenameDialog=Ok\n");
+
+            Assert.Contains("Please enter search", run.Output);
+            Assert.Single(run.Saved.Of("body", "M001-E2"));
+        }
+
+        [Fact]
+        public void RenumberGivesTheElectrodesNumbersFromTheStart()
+        {
+            var run = Run("M001-P01.prt", "Mt_Batch_Modify_Electrode_Number",
+                "BatchModifyElectrodeNumberDialog.stringName=M001-E10\nBatchModifyElectrodeNumberDialog.toggleCreateLayer=true\nBatchModifyElectrodeNumberDialog.buttonPreview=click\n");
+
+            Assert.Equal(2, run.Saved.Of("body", "M001-E10").Count(b => PartFile.Get(b, "Electorde_ID") == "M001-E10"));
+            Assert.Equal("M001-E11", PartFile.Get(run.Saved.Of("body").Single(b => PartFile.Get(b, "layer") == "12"), "Electorde_ID"));
+            Assert.Equal(new[] { "M001-E10", "M001-E11" }, run.Saved.Of("layer-category").Select(c => PartFile.Get(c, "name")));
+        }
+
+        [Fact]
+        public void MirrorCopiesTheElectrodeToTheNextLayerWithTheNextNumber()
+        {
+            var run = Run("M001-P01.prt", "Mt_Mirror_Electrode", "MirrorElectrodeDialog.selection0=M001-E1\nMirrorElectrodeDialog.plane0=0,0,0,1,0,0\n");
+
+            var copies = run.Saved.Of("body", "M001-E3").ToList();
+            Assert.Equal(new[] { "-50,10,50", "-40,20,40" }, copies.Select(b => PartFile.Get(b, "min")));
+            Assert.All(copies, b => Assert.Equal("13", PartFile.Get(b, "layer")));
+            Assert.All(copies, b => Assert.Equal("M001-E3", PartFile.Get(b, "Electorde_ID")));
+            Assert.Single(run.Saved.Of("layer-category", "M001-E3"));
+        }
+    }
+}
