@@ -37,6 +37,10 @@ namespace Tests.Assembly
             Assert.Equal("M002", Attribute(run.Saved, "Mold_Number"));
             Assert.Equal("M002-E", Attribute(run.Saved, "Electrode_Number_Prefix"));
             Assert.Equal("ST", PartFile.Get(run.Saved.Of("body", "M001-E2").Single(), "Materials"));
+
+            // The dialog was opened from the dlx that DialogBase wrote with its labels from the resources.
+            string dlx = File.ReadAllText(Path.Combine(run.Folder, "application", "ElectrodeProjectInitializeDialog.dlx"));
+            Assert.Contains("label=\"Mold Number\"", dlx);
         }
 
         [Fact]
