@@ -254,9 +254,7 @@ namespace MtNxHelper.PostProcess
                             toolData.ZAxisigMaximum = calc.Max_z + postBill.Z_Offset;
                             toolData.ZAxisigMinimum = calc.Min_z + postBill.Z_Offset;
                             groupData.ZAxisigMaximum = Math.Max(groupData.ZAxisigMaximum, calc.Max_z + postBill.Z_Offset);
-                            // The group minimum is combined with Math.Max, not Math.Min, so it
-                            // keeps the highest of the tool minimums seen so far.
-                            groupData.ZAxisigMinimum = Math.Max(groupData.ZAxisigMinimum, calc.Min_z + postBill.Z_Offset);
+                            groupData.ZAxisigMinimum = Math.Min(groupData.ZAxisigMinimum, calc.Min_z + postBill.Z_Offset);
                             // The Updateed flag keeps depths from a second machine template from
                             // being recalculated. Only the first post output sets the Z range and
                             // tool length.
