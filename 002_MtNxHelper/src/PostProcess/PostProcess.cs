@@ -35,6 +35,11 @@ namespace MtNxHelper.PostProcess
 
                 //初始化数据，电极与程序的关联数据
                 bool loadRes = Data.InitPart(null);
+                if (!loadRes)
+                {
+                    PubTools.ShowListingWindow(string.Join(",", Data.WringInfos.ToArray()));
+                    return;
+                }
 
                 PostProcessDialog postProcessDialog = new PostProcessDialog();
                 postProcessDialog.Data = Data;
