@@ -104,6 +104,12 @@ namespace MtNxHelper.PostProcess
                 catch (Exception)
                 {
                 }
+                // The first Z seeds the range, as the absolute reader does.
+                if (this.IsZAxisStart)
+                {
+                    this.IsZAxisStart = false;
+                    this.Max_z = this.Min_z = (double)(float)z;
+                }
                 // The decimal is narrowed through float, so values keep only about seven
                 // significant digits.
                 this.Max_z = Math.Max(this.Max_z, (double)(float)z);

@@ -41,8 +41,7 @@ namespace MtNxHelper.PostProcess
         /// </summary>
         public double Max_z
         {
-            // Starts at 0 and is only raised by Math.Max, so a program whose Z values are all
-            // negative still reports 0 here.
+            // Starts at 0; the absolute and HSM readers seed it with the first Z they count.
             get;
             set;
         }
@@ -52,8 +51,8 @@ namespace MtNxHelper.PostProcess
         /// </summary>
         public double Min_z
         {
-            // Starts at 0 and is only lowered by Math.Min, so a program whose Z values are all
-            // positive still reports 0 here.
+            // Starts at 0; the absolute and HSM readers seed it with the first Z they count, the
+            // incremental reader measures down from 0.
             get;
             set;
         }
