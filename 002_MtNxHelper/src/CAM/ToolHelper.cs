@@ -1054,8 +1054,8 @@ namespace MtNxHelper.CAM
         }
 
         /// <summary>
-        /// Creates subtype DOVETAIL_MILL under mill_planar and fills it through the core drill
-        /// builder with core drill fields.
+        /// Creates subtype DOVETAIL_MILL under mill_planar and fills it through the mill builder,
+        /// as the other mill_planar subtypes are.
         /// </summary>
         public static void CreateDovetailMill(MtEntity.CAM.Tool toolData, MtEntity.CAM.Holder holderData)
         {
@@ -1066,7 +1066,7 @@ namespace MtNxHelper.CAM
 
                 CAMObject camObject = CreateToolBase("mill_planar", "DOVETAIL_MILL", toolData.ToolName);
 
-                DrillCoreToolBuilder tool = workPart.CAMSetup.CAMGroupCollection.CreateDrillCoreToolBuilder(camObject);
+                MillToolBuilder tool = workPart.CAMSetup.CAMGroupCollection.CreateMillToolBuilder(camObject);
 
                 tool.TlDiameterBuilder.Value = toolData.Diameter;
 
@@ -1104,8 +1104,7 @@ namespace MtNxHelper.CAM
             }
             catch (Exception ex)
             {
-                // The error title reads Create CoreDrill, the same as for the core drill.
-                UI.GetUI().NXMessageBox.Show("Create CoreDrill", NXMessageBox.DialogType.Error, ex.ToString());
+                UI.GetUI().NXMessageBox.Show("Create DovetailMill", NXMessageBox.DialogType.Error, ex.ToString());
             }
         }
     }
