@@ -627,7 +627,7 @@ namespace MtNxHelper.CAM
                                             Length = double.TryParse(GetCellValue(workbookPart, cells[6]), out double length) ? length : 0,
                                             FluteLength = double.TryParse(GetCellValue(workbookPart, cells[7]), out double fluteLength) ? fluteLength : 0,
                                             Flutes = int.TryParse(GetCellValue(workbookPart, cells[8]), out int flutes) ? flutes : 0,
-                                            Ycenter = int.TryParse(GetCellValue(workbookPart, cells[9]), out int ycenter) ? ycenter : 0,
+                                            Ycenter = double.TryParse(GetCellValue(workbookPart, cells[9]), out double ycenter) ? ycenter : 0,
                                             LowerRadius = double.TryParse(GetCellValue(workbookPart, cells[10]), out double lowerRadius) ? lowerRadius : 0,
                                             UpRadius = double.TryParse(GetCellValue(workbookPart, cells[11]), out double upRadius) ? upRadius : 0,
                                             TipAngle = int.TryParse(GetCellValue(workbookPart, cells[12]), out int tipAngle) ? tipAngle : 0,
