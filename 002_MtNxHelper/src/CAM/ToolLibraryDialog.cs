@@ -1354,7 +1354,7 @@ namespace MtNxHelper.CAM
                     ToolLibrary newLibrary = new ToolLibrary
                     {
                         Name = newName,
-                        Tools = new List<Tool>(originalData.ToolLibrary.Tools) // 创建原始库工具列表的副本
+                        Tools = originalData.ToolLibrary.Tools.Select(CopyTool).ToList() // 创建原始库工具列表的副本
                     };
 
                     // 创建新的刀具库数据对象
