@@ -8,7 +8,7 @@ namespace MtNxHelper.CAM
         /// <summary>
         /// 执行刀具夹持器管理对话框
         /// </summary>
-        /// <returns>null</returns>
+        /// <returns>the holder selected when the dialog ends with OK, else null</returns>
         public static Holder GetHolder()
         {
             // 创建刀具夹持器库对话框实例
@@ -23,10 +23,9 @@ namespace MtNxHelper.CAM
             // 检查用户是否点击了确定按钮
             if (response == Response.Ok)
             {
-
+                return dialog.Data.CurrentHolder;
             }
 
-            // Every path returns null, including when the user confirms with OK.
             return null;
         }
     }

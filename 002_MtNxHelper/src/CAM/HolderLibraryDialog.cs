@@ -34,6 +34,11 @@ namespace MtNxHelper.CAM
         /// </summary>
         private Node CurrentHolderNode;
 
+        /// <summary>
+        /// Maps each step tree node to the section it shows; LoadSteps fills it.
+        /// </summary>
+        private readonly Dictionary<Node, HolderSection> stepNodes = new Dictionary<Node, HolderSection>();
+
         private ScrolledWindow scrolledWindowLeft;
         private Tree tree_controlHolders;
         private Toggle togglePreview;
@@ -195,36 +200,78 @@ namespace MtNxHelper.CAM
                 }
                 else if (block == buttonExport)
                 {
+                    Data.ExportExcel();
                 }
                 else if (block == buttonImport)
                 {
+                    // The holder the import adds joins the tree and becomes the current one.
+                    int count = Data.Holders.Count;
+                    Data.InputExcel();
+                    foreach (Holder holder in Data.Holders.Skip(count).ToList())
+                    {
+                        Node node = AddNodeToHolderTree(holder);
+                        this.tree_controlHolders.SelectNode(node, true, true);
+                    }
                 }
-                else if (block == doubleLowerDiameter)
+                else if (block == doubleLowerDiameter || block == doubleLength || block == doubleUpperDiameter
+                    || block == doubleTaperAngle || block == doubleCornerRadius)
                 {
-                }
-                else if (block == doubleLength)
-                {
-                }
-                else if (block == doubleUpperDiameter)
-                {
-                }
-                else if (block == doubleTaperAngle)
-                {
-                }
-                else if (block == doubleCornerRadius)
-                {
+                    // A value typed while a step is selected changes that step; otherwise it is
+                    // kept for the next new step.
+                    if (Data.CurrentHolderSection is not null && ReadSection(Data.CurrentHolderSection, block))
+                    {
+                        SaveSteps(Data.CurrentHolderSection);
+                    }
                 }
                 else if (block == buttonNewSet)
                 {
+                    if (Data.CurrentHolder is null)
+                    {
+                        theUI.NXMessageBox.Show(HolderLibraryRes.Add_Step, NXMessageBox.DialogType.Warning, HolderLibraryRes.Select_Holder_First);
+                        return 0;
+                    }
+
+                    // The new step takes the values shown and goes below the selected step, or
+                    // last.
+                    HolderSection section = new HolderSection();
+                    if (ReadSection(section, block))
+                    {
+                        List<HolderSection> sections = Data.CurrentHolder.HolderSections;
+                        int index = Data.CurrentHolderSection is null ? sections.Count : sections.IndexOf(Data.CurrentHolderSection) + 1;
+                        sections.Insert(index, section);
+                        SaveSteps(section);
+                    }
                 }
                 else if (block == buttonDeleteSet)
                 {
+                    if (Data.CurrentHolderSection is null)
+                    {
+                        theUI.NXMessageBox.Show(HolderLibraryRes.Delete_Step, NXMessageBox.DialogType.Warning, HolderLibraryRes.Select_Step_To_Delete);
+                        return 0;
+                    }
+
+                    // The NX question box returns 1 for Yes.
+                    if (theUI.NXMessageBox.Show(HolderLibraryRes.Delete_Step, NXMessageBox.DialogType.Question, HolderLibraryRes.Confirm_Delete_Step) == 1)
+                    {
+                        Data.CurrentHolder.HolderSections.Remove(Data.CurrentHolderSection);
+                        SaveSteps(null);
+                    }
                 }
-                else if (block == buttonUp)
+                else if (block == buttonUp || block == buttonDown)
                 {
-                }
-                else if (block == buttonDown)
-                {
+                    // The selected step changes places with the one above or below it.
+                    if (Data.CurrentHolderSection is not null)
+                    {
+                        List<HolderSection> sections = Data.CurrentHolder.HolderSections;
+                        int index = sections.IndexOf(Data.CurrentHolderSection);
+                        int other = block == buttonUp ? index - 1 : index + 1;
+                        if (other >= 0 && other < sections.Count)
+                        {
+                            sections[index] = sections[other];
+                            sections[other] = Data.CurrentHolderSection;
+                            SaveSteps(Data.CurrentHolderSection);
+                        }
+                    }
                 }
             }
             catch (Exception ex)
@@ -300,6 +347,8 @@ namespace MtNxHelper.CAM
             try
             {
                 // Empties the step tree by repeatedly deleting the root until none remains.
+                stepNodes.Clear();
+                Data.CurrentHolderSection = null;
                 while (this.tree_controlSteps.RootNode is not null)
                 {
                     Node node = this.tree_controlSteps.RootNode;
@@ -315,6 +364,7 @@ namespace MtNxHelper.CAM
                     Node node = this.tree_controlSteps.CreateNode(item.ID.ToString());
 
                     this.tree_controlSteps.InsertNode(node, null, null, Tree.NodeInsertOption.Last);
+                    stepNodes.Add(node, item);
                     // Lengths show two decimals, so 12.345 is displayed as 12.35.
                     node.SetColumnDisplayText(1, item.LowerDiameter.ToString("F2"));
                     node.SetColumnDisplayText(2, item.Length.ToString("F2"));
@@ -336,6 +386,64 @@ namespace MtNxHelper.CAM
             {
                 theUI.NXMessageBox.Show(HolderLibraryRes.Refresh_Steps_View, NXMessageBox.DialogType.Error, ex.ToString());
             }
+        }
+
+        /// <summary>
+        /// Reads the values shown into a section. The upper diameter follows from the lower one,
+        /// the length and the taper angle, unless the upper diameter was the value typed: then the
+        /// taper angle follows from it. Shows why and returns false when the values make no step.
+        /// </summary>
+        private bool ReadSection(HolderSection section, UIBlock block)
+        {
+            double lower = doubleLowerDiameter.Value;
+            double length = doubleLength.Value;
+            double angle = doubleTaperAngle.Value;
+            double upper = lower + 2 * length * Math.Tan(angle * Math.PI / 180);
+            if (block == doubleUpperDiameter)
+            {
+                upper = doubleUpperDiameter.Value;
+                angle = Math.Atan((upper - lower) / (2 * length)) * 180 / Math.PI;
+            }
+
+            string error = lower <= 0 || (block == doubleUpperDiameter && upper <= 0) ? HolderLibraryRes.The_diameter_must_be_greater_than_zero
+                : length <= 0 ? HolderLibraryRes.The_length_must_be_greater_than_zero
+                : upper <= 0 ? HolderLibraryRes.Cone_angle_is_too_small_for_diameter_and_length
+                : null;
+            if (error != null)
+            {
+                theUI.NXMessageBox.Show(HolderLibraryRes.Step, NXMessageBox.DialogType.Warning, error);
+                return false;
+            }
+
+            section.LowerDiameter = lower;
+            section.Length = length;
+            section.UpperDiameter = upper;
+            section.TaperAngle = angle;
+            section.CornerRadius = doubleCornerRadius.Value;
+            return true;
+        }
+
+        /// <summary>
+        /// Numbers the current holder's steps from 1 in their order, saves the holder and shows its
+        /// steps with the given one selected (none for null).
+        /// </summary>
+        private void SaveSteps(HolderSection selected)
+        {
+            for (int i = 0; i < Data.CurrentHolder.HolderSections.Count; i++)
+            {
+                Data.CurrentHolder.HolderSections[i].ID = i + 1;
+            }
+
+            Data.SaveHolder(Data.CurrentHolder);
+            LoadSteps(Data.CurrentHolder);
+            Node node = stepNodes.FirstOrDefault(n => n.Value == selected).Key;
+            if (node is not null)
+            {
+                this.tree_controlSteps.SelectNode(node, true, true);
+            }
+
+            Data.CurrentHolderSection = selected;
+            UpdateHolderButtonStates();
         }
 
         /// <summary>
@@ -404,6 +512,17 @@ namespace MtNxHelper.CAM
         {
             try
             {
+                // The selected step becomes current and its values are shown for editing.
+                Data.CurrentHolderSection = selected && stepNodes.TryGetValue(node, out HolderSection section) ? section : null;
+                if (Data.CurrentHolderSection is not null)
+                {
+                    doubleLowerDiameter.Value = Data.CurrentHolderSection.LowerDiameter;
+                    doubleLength.Value = Data.CurrentHolderSection.Length;
+                    doubleUpperDiameter.Value = Data.CurrentHolderSection.UpperDiameter;
+                    doubleTaperAngle.Value = Data.CurrentHolderSection.TaperAngle;
+                    doubleCornerRadius.Value = Data.CurrentHolderSection.CornerRadius;
+                }
+
                 UpdateHolderButtonStates();
             }
             catch (Exception ex)
