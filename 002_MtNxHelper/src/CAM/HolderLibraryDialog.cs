@@ -442,7 +442,24 @@ namespace MtNxHelper.CAM
                 this.tree_controlSteps.SelectNode(node, true, true);
             }
 
-            Data.CurrentHolderSection = selected;
+            SelectStep(selected);
+        }
+
+        /// <summary>
+        /// Makes a step current and shows its values for editing (the values stay for none).
+        /// </summary>
+        private void SelectStep(HolderSection section)
+        {
+            Data.CurrentHolderSection = section;
+            if (section is not null)
+            {
+                doubleLowerDiameter.Value = section.LowerDiameter;
+                doubleLength.Value = section.Length;
+                doubleUpperDiameter.Value = section.UpperDiameter;
+                doubleTaperAngle.Value = section.TaperAngle;
+                doubleCornerRadius.Value = section.CornerRadius;
+            }
+
             UpdateHolderButtonStates();
         }
 
@@ -512,18 +529,7 @@ namespace MtNxHelper.CAM
         {
             try
             {
-                // The selected step becomes current and its values are shown for editing.
-                Data.CurrentHolderSection = selected && stepNodes.TryGetValue(node, out HolderSection section) ? section : null;
-                if (Data.CurrentHolderSection is not null)
-                {
-                    doubleLowerDiameter.Value = Data.CurrentHolderSection.LowerDiameter;
-                    doubleLength.Value = Data.CurrentHolderSection.Length;
-                    doubleUpperDiameter.Value = Data.CurrentHolderSection.UpperDiameter;
-                    doubleTaperAngle.Value = Data.CurrentHolderSection.TaperAngle;
-                    doubleCornerRadius.Value = Data.CurrentHolderSection.CornerRadius;
-                }
-
-                UpdateHolderButtonStates();
+                SelectStep(selected && stepNodes.TryGetValue(node, out HolderSection section) ? section : null);
             }
             catch (Exception ex)
             {
