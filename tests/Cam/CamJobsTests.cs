@@ -1,0 +1,151 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Runtime.Serialization;
+using System.Text.RegularExpressions;
+using MtImsLibrary.Server;
+using Tests.Support;
+using Xunit;
+
+namespace Tests.Cam
+{
+    /// <summary>
+    /// The CAM jobs run from NxHost on tests/Data/Cam/E1.prt: electrode E1 (a box 40 x 30 x 30) with
+    /// its MCS on its top; program group E1_R1 roughs it with D10 (T1) down to 0.1 above its bottom
+    /// in 10 deep levels, E1_R2 finishes it 12 deep with D4 (T2). The shipped tool library
+    /// Default.tlb holds D10 and R3; the holder library holds BT40-ER32.
+    /// </summary>
+    public class CamJobsTests
+    {
+        private static NxHostRun Run(string part, string actions, params string[] answers)
+        {
+            return NxHostRun.Start(part, actions, string.Join("\n", answers));
+        }
+
+        private static string Resource(NxHostRun run, string folder, string file)
+        {
+            return Path.Combine(run.Folder, "application", "Resource", folder, file);
+        }
+
+        [Fact]
+        public void ToolLibraryAddsAToolCreatesItInThePartAndExportsAndImportsTheXlsx()
+        {
+            string xlsx = Path.Combine(Path.GetTempPath(), "cam-" + Guid.NewGuid().ToString("N") + ".xlsx");
+            var run = NxHostRun.Start(Path.Combine("Cam", "E1.prt"), "Mt_Tool_Library", string.Join("\n",
+                "ToolLibraryDialog.tree_controlLibrary=select Default", "ToolLibraryDialog.buttonAddTool=click",
+                "CreateToolDialog.stringName=D6", "CreateToolDialog.doubleDiameter=6", "CreateToolDialog.integerToolNumber=3", "CreateToolDialog=Ok",
+                "ToolLibraryDialog.tree_controlTools=select D6", "ToolLibraryDialog.buttonCreateToNx=click",
+                "ToolLibraryDialog.buttonExport=click", "FileDialog=" + xlsx,
+                "ToolLibraryDialog.buttonImport=click", "FileDialog=" + xlsx, "InputStringDialog.tbValue=Imported", "InputStringDialog=Ok",
+                "ToolLibraryDialog=Ok"), folder =>
+                {
+                    // D10 of the shipped library is given a barrel centre of 2.5 for the round trip.
+                    string library = Path.Combine(folder, "application", "Resource", "Library", "Default.tlb");
+                    File.WriteAllText(library, new Regex("<Ycenter>0</Ycenter>").Replace(File.ReadAllText(library), "<Ycenter>2.5</Ycenter>", 1));
+                });
+
+            Assert.Contains("<ToolName>D6</ToolName>", File.ReadAllText(Resource(run, "Library", "Default.tlb")));
+            var tool = run.Saved.Of("camtool", "D6").Single();
+            Assert.Equal("6", PartFile.Get(tool, "d.TlDiameter"));
+            Assert.Equal("3", PartFile.Get(tool, "i.TlNumber"));
+            Assert.Equal(run.Saved.Of("ncgroup", "GENERIC_MACHINE").Single()["id"], PartFile.Get(tool, "parent"));
+            Assert.Contains("3 tools imported", run.Output);
+            string imported = File.ReadAllText(Resource(run, "Library", "Imported.tlb"));
+            Assert.Contains("<ToolName>D6</ToolName>", imported);
+            Assert.Contains("<Ycenter>2.5</Ycenter>", imported);
+        }
+
+        [Fact]
+        public void ModifyingAToolOfACopiedLibraryLeavesTheOriginalsTool()
+        {
+            var run = Run(Path.Combine("Cam", "E1.prt"), "Mt_Tool_Library",
+                "ToolLibraryDialog.tree_controlLibrary=select Default", "ToolLibraryDialog.buttonCopy=click",
+                "InputStringDialog.tbValue=Copy", "InputStringDialog=Ok",
+                "ToolLibraryDialog.tree_controlLibrary=select Copy", "ToolLibraryDialog.tree_controlTools=select D10",
+                "ToolLibraryDialog.buttonModifyTool=click", "CreateToolDialog.doubleDiameter=12", "CreateToolDialog=Ok",
+                // Copying a tool in the original saves the original library.
+                "ToolLibraryDialog.tree_controlLibrary=select Default", "ToolLibraryDialog.tree_controlTools=select D10",
+                "ToolLibraryDialog.buttonCopyTool=click", "ToolLibraryDialog=Ok");
+
+            Assert.Contains("<Diameter>12</Diameter>", File.ReadAllText(Resource(run, "Library", "Copy.tlb")));
+            string original = File.ReadAllText(Resource(run, "Library", "Default.tlb"));
+            Assert.Contains("<ToolName>D10_Copy</ToolName>", original);
+            Assert.DoesNotContain("<Diameter>12</Diameter>", original);
+        }
+
+        [Fact]
+        public void HolderLibraryCreatesEditsCopiesRenamesAndDeletesHolderFiles()
+        {
+            var run = Run(Path.Combine("Cam", "E1.prt"), "Mt_Holder_Library",
+                "HolderLibraryDialog.buttonNew=click", "InputStringDialog.tbValue=HSK63", "InputStringDialog=Ok",
+                "HolderLibraryDialog.tree_controlHolders=select HSK63",
+                "HolderLibraryDialog.doubleLowerDiameter=50", "HolderLibraryDialog.doubleLength=20", "HolderLibraryDialog.buttonNewSet=click",
+                "HolderLibraryDialog.doubleUpperDiameter=60", "HolderLibraryDialog.buttonNewSet=click",
+                "HolderLibraryDialog.tree_controlHolders=select BT40-ER32", "HolderLibraryDialog.buttonCopy=click",
+                "HolderLibraryDialog.tree_controlHolders=select BT40-ER33", "HolderLibraryDialog.buttonRename=click",
+                "InputStringDialog.tbValue=BT40-ER25", "InputStringDialog=Ok",
+                "HolderLibraryDialog.tree_controlHolders=select BT40-ER32", "HolderLibraryDialog.buttonDelete=click", "MessageBox=Yes",
+                "HolderLibraryDialog=Ok");
+
+            var files = Directory.GetFiles(Path.GetDirectoryName(Resource(run, "HolderLibrary", "x"))).Select(Path.GetFileName).OrderBy(f => f);
+            Assert.Equal(new[] { "BT40-ER25.hld", "HSK63.hld" }, files);
+            Assert.Contains("<LowerDiameter>63</LowerDiameter>", File.ReadAllText(Resource(run, "HolderLibrary", "BT40-ER25.hld")));
+            // Step 1 50 x 20 widened to 60 at its top (atan(5 / 20) = 14.04°), step 2 its copy.
+            string hsk = File.ReadAllText(Resource(run, "HolderLibrary", "HSK63.hld"));
+            Assert.Matches("<ID>1</ID>\\s*<Length>20</Length>\\s*<LowerDiameter>50</LowerDiameter>\\s*<TaperAngle>14.036", hsk);
+            Assert.Matches("<ID>2</ID>\\s*<Length>20</Length>\\s*<LowerDiameter>50</LowerDiameter>\\s*<TaperAngle>14.036", hsk);
+        }
+
+        [Fact]
+        public void PostProcessWritesTheNcFilesTheBillWithTheirZRangesAndTheSheet()
+        {
+            var run = Run(Path.Combine("Cam", "E1.prt"), "Mt_Post_Process", "PostProcessDialog.togglePackage=true", "PostProcessDialog=Ok");
+
+            string nc = Path.Combine(run.Folder, "work", "NC", "E1", "MILL_3_AXIS");
+            Assert.Contains("T2 M6", File.ReadAllText(Path.Combine(nc, "E1_R2.nc")));
+            var bill = Directory.GetFiles(run.Folder, "E1.xml", SearchOption.AllDirectories).Single();
+            ProgramBillPacket packet;
+            using (var stream = File.OpenRead(bill))
+            {
+                packet = (ProgramBillPacket)new DataContractSerializer(typeof(ProgramBillPacket)).ReadObject(stream);
+            }
+
+            // The group row (R) spans both programs: its lowest Z is the roughing floor.
+            var rows = packet.ProgramBills.Single().ProgramRows;
+            Assert.Equal(new[] { "R", "E1_R1", "E1_R2" }, rows.Select(r => r.ProgramGroupName));
+            Assert.Equal(new[] { -29.9, -29.9, -12 }, rows.Select(r => Math.Round(r.ZAxisigMinimum, 3)));
+            Assert.Equal(new[] { 10.0, 10, 10 }, rows.Select(r => r.ZAxisigMaximum));
+            Assert.Equal("E1_R2.nc", rows[2].MachinePrograms.Single().File.FileName);
+
+            // The sheet from the A4 template carries the program table.
+            string sheet = run.Saved.Of("sheet", "E1").Single()["id"];
+            var texts = run.Saved.Of("note").Where(n => PartFile.Get(n, "sheet") == sheet).Select(n => PartFile.Get(n, "text")).ToList();
+            Assert.Contains("Program Bill", texts);
+            Assert.Contains("-29.900", texts);
+        }
+
+        [Fact]
+        public void ProgramRemarkLeavesTheRemarkThatPostProcessShows()
+        {
+            var run = Run(Path.Combine("Cam", "E1.prt"), "Mt_Program_Remark,Mt_Post_Process",
+                "ProgramRemarkDialog.tree_control0=select E1_R2", "ProgramRemarkDialog.stringRemark=Check corners", "ProgramRemarkDialog=Ok",
+                "PostProcessDialog=Ok");
+
+            Assert.Equal("Check corners", PartFile.Get(run.Saved.Of("ncgroup", "E1_R2").Single(), "Remarks"));
+            Assert.Contains(run.Saved.Of("note"), n => PartFile.Get(n, "text") == "Check corners" && PartFile.Get(n, "sheet") != null);
+        }
+
+        [Fact]
+        public void NoProgramGroupAndAnEmptyToolNameShowTheCodesMessages()
+        {
+            var run = Run("M001-P01.prt", "Mt_Post_Process,Mt_Program_Remark,Mt_Tool_Library",
+                "ToolLibraryDialog.tree_controlLibrary=select Default", "ToolLibraryDialog.buttonAddTool=click",
+                "CreateToolDialog.stringName=", "CreateToolDialog=Ok", "ToolLibraryDialog=Ok");
+
+            // Post process lists it, program remark shows it in a box.
+            Assert.Equal(2, run.Output.Split('\n').Count(l => l.Contains("The electrode is not programmed and the program sheet cannot be generated")));
+            Assert.Contains("刀具名称不能为空", run.Output);
+            Assert.Equal(2, Regex.Matches(File.ReadAllText(Resource(run, "Library", "Default.tlb")), "<Tool>").Count);
+        }
+    }
+}
