@@ -53,6 +53,7 @@ namespace Tests.Cam
             string imported = File.ReadAllText(Resource(run, "Library", "Imported.tlb"));
             Assert.Contains("<ToolName>D6</ToolName>", imported);
             Assert.Contains("<Ycenter>2.5</Ycenter>", imported);
+            File.Delete(xlsx);
         }
 
         [Fact]
