@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Runtime.Serialization;
@@ -117,6 +118,15 @@ namespace Tests.Cam
             Assert.Equal(new[] { -29.9, -29.9, -12 }, rows.Select(r => Math.Round(r.ZAxisigMinimum, 3)));
             Assert.Equal(new[] { 10.0, 10, 10 }, rows.Select(r => r.ZAxisigMaximum));
             Assert.Equal("E1_R2.nc", rows[2].MachinePrograms.Single().File.FileName);
+
+            // The packet was uploaded too: the server kept it.
+            List<ProgramBillPacket> kept;
+            using (var stream = File.OpenRead(Path.Combine(run.Folder, "application", "ServerStore", "ProgramBillPacket.xml")))
+            {
+                kept = (List<ProgramBillPacket>)new DataContractSerializer(typeof(List<ProgramBillPacket>)).ReadObject(stream);
+            }
+
+            Assert.Equal(packet.ResId, kept.Single().ResId);
 
             // The sheet from the A4 template carries the program table.
             string sheet = run.Saved.Of("sheet", "E1").Single()["id"];
