@@ -69,32 +69,32 @@ namespace NxHost
 
             // A window the answers leave alone may close itself (a progress window): it gets a few
             // seconds before it is cancelled.
-            if (steps.Count == 0)
+            if (steps.Count == 0 && DateTime.Now - Seen[form] <= TimeSpan.FromSeconds(3))
             {
-                if (DateTime.Now - Seen[form] > TimeSpan.FromSeconds(3))
-                {
-                    Close(form, DialogResult.Cancel);
-                }
-
                 return;
             }
 
-            var step = steps.Dequeue();
-            try
+            // The step runs after the tick returns, so a message box that it shows (a click's, a
+            // closing question) is answered by the next ticks.
+            var step = steps.Count == 0 ? new KeyValuePair<string, string>(string.Empty, "Cancel") : steps.Dequeue();
+            form.BeginInvoke((Action)(() =>
             {
-                if (step.Key.Length == 0)
+                try
                 {
-                    Close(form, step.Value.Equals("Ok", StringComparison.OrdinalIgnoreCase) ? DialogResult.OK : DialogResult.Cancel);
+                    if (step.Key.Length == 0)
+                    {
+                        Close(form, step.Value.Equals("Ok", StringComparison.OrdinalIgnoreCase) ? DialogResult.OK : DialogResult.Cancel);
+                    }
+                    else
+                    {
+                        Apply(form, step.Key, step.Value);
+                    }
                 }
-                else
+                catch (Exception ex)
                 {
-                    Apply(form, step.Key, step.Value);
+                    Console.WriteLine("Form " + form.Name + "." + step.Key + ": " + ex.Message);
                 }
-            }
-            catch (Exception ex)
-            {
-                Console.WriteLine("Form " + form.Name + "." + step.Key + ": " + ex.Message);
-            }
+            }));
         }
 
         private static void Close(Form form, DialogResult result)
