@@ -92,15 +92,12 @@ namespace MtNxHelper.ElectrodeInfo
 
                     workbookPart.Workbook.Save();
                 }
+                MessageBox.Show(ToolsRes.Export_Successful);
             }
             catch(Exception e)
             {
                 MessageBox.Show(e.ToString());
                 return false;
-            }
-            finally
-            {
-                MessageBox.Show(ToolsRes.Export_Successful);
             }
             return true;
         }
@@ -138,7 +135,7 @@ namespace MtNxHelper.ElectrodeInfo
                         string labelText = GetLabelString(item.Label);
                         Cell cell = new Cell()
                         {
-                            CellReference = item.Config.CellReference,
+                            CellReference = item.Config.ColumnLetter + excelRow,
                             DataType = CellValues.SharedString,
                             CellValue = new CellValue(GetSharedStringId(sharedStringPart, labelText).ToString()),
                               StyleIndex = GetLabelStyleIndex(item.Label)
@@ -162,7 +159,7 @@ namespace MtNxHelper.ElectrodeInfo
                     string labelText = GetStringFromField(Data, label.Name, label.FormatString);
                     Cell cell = new Cell()
                     {
-                        CellReference = config.CellReference,
+                        CellReference = config.ColumnLetter + excelRow,
                         DataType = CellValues.SharedString,
                         CellValue = new CellValue(GetSharedStringId(sharedStringPart, labelText).ToString()),
                                 StyleIndex = GetLabelStyleIndex(label)
