@@ -18,7 +18,7 @@ namespace MtNxHelper.ElectrodeInfo
         /// Each &lt;Name&gt; placeholder is replaced by the electrode property of that name;
         /// PartPath, NUMBER and NUM are handled separately in ReplaceTemplate.
         /// </summary>
-        private List<string> JmmlTemplateInfos = new List<string>() { "[START]", "MOLD_TYPE=2", "MOLD_PATH=<PartPath>", "ELECTRODE_NAME=<Electrode_ID>", "ELECTRODE_EDM_POINT=", "ELECTRODE_RSF=<Rough_Count>,<Rough_Gap>,<Semi_Finish_Count>,<Semi_Finish_Gap>,<Fine_Count>,<Fine_Gap>", "ELECTRODE_MATERIAL=<Materials>", "ELECTRODE_BOM_SIZE=<Specs>", "ELECTRODE_NOTE=<EDM_Remarks>", "[END]" };
+        private List<string> JmmlTemplateInfos = new List<string>() { "[START]", "MOLD_TYPE=2", "MOLD_PATH=<PartPath>", "ELECTRODE_NAME=<Electorde_ID>", "ELECTRODE_EDM_POINT=", "ELECTRODE_RSF=<Rough_Count>,<Rough_Gap>,<Semi_Finish_Count>,<Semi_Finish_Gap>,<Fine_Count>,<Fine_Gap>", "ELECTRODE_MATERIAL=<Materials>", "ELECTRODE_BOM_SIZE=<Specs>", "ELECTRODE_NOTE=<EDM_Remarks>", "[END]" };
         public ElectrodePropertyToPowerMillJMML(string fullFileName, ElectrodeAttribute electrodeAttribute) : base(fullFileName, electrodeAttribute)
         {
 
