@@ -270,6 +270,7 @@ namespace MtNxHelper.ElectrodeInfo
                 Utils.PropertyTool.SetProperty(eleInfo.Attribute, eleInfo.ElectrodePart);
 
                 Utils.PubTools.SetDisPlay(eleInfo.ElectrodePart);
+                int partsBefore = checkOutParts.Count;
                 var rs = ElectrodeCheckPoint.ElectordeCheckPoint.CheckPointNoUI(eleInfo.ElectrodePart, eleInfo.Attribute.Probe_Stylus, eleInfo.Attribute.Manual_Check_Point, ref checkOutParts);
 
                 eleInfo.ElectrodeErrorInfo = rs.ResultInfo;
@@ -279,11 +280,10 @@ namespace MtNxHelper.ElectrodeInfo
                     item.BackColor = Color.Red;
                     eleInfo.IsGenerated = false;
 
-                    if (rs.Result != -2)
+                    if (checkOutParts.Count > partsBefore)
                     {
-                        // Every failure except -2 is taken to have appended this electrode's part
-                        // to checkOutParts. Only that last entry is destroyed and dropped, so
-                        // failed electrodes are never saved below.
+                        // A failure that appended this electrode's part to checkOutParts has that
+                        // entry destroyed and dropped, so failed electrodes are never saved below.
                         var part = checkOutParts[checkOutParts.Count - 1];
                         part.Destroy();
                         checkOutParts.Remove(part);
@@ -782,6 +782,7 @@ namespace MtNxHelper.ElectrodeInfo
             var dict = ElectrodeInfoEntrance.GetElectrodesPartFile();
             // Rows are appended to those already listed.
             LoadElectrodes(dict);
+            Electrodes.AddRange(dict);
         }
 
         #endregion
