@@ -111,6 +111,7 @@ namespace MtNxHelper.ElectrodeInfo
         {
             // InitForm replaces the title, so the column-mode suffix has to be appended after it.
             InitForm();
+            _customizeManager.LoadElectrodeMaterialListSettings(this);
             
             // 显示是否使用了列预建版本
             if (mtDataGridView1.IsColumnsPreBuilt)
@@ -123,7 +124,10 @@ namespace MtNxHelper.ElectrodeInfo
             }
         }
 
-        private void ElectrodeMaterialListFormTest_FormClosed(object sender, FormClosedEventArgs e) { }
+        private void ElectrodeMaterialListFormTest_FormClosed(object sender, FormClosedEventArgs e)
+        {
+            _customizeManager.SaveElectrodeMaterialListSettings(this);
+        }
 
         private void InitForm()
         {
