@@ -1,29 +1,23 @@
-using System;
 using System.Drawing;
 using System.Windows.Forms;
 
 namespace MtNxHelper.ElectrodeInfo
 {
     /// <summary>
-    /// Modal window listing messages, one a line.
+    /// Modal window listing messages, one a line (a list, so a run prints them).
     /// </summary>
     public class ShowInformationWinFrm : Form
     {
         private ShowInformationWinFrm(string[] infos)
         {
-            TextBox tbInfo = new TextBox
-            {
-                Dock = DockStyle.Fill,
-                Multiline = true,
-                ReadOnly = true,
-                ScrollBars = ScrollBars.Both,
-                Text = string.Join(Environment.NewLine, infos)
-            };
+            ListBox lbInfo = new ListBox { Dock = DockStyle.Fill, HorizontalScrollbar = true, IntegralHeight = false, Name = "lbInfo" };
+            lbInfo.Items.AddRange(infos);
             Button btOk = new Button { DialogResult = DialogResult.OK, Dock = DockStyle.Bottom, Text = "OK" };
             AcceptButton = btOk;
             ClientSize = new Size(420, 260);
-            Controls.Add(tbInfo);
+            Controls.Add(lbInfo);
             Controls.Add(btOk);
+            Name = "ShowInformationWinFrm";
             StartPosition = FormStartPosition.CenterScreen;
             Text = ElectrodeExplorerRes.ElectrodeExplorer;
         }
