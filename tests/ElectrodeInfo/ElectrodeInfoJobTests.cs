@@ -1,0 +1,156 @@
+using System;
+using System.Drawing;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using System.Xml.Linq;
+using DocumentFormat.OpenXml.Packaging;
+using DocumentFormat.OpenXml.Spreadsheet;
+using MtImsLibrary.Customer;
+using MtImsLibrary.Server;
+using MtNxHelper.ElectrodeInfo;
+using Tests.Support;
+using Xunit;
+
+namespace Tests.ElectrodeInfo
+{
+    /// <summary>
+    /// The electrode info jobs run from NxHost on tests/Data/ElectrodeInfo/M001-EL.prt: mould M001 with
+    /// electrode E1 (graphite, two bodies) and E2 (copper). E1.prt beside it is E1's exported part,
+    /// programmed, which the batch jobs find in work/Electrode.
+    /// </summary>
+    public class ElectrodeInfoJobTests
+    {
+        private static NxHostRun Run(string actions, string answers, Action<string> prepare = null)
+        {
+            return NxHostRun.Start(Path.Combine("ElectrodeInfo", "M001-EL.prt"), actions, answers, prepare);
+        }
+
+        private static void WithElectrodePart(string folder)
+        {
+            Directory.CreateDirectory(Path.Combine(folder, "work", "Electrode"));
+            File.Copy(Path.Combine(NxHostRun.Root, "tests", "Data", "ElectrodeInfo", "E1.prt"), Path.Combine(folder, "work", "Electrode", "E1.prt"));
+        }
+
+        private static void EditConfig(string folder, string from, string to)
+        {
+            string config = Path.Combine(folder, "application", "SystemConfig.xml");
+            File.WriteAllText(config, File.ReadAllText(config).Replace(from, to));
+        }
+
+        [Fact]
+        public void ExplorerListsEachElectrodeOnceAndExportsItsPartMtpAndJmml()
+        {
+            var run = Run("Mt_Electrode_Explorer", "ElectrodeExplorerForm.tsmExportPart=click\nElectrodeExplorerForm=Cancel",
+                folder => EditConfig(folder, "<OutPropertyToJmml>false", "<OutPropertyToJmml>true"));
+
+            // E1's two bodies are one electrode; the grouping names them after it.
+            Assert.Equal(new[] { "E1", "E2" }, Regex.Matches(run.Output, @"lvElectrodes: (\w+)").Cast<Match>().Select(m => m.Groups[1].Value));
+            Assert.Equal(2, run.Saved.Of("body", "E1").Count());
+            string work = Path.Combine(run.Folder, "work");
+            var part = new PartFile(Path.Combine(work, "Electrode", "E1.prt"));
+            Assert.Equal("GR", PartFile.Get(part.Of("part").Single(), "Rough_Materials"));
+            Assert.True(File.Exists(Path.Combine(work, "M001-EL", "E2.mtp")));
+            Assert.Contains("ELECTRODE_NAME=E1", File.ReadAllText(Path.Combine(work, "Electrode", "jmml", "GRE1.jmml")));
+        }
+
+        [Fact]
+        public void ExplorerExportWithNothingCheckedShowsItsMessage()
+        {
+            var run = Run("Mt_Electrode_Explorer", "ElectrodeExplorerForm.lvElectrodes=\nElectrodeExplorerForm.tsmExportPart=click\nElectrodeExplorerForm=Cancel");
+
+            Assert.Contains("Please select the numbers that need to be exported", run.Output);
+            Assert.False(File.Exists(Path.Combine(run.Folder, "work", "Electrode", "E1.prt")));
+        }
+
+        [Fact]
+        public void MaterialListExportsOneRowPerElectrodeWithTheTotalSavesTheBillAndKeepsItsLayout()
+        {
+            const string Key = "cm68cnu5-nt5e-9sm1-824r-1y547kzdt7em";
+            string customer = null;
+            var run = Run("Mt_Electrode_Material", "ElectrodeMaterialListFormTest.tsExport=click\nMessageBox=Ok\nElectrodeMaterialListFormTest.tsSave=click", folder =>
+            {
+                // The page number label is shown, with no row: it goes on the first free row (2).
+                EditConfig(folder, "F,6,3,false,1", "H,8,0,true,1");
+                customer = Path.Combine(folder, "home", "data", "MtImsLibrary", "Customer");
+                UseCustomerData(customer, () => CustomerData.SaveCustomerData(Key, new ElectrodeMaterialListFormCustomizeData { FormSize = new Size(900, 700), FormLocation = new Point(-5000, 0) }));
+            });
+
+            string bills = Path.Combine(run.Folder, "home", "data", "MtImsLibrary", "Bill", "Material");
+            using (var xlsx = SpreadsheetDocument.Open(Directory.GetFiles(bills, "*.xlsx").Single(), false))
+            {
+                var book = xlsx.WorkbookPart;
+                Assert.InRange(book.Workbook.Descendants<Sheet>().Single().Name.Value.Length, 1, 31);
+                var strings = book.SharedStringTablePart.SharedStringTable.Elements<SharedStringItem>().Select(s => s.InnerText).ToList();
+                var cells = book.WorksheetParts.Single().Worksheet.Descendants<Cell>().ToList();
+                string At(string reference)
+                {
+                    var cell = cells.Single(c => c.CellReference == reference);
+                    return cell.DataType?.Value == CellValues.SharedString ? strings[int.Parse(cell.CellValue.Text)] : cell.CellValue.Text;
+                }
+
+                Assert.Equal("1/1", At("H2"));
+                Assert.Equal(new[] { "电极编号", "E1", "E2" }, new[] { At("A4"), At("A5"), At("A6") });
+                // The total row: the count of electrodes and the sum of their rough counts.
+                Assert.Equal("2", At("A7"));
+                Assert.Equal(2, double.Parse(At("D7"), CultureInfo.InvariantCulture));
+            }
+
+            var bill = LocalFileManager.GetElectrodeMaterialBill(Directory.GetFiles(bills, "*.mat").Single());
+            Assert.Equal(new[] { "E1", "E2" }, bill.Electrodes.Select(e => e.Electorde_ID));
+
+            // The layout was restored (the size) and saved again on closing (the location).
+            ElectrodeMaterialListFormCustomizeData layout = null;
+            UseCustomerData(customer, () => layout = (ElectrodeMaterialListFormCustomizeData)CustomerData.GetCustomerData(Key));
+            Assert.Equal(new Size(900, 700), layout.FormSize);
+            Assert.NotEqual(-5000, layout.FormLocation.X);
+        }
+
+        private static void UseCustomerData(string folder, Action action)
+        {
+            CustomerData.Folder = folder;
+            try
+            {
+                action();
+            }
+            finally
+            {
+                CustomerData.Folder = null;
+            }
+        }
+
+        [Fact]
+        public void BatchPostProcessWritesTheNcFilesOfTheElectrodesWithParts()
+        {
+            var run = Run("Mt_Batch_Post_Process", "BatchPostProcessForm.tsPostProcess=click", WithElectrodePart);
+
+            Assert.Equal(new[] { "E1" }, Regex.Matches(run.Output, @"lvElectrodes: (\w+)").Cast<Match>().Select(m => m.Groups[1].Value));
+            Assert.Contains("T2 M6", File.ReadAllText(Path.Combine(run.Folder, "work", "Electrode", "NC", "E1", "MILL_3_AXIS", "E1_R2.nc")));
+            Assert.DoesNotContain("Form ShowInformationWinFrm", run.Output);
+        }
+
+        [Fact]
+        public void BatchCheckPointSavesThePointsOfTheElectrodePart()
+        {
+            var run = Run("Mt_Batch_Check_Point", "BatchCheckPointForm.tsGenerate=click", WithElectrodePart);
+
+            Assert.Contains("lvElectrodes: E1 | 2B", run.Output);
+            var points = XDocument.Load(Path.Combine(run.Folder, "work", "Electrode", "E1.cpt")).Root.Elements();
+            Assert.NotEmpty(points.Single(e => e.Name.LocalName == "ShapePoints").Elements());
+        }
+
+        [Fact]
+        public void EditInformationLeavesTheNewAttributesAndLayerOnTheElectrodesBodies()
+        {
+            var run = Run("Mt_Edit_Electrode_Information", string.Join("\n", "EditElectrodeInformationDialog.tree_control0=select E1",
+                "EditElectrodeInformationDialog.stringEDMRemark=Deep rib", "EditElectrodeInformationDialog.integerLayer=5",
+                "EditElectrodeInformationDialog.buttonMtApply=click", "EditElectrodeInformationDialog=Ok"));
+
+            var e1 = run.Saved.Of("body", "E1").ToList();
+            Assert.Equal(2, e1.Count);
+            Assert.All(e1, b => Assert.Equal(("Deep rib", "5"), (PartFile.Get(b, "EDM_Remarks"), b["layer"])));
+            Assert.Equal("2", run.Saved.Of("body", "E2").Single()["layer"]);
+        }
+    }
+}
