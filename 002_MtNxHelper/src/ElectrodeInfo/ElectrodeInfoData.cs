@@ -107,13 +107,14 @@ namespace MtNxHelper.ElectrodeInfo
         }
 
         /// <summary>
-        /// The exported files saved for the electrode; null until exported.
+        /// The exported files saved for the electrode; null until exported, and for an electrode
+        /// part chosen as a file (no mold part).
         /// </summary>
         public ElectrodeGraphicFiles ElectrodeGraphic
         {
             get
             {
-                if (!isGraphicLoaded && ElectrodeId != null)
+                if (!isGraphicLoaded && ElectrodeId != null && !string.IsNullOrEmpty(MoldPartFullPath))
                 {
                     electrodeGraphic = LocalFileManager.GetElectrodeMtpFile(MoldPartFullPath, MoldJournalIdentifier, ElectrodeId);
                     isGraphicLoaded = true;
