@@ -27,10 +27,10 @@ namespace Tests.ElectrodeInfo
             return NxHostRun.Start(Path.Combine("ElectrodeInfo", "M001-EL.prt"), actions, answers, prepare);
         }
 
-        private static void WithElectrodePart(string folder)
+        private static void CopyElectrodePart(string folder)
         {
-            Directory.CreateDirectory(Path.Combine(folder, "work", "Electrode"));
-            File.Copy(Path.Combine(NxHostRun.Root, "tests", "Data", "ElectrodeInfo", "E1.prt"), Path.Combine(folder, "work", "Electrode", "E1.prt"));
+            Directory.CreateDirectory(folder);
+            File.Copy(Path.Combine(NxHostRun.Root, "tests", "Data", "ElectrodeInfo", "E1.prt"), Path.Combine(folder, "E1.prt"));
         }
 
         private static void EditConfig(string folder, string from, string to)
@@ -123,7 +123,8 @@ namespace Tests.ElectrodeInfo
         [Fact]
         public void BatchPostProcessWritesTheNcFilesOfTheElectrodesWithParts()
         {
-            var run = Run("Mt_Batch_Post_Process", "BatchPostProcessForm.tsPostProcess=click", WithElectrodePart);
+            var run = Run("Mt_Batch_Post_Process", "BatchPostProcessForm.tsPostProcess=click",
+                folder => CopyElectrodePart(Path.Combine(folder, "work", "Electrode")));
 
             Assert.Equal(new[] { "E1" }, Regex.Matches(run.Output, @"lvElectrodes: (\w+)").Cast<Match>().Select(m => m.Groups[1].Value));
             Assert.Contains("T2 M6", File.ReadAllText(Path.Combine(run.Folder, "work", "Electrode", "NC", "E1", "MILL_3_AXIS", "E1_R2.nc")));
@@ -131,12 +132,13 @@ namespace Tests.ElectrodeInfo
         }
 
         [Fact]
-        public void BatchCheckPointSavesThePointsOfTheElectrodePart()
+        public void BatchCheckPointSavesThePointsOfALoadedElectrodePart()
         {
-            var run = Run("Mt_Batch_Check_Point", "BatchCheckPointForm.tsGenerate=click", WithElectrodePart);
+            var run = Run("Mt_Batch_Check_Point", "BatchCheckPointForm.tsLoadElectrode=click\nFileDialog=E1.prt\nBatchCheckPointForm.tsGenerate=click",
+                folder => CopyElectrodePart(Path.Combine(folder, "work")));
 
-            Assert.Contains("lvElectrodes: E1 | 2B", run.Output);
-            var points = XDocument.Load(Path.Combine(run.Folder, "work", "Electrode", "E1.cpt")).Root.Elements();
+            Assert.DoesNotContain("Form BatchCheckPointForm.", run.Output);
+            var points = XDocument.Load(Path.Combine(run.Folder, "work", "E1.cpt")).Root.Elements();
             Assert.NotEmpty(points.Single(e => e.Name.LocalName == "ShapePoints").Elements());
         }
 
