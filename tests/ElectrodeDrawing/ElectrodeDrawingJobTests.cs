@@ -75,6 +75,17 @@ namespace Tests.ElectrodeDrawing
         }
 
         [Fact]
+        public void DrawingTakesTheDatumFaceThatCreateBaseMarks()
+        {
+            var run = NxHostRun.Start("ElectrodeBase/M002-P05.prt", "Mt_Electrode_Create_Base,Mt_Electrode_Drawing", "Select=SHAPE\nCreateElectrodeBaseDialog=Ok\n", LayerMode);
+
+            var sheet = run.Saved.Of("sheet").Single();
+            Assert.Equal("M002-P05-E01", PartFile.Get(sheet, "Electorde_ID"));
+            Assert.Contains(run.Saved.Objects, o => o["kind"] == "dim.ordinate" && PartFile.Get(o, "sheet") == sheet["id"]);
+            Assert.NotNull(FileOf(run, "M002-P05-E01.xml"));
+        }
+
+        [Fact]
         public void DrawingWithNoElectrodeShowsTheMessage()
         {
             var run = NxHostRun.Start("M001-P01.prt", "Mt_Electrode_Drawing");

@@ -713,7 +713,7 @@ namespace MtNxHelper.ElectrodeDrawing
                 {
                     continue;
                 }
-                if (PropertyTool.CheckPropertyExist(face, DatumFaceEnum.DatumPlanFlag.ToString()))
+                if (PropertyTool.CheckPropertyExist(face, DatumFaceEnum.DatumPlanFlag.ToString()) || PropertyTool.CheckPropertyExist(face, DatumFaceEnum.DatumFace.ToString()))
                 {
                     co.DatumPlaneTags.Add(face.Tag);
                 }
