@@ -263,6 +263,13 @@ namespace NXOpen.Assemblies
                     b.StandInMin = min;
                     b.StandInMax = max;
                     CopyLook(proto, b);
+                    foreach (var face in proto.StandInFaces)
+                    {
+                        // The face of the occurrence that the transform turns this face into.
+                        var n = t.ApplyVector(face.StandInNormal);
+                        int axis = Math.Abs(n.X) > 0.5 ? 0 : Math.Abs(n.Y) > 0.5 ? 1 : 2;
+                        ShareAttributes(face, b.StandInFaces[axis * 2 + ((axis == 0 ? n.X : axis == 1 ? n.Y : n.Z) > 0 ? 1 : 0)]);
+                    }
                 }
                 else if (occ is StandInPointOccurrence p)
                 {
