@@ -41,6 +41,16 @@ CreateElectrodeBaseDialog=Ok");
         }
 
         [Fact]
+        public void CreateBase_GivesASecondElectrodeInThePartTheNextNumber()
+        {
+            var run = Run(Shapes, "Mt_Electrode_Create_Base,Mt_Electrode_Create_Base",
+                "Select=SHAPE\nCreateElectrodeBaseDialog=Ok\nSelect=NS\nCreateElectrodeBaseDialog=Ok\n");
+
+            Assert.Single(run.Saved.Of("body", "M002-P05-E01"));
+            Assert.Single(run.Saved.Of("body", "M002-P05-E02"));
+        }
+
+        [Fact]
         public void NonStandard_AsksForTheDatumFaces_ThenTakesOneSideFace()
         {
             var run = Run(Shapes, "Mt_Electrode_Non_Standard", @"Select=NS

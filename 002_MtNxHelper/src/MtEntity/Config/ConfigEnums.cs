@@ -4,8 +4,8 @@ using MtImsLibrary;
 namespace MtEntity.Config
 {
     /// <summary>
-    /// How the electrodes of a mould are kept. Layer and Layered are one value under the two
-    /// names the code uses.
+    /// How the electrodes of a mould are kept. Layer, Layered and SemiAutomat are one value under
+    /// the three names the code uses for keeping steel and electrodes as bodies of one part.
     /// </summary>
     [DataContract]
     public enum ElectrodeManagementTypeEnum
@@ -15,8 +15,9 @@ namespace MtEntity.Config
         /// <summary>电极按图层放在同一部件中</summary>
         [EnumMember] Layer = 1,
         Layered = Layer,
-        /// <summary>半自动: 钢件为工作部件中的命名实体</summary>
-        [EnumMember] SemiAutomat = 2,
+        /// <summary>半自动: 钢件为工作部件中的命名实体, 电极按图层放在同一部件中 (the layer mode as the
+        /// electrode base code names it: steel and electrodes are bodies of the work part)</summary>
+        SemiAutomat = Layer,
         /// <summary>多个电极一个部件</summary>
         [EnumMember] Multi = 3,
         /// <summary>单个电极部件</summary>
