@@ -205,11 +205,10 @@ namespace NXOpen.BlockStyler
     }
 
     /// <summary>A block that selects objects: "SelectedObjects". An answer names the objects
-    /// (comma-separated names or #tags); each goes through the dialog's filter first.</summary>
-    public partial class SelectObject : UIBlock
+    /// (comma-separated names or #tags); each goes through the dialog's filter first. The select,
+    /// face and body collector blocks share it.</summary>
+    public abstract partial class StandInSelectionBlock : UIBlock
     {
-        public bool PointOverlay { get; set; }
-
         public TaggedObject[] GetSelectedObjects()
         {
             return GetProperties().GetTaggedObjectVector("SelectedObjects");
@@ -219,52 +218,29 @@ namespace NXOpen.BlockStyler
         {
             GetProperties().SetTaggedObjectVector("SelectedObjects", objects);
         }
+
+        public override void StandInSetDefault(string text)
+        {
+            SetSelectedObjects(StandInDialog.StandInFilter(this, Answers.Objects(text)));
+        }
+    }
+
+    public partial class SelectObject : StandInSelectionBlock
+    {
+        public bool PointOverlay { get; set; }
 
         public void SetSelectionFilter(Selection.SelectionAction action, Selection.MaskTriple[] masks)
         {
             StandInProperties["SelectionFilter"] = masks;
         }
-
-        public override void StandInSetDefault(string text)
-        {
-            SetSelectedObjects(StandInDialog.StandInFilter(this, Answers.Objects(text)));
-        }
     }
 
-    public partial class FaceCollector : UIBlock
+    public partial class FaceCollector : StandInSelectionBlock
     {
-        public TaggedObject[] GetSelectedObjects()
-        {
-            return GetProperties().GetTaggedObjectVector("SelectedObjects");
-        }
-
-        public void SetSelectedObjects(TaggedObject[] objects)
-        {
-            GetProperties().SetTaggedObjectVector("SelectedObjects", objects);
-        }
-
-        public override void StandInSetDefault(string text)
-        {
-            SetSelectedObjects(StandInDialog.StandInFilter(this, Answers.Objects(text)));
-        }
     }
 
-    public partial class BodyCollector : UIBlock
+    public partial class BodyCollector : StandInSelectionBlock
     {
-        public TaggedObject[] GetSelectedObjects()
-        {
-            return GetProperties().GetTaggedObjectVector("SelectedObjects");
-        }
-
-        public void SetSelectedObjects(TaggedObject[] objects)
-        {
-            GetProperties().SetTaggedObjectVector("SelectedObjects", objects);
-        }
-
-        public override void StandInSetDefault(string text)
-        {
-            SetSelectedObjects(StandInDialog.StandInFilter(this, Answers.Objects(text)));
-        }
     }
 
     /// <summary>A plane (SelectedObjects): as in NX, the block hands on a Plane, made from the answer
