@@ -221,6 +221,8 @@ namespace MtNxHelper.ElectrodeBatch
                     Data.SelectElectrodes.Clear();
                     Data.SelectElectrodes.AddRange(Elements);
                     Data.initData();
+                    this.integerStartLayer.Value = Data.StartLayer;
+                    this.integerEndLayer.Value = Data.EndLayer;
                     this.LoadDataToTree();
                 }
                 else if (block == toggleCreateLayer)
