@@ -135,7 +135,7 @@ namespace MtNxHelper.ElectrodeBatch
                     ele.CopyBodys.Clear();
                     // The copy is found again by searching the work layer, because the builder's
                     // committed feature is not used.
-                    ele.CopyBodys.AddRange(GetCopyBody(ele.Attribute));
+                    ele.CopyBodys.AddRange(GetCopyBody(ele.Attribute).Except(ele.Bodys));
                 }
                 var tempAttr = ele.Attribute.ToClone<ElectrodeAttribute>();
                 tempAttr.Electorde_ID = ele.NewName;
@@ -172,14 +172,14 @@ namespace MtNxHelper.ElectrodeBatch
                     {
                         Mirror(ele.Bodys, plane);
                         ele.CopyBodys.Clear();
-                        ele.CopyBodys.AddRange(GetCopyBody(ele.Attribute));
+                        ele.CopyBodys.AddRange(GetCopyBody(ele.Attribute).Except(ele.Bodys));
                     }
                 }
             }
         }
         /// <summary>
         /// Returns every electrode body on the current work layer whose ID matches, which includes
-        /// the source bodies if they sit on that layer.
+        /// the source bodies if they sit on that layer (the callers leave those out).
         /// </summary>
         private List<Body> GetCopyBody(ElectrodeAttribute electrode)
         {
