@@ -142,6 +142,7 @@ namespace MtNxHelper.ElectrodeBatch
                 {
                     oldAttr.Mould_ID = oldAttr.Mould_ID.Replace(this.Find, this.Replace);
                 }
+                oldAttr.SetProperty(electrodePart);
                 foreach (var item in electrodePart.Bodies)
                 {
                     oldAttr.SetProperty(item);
