@@ -461,7 +461,7 @@ namespace MtNxHelper.ElectrodeAssembly
             {
                 // Case is ignored because the saved file names would otherwise clash on a
                 // case-insensitive file system.
-                if (name.ToLower() == PreviewFileName.ToLower())
+                if (name.ToLower() == PreviewFileName?.ToLower())
                 {
                     UI.GetUI().NXMessageBox.Show(ToolsRes.Prompt, NXOpen.NXMessageBox.DialogType.Warning, $"Create Component {PreviewFileName}\r\n{CreateComponentRes.File_exists}");
                     return false;
