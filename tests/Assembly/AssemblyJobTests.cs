@@ -51,7 +51,8 @@ namespace Tests.Assembly
         [Fact]
         public void ComponentWithoutPartNumberShowsItsMessage()
         {
-            var run = Run("M001-P01.prt", "Mt_Electrode_Create_Component", "CreateComponentDialog.stringMouldNumber=M001\nCreateComponentDialog=Ok\n");
+            // OK with nothing typed, then with the mould number alone.
+            var run = Run("M001-P01.prt", "Mt_Electrode_Create_Component", "CreateComponentDialog=Ok\nCreateComponentDialog.stringMouldNumber=M001\nCreateComponentDialog=Ok\n");
 
             Assert.Contains("Mold numbers and part numbers are not allowed to be empty", run.Output);
             Assert.Empty(run.Saved.Of("component"));

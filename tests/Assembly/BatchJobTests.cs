@@ -13,7 +13,11 @@ namespace Tests.Assembly
         [Fact]
         public void RenameReplacesTheMouldNumberAndMovesThePartFile()
         {
-            var run = Run("M001-P01.prt", "Mt_Electrode_Rename", "ElectrodeRenameDialog.stringFind=M001\nElectrodeRenameDialog.stringReplace=M002\n");
+            var run = Run("M001-P01.prt", "Mt_Electrode_Rename", "ElectrodeRenameDialog.stringFind=M001\nElectrodeRenameDialog.stringReplace=M002\n", folder =>
+            {
+                Directory.CreateDirectory(Path.Combine(folder, "work", "Electrode"));
+                File.Copy(Path.Combine(NxHostRun.Root, "tests", "Data", "Assembly", "Electrode", "M001-E2.prt"), Path.Combine(folder, "work", "Electrode", "M001-E2.prt"));
+            });
 
             var renamed = new PartFile(Path.Combine(run.Folder, "work", "M002-P01.prt"));
             Assert.False(File.Exists(Path.Combine(run.Folder, "work", "M001-P01.prt")));
@@ -21,6 +25,11 @@ namespace Tests.Assembly
             Assert.Single(renamed.Of("body", "M002-E2"));
             Assert.Single(renamed.Of("layer-category", "M002-E2"));
             Assert.Equal("M002-E", Attribute(renamed, "Electrode_Number_Prefix"));
+
+            // The exported electrode part is moved and its own attribute holds the new ID.
+            var electrodePart = new PartFile(Path.Combine(run.Folder, "work", "Electrode", "M002-E2.prt"));
+            Assert.Equal("M002-E2", Attribute(electrodePart, "Electorde_ID"));
+            Assert.Equal("M002", Attribute(electrodePart, "Mould_ID"));
         }
 
         [Fact]
@@ -44,15 +53,29 @@ namespace Tests.Assembly
         }
 
         [Fact]
+        public void RenumberOfPickedElectrodesGivesTheFirstTheStartNumber()
+        {
+            var run = Run("M001-P01.prt", "Mt_Batch_Modify_Electrode_Number", "BatchModifyElectrodeNumberDialog.enumProcessType=1\n" +
+                "BatchModifyElectrodeNumberDialog.selection0=M001-E2\nBatchModifyElectrodeNumberDialog.stringName=M001-E10\nBatchModifyElectrodeNumberDialog=Ok\n");
+
+            Assert.Equal("M001-E10", PartFile.Get(run.Saved.Of("body").Single(b => PartFile.Get(b, "layer") == "12"), "Electorde_ID"));
+            Assert.Equal(2, run.Saved.Of("body", "M001-E1").Count());
+        }
+
+        [Fact]
         public void MirrorCopiesTheElectrodeToTheNextLayerWithTheNextNumber()
         {
-            var run = Run("M001-P01.prt", "Mt_Mirror_Electrode", "MirrorElectrodeDialog.selection0=M001-E1\nMirrorElectrodeDialog.plane0=0,0,0,1,0,0\n");
+            // The copy's layer is then the work layer: mirroring the copy again leaves it where it is.
+            var run = Run("M001-P01.prt", "Mt_Mirror_Electrode,Mt_Mirror_Electrode", "MirrorElectrodeDialog.selection0=M001-E1\nMirrorElectrodeDialog.plane0=0,0,0,1,0,0\nMirrorElectrodeDialog=Ok\n" +
+                "MirrorElectrodeDialog.selection0=M001-E3\nMirrorElectrodeDialog.plane0=0,0,0,0,1,0\n");
 
             var copies = run.Saved.Of("body", "M001-E3").ToList();
             Assert.Equal(new[] { "-50,10,50", "-40,20,40" }, copies.Select(b => PartFile.Get(b, "min")));
             Assert.All(copies, b => Assert.Equal("13", PartFile.Get(b, "layer")));
             Assert.All(copies, b => Assert.Equal("M001-E3", PartFile.Get(b, "Electorde_ID")));
             Assert.Single(run.Saved.Of("layer-category", "M001-E3"));
+            Assert.Equal(new[] { "-50,-50,50", "-40,-40,40" }, run.Saved.Of("body", "M001-E4").Select(b => PartFile.Get(b, "min")));
+            Assert.All(run.Saved.Of("body", "M001-E4"), b => Assert.Equal("14", PartFile.Get(b, "layer")));
         }
     }
 }
