@@ -473,7 +473,8 @@ namespace MtNxHelper.ElectrodeCheckPoint
         }
 
         /// <summary>
-        /// The shown solid bodies of the part, without the probe pins.
+        /// The shown solid bodies of the part, without the probe pins and the CAM copy (the
+        /// turned copy that create base puts on CopyElectrodeCamLayer).
         /// </summary>
         private List<Body> GetElectrodeBodies()
         {
@@ -481,7 +482,7 @@ namespace MtNxHelper.ElectrodeCheckPoint
             foreach (Body body in DisplayPart.Bodies.ToArray())
             {
                 ufs.Layer.AskStatus(body.Layer, out int status);
-                if (status == 4 || body.IsBlanked || pinBodies.Contains(body.Tag))
+                if (status == 4 || body.IsBlanked || pinBodies.Contains(body.Tag) || body.Layer == ConfigData.Config.DefaultElectrodeBaseConfig.CopyElectrodeCamLayer)
                 {
                     continue;
                 }
