@@ -72,7 +72,6 @@ namespace MtNxHelper.ElectrodeCheckPoint
         private readonly Dictionary<Face, int> originalColors = new Dictionary<Face, int>();
         private readonly List<Tag> pinBodies = new List<Tag>();
         private CheckPointFile savedFile;
-        private bool toleranceLoaded;
         private Point3d? originalWcsOrigin;
         private Matrix3x3 originalWcsMatrix;
         private Matrix3x3 checkMatrix;
@@ -282,7 +281,6 @@ namespace MtNxHelper.ElectrodeCheckPoint
             CheckCraftType = (CheckPointCraftTypeEnum)savedFile.CraftType;
             UpperTolerance = savedFile.UpperTolerance;
             LowerTolerance = savedFile.LowerTolerance;
-            toleranceLoaded = true;
             if (!string.IsNullOrEmpty(savedFile.ProbeStylus))
             {
                 MainProbeStylus = savedFile.ProbeStylus;
@@ -387,11 +385,6 @@ namespace MtNxHelper.ElectrodeCheckPoint
             if (CheckPointConfig == null)
             {
                 CheckPointConfig = (ElectrodeCheckPointTemplate)ConfigData.Config.DefaultElectrodeCheckPointTemplateConfig.Clone();
-            }
-            if (!toleranceLoaded)
-            {
-                UpperTolerance = EleAttribute.Tolerance_Maximum;
-                LowerTolerance = EleAttribute.Tolerance_Minimum;
             }
             WCS wcs = Session.GetSession().Parts.Work.WCS;
             if (originalWcsOrigin == null)
