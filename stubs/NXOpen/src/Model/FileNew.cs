@@ -187,13 +187,20 @@ namespace NXOpen.Assemblies
             return component;
         }
 
-        /// <summary>A copy of a body or point in the new part (same place, look and attributes).</summary>
+        /// <summary>A copy of a body or point in the new part (same place, look and attributes; a body's
+        /// faces keep their attributes, the datum and contact marks).</summary>
         private static NXObject Copy(NXObject obj, Part part)
         {
             DisplayableObject copy;
             if (obj is Body body)
             {
-                copy = Model.CreateBox(part, body.StandInMin, body.StandInMax);
+                var box = Model.CreateBox(part, body.StandInMin, body.StandInMax);
+                for (int i = 0; i < box.StandInFaces.Length; i++)
+                {
+                    CopyAttributes(body.StandInFaces[i], box.StandInFaces[i]);
+                }
+
+                copy = box;
             }
             else if (obj is Point point)
             {
@@ -209,12 +216,16 @@ namespace NXOpen.Assemblies
             copy.Layer = source.Layer;
             copy.Color = source.Color;
             copy.Translucency = source.Translucency;
+            CopyAttributes(source, copy);
+            return copy;
+        }
+
+        private static void CopyAttributes(NXObject source, NXObject copy)
+        {
             foreach (var a in source.StandInAttributes)
             {
                 copy.StandInAttributes.Add(new StandInAttribute { Title = a.Title, Category = a.Category, Type = a.Type, Value = a.Value });
             }
-
-            return copy;
         }
     }
 }
