@@ -31,6 +31,14 @@ namespace Tests.Assembly
         }
 
         [Fact]
+        public void CheckDataLeavesOutTheCamCopyOfCreateBase()
+        {
+            var run = Run("K7-C2-E01.prt", "Mt_Electrode_Check_Data", "ElectrodeCheckPointDialog=Ok\n");
+
+            Assert.Equal(4, Points(run.Folder, "K7-C2-E01")["DatumSidePoints"].Count());
+        }
+
+        [Fact]
         public void CheckDataOnAPartWithoutElectrodeShowsItsMessage()
         {
             var run = Run("M001-CORE.prt", "Mt_Electrode_Check_Data", string.Empty);
@@ -53,10 +61,13 @@ namespace Tests.Assembly
         [Fact]
         public void BatchCheckPointTakesTheChosenPartFiles()
         {
-            var run = Run("M001-P01.prt", "Mt_Electorde_Batch_Check_Point", "ElectordeBatchCheckPointDialog.buttonAddPart=click\nFileDialog=M001-E1.prt\n");
+            var run = Run("M001-P01.prt", "Mt_Electorde_Batch_Check_Point", string.Join("\n", "ElectordeBatchCheckPointDialog.buttonAddPart=click", "FileDialog=M001-E1.prt",
+                "ElectordeBatchCheckPointDialog.enumCheckHeadName=PTH80", "ElectordeBatchCheckPointDialog.doubleUpperTolerance=0.07", "ElectordeBatchCheckPointDialog.doubleLowerTolerance=-0.06"));
 
             Assert.Contains("M001-E1: Saved points", run.Output);
-            Assert.True(File.Exists(Path.Combine(run.Folder, "work", "M001-E1.cpt")));
+            var file = XDocument.Load(Path.Combine(run.Folder, "work", "M001-E1.cpt")).Root.Elements().ToDictionary(e => e.Name.LocalName);
+            Assert.Equal("PTH80", file["ProbeStylus"].Value);
+            Assert.Equal(new[] { "0.07", "-0.06" }, new[] { file["UpperTolerance"].Value, file["LowerTolerance"].Value });
         }
     }
 }

@@ -51,6 +51,7 @@ namespace Tests.ElectrodeInfo
             string work = Path.Combine(run.Folder, "work");
             var part = new PartFile(Path.Combine(work, "Electrode", "E1.prt"));
             Assert.Equal("GR", PartFile.Get(part.Of("part").Single(), "Rough_Materials"));
+            Assert.Contains(part.Of("face"), f => PartFile.Get(f, "DatumFace") == "1");
             Assert.True(File.Exists(Path.Combine(work, "M001-EL", "E2.mtp")));
             Assert.Contains("ELECTRODE_NAME=E1", File.ReadAllText(Path.Combine(work, "Electrode", "jmml", "GRE1.jmml")));
         }
