@@ -72,7 +72,6 @@ namespace MtNxHelper.ElectrodeCheckPoint
         private readonly Dictionary<Face, int> originalColors = new Dictionary<Face, int>();
         private readonly List<Tag> pinBodies = new List<Tag>();
         private CheckPointFile savedFile;
-        private bool toleranceLoaded;
         private Point3d? originalWcsOrigin;
         private Matrix3x3 originalWcsMatrix;
         private Matrix3x3 checkMatrix;
@@ -282,7 +281,6 @@ namespace MtNxHelper.ElectrodeCheckPoint
             CheckCraftType = (CheckPointCraftTypeEnum)savedFile.CraftType;
             UpperTolerance = savedFile.UpperTolerance;
             LowerTolerance = savedFile.LowerTolerance;
-            toleranceLoaded = true;
             if (!string.IsNullOrEmpty(savedFile.ProbeStylus))
             {
                 MainProbeStylus = savedFile.ProbeStylus;
@@ -388,11 +386,6 @@ namespace MtNxHelper.ElectrodeCheckPoint
             {
                 CheckPointConfig = (ElectrodeCheckPointTemplate)ConfigData.Config.DefaultElectrodeCheckPointTemplateConfig.Clone();
             }
-            if (!toleranceLoaded)
-            {
-                UpperTolerance = EleAttribute.Tolerance_Maximum;
-                LowerTolerance = EleAttribute.Tolerance_Minimum;
-            }
             WCS wcs = Session.GetSession().Parts.Work.WCS;
             if (originalWcsOrigin == null)
             {
@@ -473,7 +466,8 @@ namespace MtNxHelper.ElectrodeCheckPoint
         }
 
         /// <summary>
-        /// The shown solid bodies of the part, without the probe pins.
+        /// The shown solid bodies of the part, without the probe pins and the CAM copy (the
+        /// turned copy that create base puts on CopyElectrodeCamLayer).
         /// </summary>
         private List<Body> GetElectrodeBodies()
         {
@@ -481,7 +475,7 @@ namespace MtNxHelper.ElectrodeCheckPoint
             foreach (Body body in DisplayPart.Bodies.ToArray())
             {
                 ufs.Layer.AskStatus(body.Layer, out int status);
-                if (status == 4 || body.IsBlanked || pinBodies.Contains(body.Tag))
+                if (status == 4 || body.IsBlanked || pinBodies.Contains(body.Tag) || body.Layer == ConfigData.Config.DefaultElectrodeBaseConfig.CopyElectrodeCamLayer)
                 {
                     continue;
                 }
