@@ -470,9 +470,10 @@ namespace MtNxHelper.ElectrodeBase
 
             if (!Data.IsGenerateELEbaseOnly)
             {
-                // The layer categories are rebuilt from scratch: the electrode id, a type category
-                // chosen by the side direction, and the etc-data category.
-                var cate = new List<string> {Data.ElectrodeId};
+                // The layer categories are rebuilt from scratch: the electrode id, the electrode
+                // category (the next electrode's layer follows it), a type category chosen by the
+                // side direction, and the etc-data category.
+                var cate = new List<string> {Data.ElectrodeId, LayerCategoriesType.ElectrodeCate.ToString()};
                 if (Data.SideDirectionType == EDMSideDirectionEnum.Other)
                     cate.Add(LayerCategoriesType.AutoGenElectrode.ToString());
                 else

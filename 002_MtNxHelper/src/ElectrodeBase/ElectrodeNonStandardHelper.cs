@@ -87,7 +87,7 @@ namespace MtNxHelper.ElectrodeBase
                 ufs.Obj.SetTranslucency(Data.Shapes[0].TopFaceData.NxTag, 100);
             }
 
-            List<string> stringList = new List<string> { Data.ElectrodeId };
+            List<string> stringList = new List<string> { Data.ElectrodeId, LayerCategoriesType.ElectrodeCate.ToString() };
             // All-around retract or the 牛鼻子 middle type records the Circle category; all other
             // types record Rectangle.
             if (Data.SideDirectionType == EDMSideDirectionEnum.AllAround || DataNonSTD.EleData.MiddleType == MiddleTypeEnum.牛鼻子)
