@@ -386,11 +386,7 @@ namespace MtNxHelper.ElectrodeDrawing
                 {
                     continue;
                 }
-                // Each of these goes into the global erase list, the part hide list and this
-                // sheet's erase list.
-                EraseObjects.Add(item);
                 hiden.Add(item);
-                HideParts.Add(item);
                 sheet.EraseObjects.Add(item);
             }
 

@@ -290,7 +290,6 @@ namespace MtNxHelper.ElectrodeDrawing
                 }
                 if (!sheet.ElectrodeNxObjects.Contains(body))
                 {
-                    EraseObjects.Add(body);
                     sheet.EraseObjects.Add(body);
                 }
             }
