@@ -51,9 +51,9 @@ namespace MtNxHelper.ElectrodeDrawing
                 electrodeDrawingDialog.ContactSurfaceData = _contactSurfaceData;
                 electrodeDrawingDialog.Data = electrodeDrawingData;
 
-                // Sheets stays null when no electrodes were picked up. The command then warns and
-                // exits without showing the dialog.
-                if (curElectrodeDrawingData.Sheets == null)
+                // Sheets is null or empty when no electrodes were picked up. The command then warns
+                // and exits without showing the dialog.
+                if (curElectrodeDrawingData.Sheets == null || curElectrodeDrawingData.Sheets.Count == 0)
                 {
                     UI.GetUI().NXMessageBox.Show(ToolsRes.Prompt, NXMessageBox.DialogType.Warning, ToolsRes.Please_select_electrodes);
                     return;
