@@ -41,13 +41,18 @@ CreateElectrodeBaseDialog=Ok");
         }
 
         [Fact]
-        public void CreateBase_GivesASecondElectrodeInThePartTheNextNumber()
+        public void CreateBase_GivesTheElectrodeAfterANonStandardOneTheNextNumberAndLayer()
         {
-            var run = Run(Shapes, "Mt_Electrode_Create_Base,Mt_Electrode_Create_Base",
-                "Select=SHAPE\nCreateElectrodeBaseDialog=Ok\nSelect=NS\nCreateElectrodeBaseDialog=Ok\n");
+            var run = Run(Shapes, "Mt_Electrode_Non_Standard,Mt_Electrode_Create_Base",
+                "Select=NS\nElectrodeNonStandardDialog.faceDatumPlane=NS_TOP\nElectrodeNonStandardDialog.faceDatumFace=NS_SIDE\nElectrodeNonStandardDialog=Ok\nSelect=\n" +
+                "Select=SHAPE\nCreateElectrodeBaseDialog=Ok\n");
 
-            Assert.Single(run.Saved.Of("body", "M002-P05-E01"));
-            Assert.Single(run.Saved.Of("body", "M002-P05-E02"));
+            // Each electrode on a layer of its own, in its own category and in the electrode category.
+            Assert.Equal("101", run.Saved.Of("body", "M002-P05-E01").Single()["layer"]);
+            Assert.Equal("102", run.Saved.Of("body", "M002-P05-E02").Single()["layer"]);
+            Assert.Equal("101", run.Saved.Of("layer-category", "M002-P05-E01").Single()["layers"]);
+            Assert.Equal("102", run.Saved.Of("layer-category", "M002-P05-E02").Single()["layers"]);
+            Assert.Equal("101,102", run.Saved.Of("layer-category", "ElectrodeCate").Single()["layers"]);
         }
 
         [Fact]
@@ -136,7 +141,7 @@ EditElectrodeEDMDirectionDialog=Ok");
         }
 
         /// <summary>Runs the job with the settings' electrode management set to layers.</summary>
-        private static NxHostRun Run(string part, string action, string answers)
+        internal static NxHostRun Run(string part, string action, string answers)
         {
             return NxHostRun.Start(part, action, answers, folder =>
             {
