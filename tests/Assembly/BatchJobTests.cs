@@ -44,6 +44,15 @@ namespace Tests.Assembly
         }
 
         [Fact]
+        public void RenumberGivesEachElectrodeThatCreateBaseMadeANumberOfItsOwn()
+        {
+            var run = ElectrodeBase.ElectrodeBaseJobTests.Run("ElectrodeBase/M002-P05.prt", "Mt_Electrode_Create_Base,Mt_Batch_Modify_Electrode_Number",
+                "Select=SHAPE\nCreateElectrodeBaseDialog=Ok\nSelect=NS\nCreateElectrodeBaseDialog=Ok\nSelect=\nBatchModifyElectrodeNumberDialog.stringName=M002-P05-E21\n");
+
+            Assert.Equal(new[] { "M002-P05-E21", "M002-P05-E22" }, run.Saved.Of("body").Select(b => PartFile.Get(b, "Electorde_ID")).Where(id => id != null));
+        }
+
+        [Fact]
         public void MirrorCopiesTheElectrodeToTheNextLayerWithTheNextNumber()
         {
             var run = Run("M001-P01.prt", "Mt_Mirror_Electrode", "MirrorElectrodeDialog.selection0=M001-E1\nMirrorElectrodeDialog.plane0=0,0,0,1,0,0\n");
