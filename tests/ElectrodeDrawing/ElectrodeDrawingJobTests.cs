@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Tests.Support;
@@ -20,6 +21,12 @@ namespace Tests.ElectrodeDrawing
             string config = Path.Combine(folder, "application", "SystemConfig.xml");
             File.WriteAllText(config, File.ReadAllText(config).Replace(
                 "<ElectrodeManagementType>Component<", "<ElectrodeManagementType>Layer<"));
+        }
+
+        /// <summary>The steel part beside the component-mode assembly K207-C03-ASM, which names it.</summary>
+        private static void CopySteel(string folder)
+        {
+            File.Copy(Path.Combine(NxHostRun.Root, "tests", "Data", "ElectrodeDrawing", "K207-C03-STEEL.prt"), Path.Combine(folder, "work", "K207-C03-STEEL.prt"));
         }
 
         private static string FileOf(NxHostRun run, string name)
@@ -74,21 +81,43 @@ namespace Tests.ElectrodeDrawing
             }
         }
 
-        [Fact]
-        public void DrawingTakesTheDatumFaceThatCreateBaseMarks()
+        /// <summary>Two electrodes from create base on one layer (layer mode: bodies of the part; component
+        /// mode: components of the assembly K207-C03-ASM, its steel a component): a sheet each, every
+        /// view of which shows that electrode, its electrode views that electrode alone.</summary>
+        [Theory]
+        [InlineData("ElectrodeBase/M002-P05.prt", "SHAPE", "NS", true)]
+        [InlineData("ElectrodeDrawing/K207-C03-ASM.prt", "RIB_A", "BOSS_B", false)]
+        public void DrawingTakesTheDatumFaceThatCreateBaseMarks_AndShowsEachElectrodeInItsOwnSheet(string part, string first, string second, bool layerMode)
         {
-            var run = NxHostRun.Start("ElectrodeBase/M002-P05.prt", "Mt_Electrode_Create_Base,Mt_Electrode_Drawing", "Select=SHAPE\nCreateElectrodeBaseDialog=Ok\n", LayerMode);
+            var run = NxHostRun.Start(part, "Mt_Electrode_Create_Base,Mt_Electrode_Drawing",
+                $"Select={first}\nCreateElectrodeBaseDialog=Ok\nSelect={second}\nCreateElectrodeBaseDialog.integerLayer=101\nCreateElectrodeBaseDialog=Ok\nSelect=\n",
+                layerMode ? LayerMode : (System.Action<string>)CopySteel);
 
-            var sheet = run.Saved.Of("sheet").Single();
-            Assert.Equal("M002-P05-E01", PartFile.Get(sheet, "Electorde_ID"));
-            Assert.Contains(run.Saved.Objects, o => o["kind"] == "dim.ordinate" && PartFile.Get(o, "sheet") == sheet["id"]);
-            Assert.NotNull(FileOf(run, "M002-P05-E01.xml"));
+            string mould = Path.GetFileNameWithoutExtension(part).Replace("-ASM", string.Empty);
+            var sheets = run.Saved.Of("sheet").ToList();
+            Assert.Equal(new[] { mould + "-E01", mould + "-E02" }, sheets.Select(s => PartFile.Get(s, "Electorde_ID")));
+            var shown = new List<string[]>();
+            foreach (var sheet in sheets)
+            {
+                Assert.Contains(run.Saved.Objects, o => o["kind"] == "dim.ordinate" && PartFile.Get(o, "sheet") == sheet["id"]);
+                Assert.NotNull(FileOf(run, PartFile.Get(sheet, "Electorde_ID") + ".xml"));
+                var views = run.Saved.Of("baseview").Where(v => v["sheet"] == sheet["id"]).ToList();
+                var own = views.Where(v => v["name"].StartsWith("Electrode")).Select(v => v["bodies"]).Distinct().Single().Split(',');
+                Assert.All(views, v => Assert.Empty(own.Except(v["bodies"].Split(','))));
+                shown.Add(own);
+            }
+
+            Assert.All(shown, bodies => Assert.NotEqual(string.Empty, bodies[0]));
+            Assert.Empty(shown[0].Intersect(shown[1]));
         }
 
-        [Fact]
-        public void DrawingWithNoElectrodeShowsTheMessage()
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void DrawingWithNoElectrodeShowsTheMessage(bool layerMode)
         {
-            var run = NxHostRun.Start("M001-P01.prt", "Mt_Electrode_Drawing");
+            // Component mode: the part has no assembly (no sheet list); layer mode: an empty one.
+            var run = NxHostRun.Start("M001-P01.prt", "Mt_Electrode_Drawing", prepare: layerMode ? LayerMode : (System.Action<string>)null);
 
             Assert.Contains("Please select electrodes", run.Output);
             Assert.Empty(run.Saved.Of("sheet"));
