@@ -63,6 +63,15 @@ namespace Tests.Assembly
         }
 
         [Fact]
+        public void RenumberGivesEachElectrodeThatCreateBaseMadeANumberOfItsOwn()
+        {
+            var run = ElectrodeBase.ElectrodeBaseJobTests.Run("ElectrodeBase/M002-P05.prt", "Mt_Electrode_Create_Base,Mt_Batch_Modify_Electrode_Number",
+                "Select=SHAPE\nCreateElectrodeBaseDialog=Ok\nSelect=NS\nCreateElectrodeBaseDialog=Ok\nSelect=\nBatchModifyElectrodeNumberDialog.stringName=M002-P05-E21\n");
+
+            Assert.Equal(new[] { "M002-P05-E21", "M002-P05-E22" }, run.Saved.Of("body").Select(b => PartFile.Get(b, "Electorde_ID")).Where(id => id != null));
+        }
+
+        [Fact]
         public void MirrorCopiesTheElectrodeToTheNextLayerWithTheNextNumber()
         {
             // The copy's layer is then the work layer: mirroring the copy again leaves it where it is.
