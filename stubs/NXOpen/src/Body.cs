@@ -1,54 +1,135 @@
-// Stand-in for the NX host API: solid bodies kept as axis-aligned boxes in absolute coordinates,
-// with their 6 planar faces and 12 linear edges computed from the box.
+// Stand-in for the NX host API: solid bodies kept as axis-aligned boxes in absolute coordinates
+// (one box, or the boxes a body was united from), with each box's 6 planar faces and 12 linear
+// edges computed from the box.
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using NXOpen.StandIn;
 
 namespace NXOpen
 {
-    /// <summary>A solid body: an axis-aligned box from StandInMin to StandInMax (absolute).</summary>
+    /// <summary>A solid body: one or more axis-aligned boxes (absolute); StandInMin to StandInMax
+    /// is the box around them.</summary>
     [PartFileKind("body")]
     public partial class Body : DisplayableObject
     {
-        private readonly Face[] faces = new Face[6];
-        private readonly Edge[] edges = new Edge[12];
+        private readonly List<Face> faces = new List<Face>();
+        private readonly List<Edge> edges = new List<Edge>();
+        private readonly List<Point3d[]> boxes = new List<Point3d[]>();
 
         public Body()
         {
-            for (int i = 0; i < 6; i++)
-            {
-                faces[i] = new Face(this, i);
-            }
-
-            for (int i = 0; i < 12; i++)
-            {
-                edges[i] = new Edge(this, i);
-            }
+            StandInSetBox(0, new Point3d(), new Point3d());
         }
 
-        /// <summary>The box's lowest corner (absolute coordinates).</summary>
-        public Point3d StandInMin { get; set; }
+        /// <summary>The lowest corner of the box around the body (absolute coordinates); setting it
+        /// (or StandInMax) makes the body that one box.</summary>
+        public Point3d StandInMin
+        {
+            get => boxes.Select(b => b[0]).Aggregate(Vec.Min);
+            set => StandInSetBoxes(new[] { new[] { value, StandInMax } });
+        }
 
-        /// <summary>The box's highest corner (absolute coordinates).</summary>
-        public Point3d StandInMax { get; set; }
+        /// <summary>The highest corner of the box around the body (absolute coordinates).</summary>
+        public Point3d StandInMax
+        {
+            get => boxes.Select(b => b[1]).Aggregate(Vec.Max);
+            set => StandInSetBoxes(new[] { new[] { StandInMin, value } });
+        }
 
-        /// <summary>Faces in the order -X, +X, -Y, +Y, -Z, +Z.</summary>
-        public Face[] StandInFaces => faces;
+        /// <summary>The boxes the body is made of, each { min, max }: one, or those it was united from.</summary>
+        public Point3d[][] StandInBoxes => boxes.Select(b => (Point3d[])b.Clone()).ToArray();
 
-        /// <summary>Edges: index = axis * 4 + corner, axis 0/1/2 = the edge runs along X/Y/Z.</summary>
-        public Edge[] StandInEdges => edges;
+        /// <summary>Faces, 6 a box in the order -X, +X, -Y, +Y, -Z, +Z (index = box * 6 + face).</summary>
+        public Face[] StandInFaces => faces.ToArray();
+
+        /// <summary>Edges, 12 a box: index = box * 12 + axis * 4 + corner, axis 0/1/2 = the edge runs along X/Y/Z.</summary>
+        public Edge[] StandInEdges => edges.ToArray();
 
         public bool IsSheetBody => false;
 
+        /// <summary>The body's faces: those of its boxes that no other box of it holds (inner faces are left out).</summary>
         public Face[] GetFaces()
         {
-            return (Face[])faces.Clone();
+            return faces.Where(f => !boxes.Where((b, i) => i != f.StandInBox).Any(b => Holds(b, f.StandInMin) && Holds(b, f.StandInMax))).ToArray();
         }
 
-        /// <summary>The box's corner along each axis: 0 = min, 1 = max.</summary>
+        /// <summary>The box around the body along each axis: 0 = min, 1 = max.</summary>
         public double StandInCoordinate(int axis, int side)
         {
             return Vec.Get(side == 0 ? StandInMin : StandInMax, axis);
+        }
+
+        /// <summary>One box's corner along each axis: 0 = min, 1 = max.</summary>
+        public double StandInCoordinate(int box, int axis, int side)
+        {
+            return Vec.Get(boxes[box][side], axis);
+        }
+
+        /// <summary>One box's corner: 0 = min, 1 = max.</summary>
+        public Point3d StandInCorner(int box, int side)
+        {
+            return boxes[box][side];
+        }
+
+        /// <summary>Sets one box (a new one at the end gets its faces and edges).</summary>
+        public void StandInSetBox(int box, Point3d min, Point3d max)
+        {
+            if (box == boxes.Count)
+            {
+                boxes.Add(null);
+                for (int i = 0; i < 6; i++)
+                {
+                    faces.Add(new Face(this, box * 6 + i));
+                }
+
+                for (int i = 0; i < 12; i++)
+                {
+                    edges.Add(new Edge(this, box * 12 + i));
+                }
+            }
+
+            boxes[box] = new[] { min, max };
+        }
+
+        /// <summary>Makes the body of these boxes: box i keeps the faces and edges it had (with their
+        /// names, colours and attributes), the faces and edges of boxes past the end go.</summary>
+        public void StandInSetBoxes(IEnumerable<Point3d[]> list)
+        {
+            var next = list.ToList();
+            while (boxes.Count > next.Count)
+            {
+                StandInRemoveBox(boxes.Count - 1);
+            }
+
+            for (int i = 0; i < next.Count; i++)
+            {
+                StandInSetBox(i, next[i][0], next[i][1]);
+            }
+        }
+
+        /// <summary>Takes a box out of the body with its faces and edges (later boxes keep theirs).</summary>
+        public void StandInRemoveBox(int box)
+        {
+            boxes.RemoveAt(box);
+            faces.GetRange(box * 6, 6).ForEach(Model.Delete);
+            faces.RemoveRange(box * 6, 6);
+            edges.GetRange(box * 12, 12).ForEach(Model.Delete);
+            edges.RemoveRange(box * 12, 12);
+            for (int i = box * 6; i < faces.Count; i++)
+            {
+                faces[i].StandInIndex = i;
+            }
+
+            for (int i = box * 12; i < edges.Count; i++)
+            {
+                edges[i].StandInIndex = i;
+            }
+        }
+
+        private static bool Holds(Point3d[] box, Point3d p)
+        {
+            return Enumerable.Range(0, 3).All(a => Vec.Get(p, a) >= Vec.Get(box[0], a) - 1e-9 && Vec.Get(p, a) <= Vec.Get(box[1], a) + 1e-9);
         }
 
         public override void StandInSave(PartRecord record)
@@ -56,6 +137,10 @@ namespace NXOpen
             base.StandInSave(record);
             record.SetPoint("min", StandInMin);
             record.SetPoint("max", StandInMax);
+            if (boxes.Count > 1)
+            {
+                record.Set("boxes", string.Join(";", boxes.Select(b => string.Join(",", new[] { b[0].X, b[0].Y, b[0].Z, b[1].X, b[1].Y, b[1].Z }.Select(PartRecord.Num)))));
+            }
         }
 
         public override NXObject[] StandInChildren()
@@ -65,7 +150,14 @@ namespace NXOpen
 
         public static NXObject StandInLoad(BasePart part, PartRecord record)
         {
-            return new Body { StandInMin = record.GetPoint("min"), StandInMax = record.GetPoint("max") };
+            var body = new Body { StandInMin = record.GetPoint("min"), StandInMax = record.GetPoint("max") };
+            if (record.Has("boxes"))
+            {
+                body.StandInSetBoxes(record.Get("boxes").Split(';').Select(t => t.Split(',').Select(v => double.Parse(v, System.Globalization.CultureInfo.InvariantCulture)).ToArray())
+                    .Select(d => new[] { new Point3d(d[0], d[1], d[2]), new Point3d(d[3], d[4], d[5]) }));
+            }
+
+            return body;
         }
     }
 
@@ -96,11 +188,14 @@ namespace NXOpen
 
         public Body StandInBody { get; }
 
-        /// <summary>0..5 = -X, +X, -Y, +Y, -Z, +Z.</summary>
-        public int StandInIndex { get; }
+        /// <summary>box * 6 + 0..5 (-X, +X, -Y, +Y, -Z, +Z).</summary>
+        public int StandInIndex { get; internal set; }
+
+        /// <summary>The body's box the face is of.</summary>
+        public int StandInBox => StandInIndex / 6;
 
         /// <summary>The axis the face is normal to (0 = X, 1 = Y, 2 = Z).</summary>
-        public int StandInAxis => StandInIndex / 2;
+        public int StandInAxis => StandInIndex % 6 / 2;
 
         /// <summary>0 = the face lies on the box's min side, 1 = on its max side.</summary>
         public int StandInSide => StandInIndex % 2;
@@ -120,10 +215,10 @@ namespace NXOpen
         /// <summary>The outward unit normal.</summary>
         public Vector3d StandInNormal => Vec.Axis(StandInAxis, StandInSide == 0 ? -1 : 1);
 
-        /// <summary>The face's rectangle: the box flattened onto the face's plane.</summary>
-        public Point3d StandInMin => Vec.Set(StandInBody.StandInMin, StandInAxis, StandInBody.StandInCoordinate(StandInAxis, StandInSide));
+        /// <summary>The face's rectangle: its box flattened onto the face's plane.</summary>
+        public Point3d StandInMin => Vec.Set(StandInBody.StandInCorner(StandInBox, 0), StandInAxis, StandInBody.StandInCoordinate(StandInBox, StandInAxis, StandInSide));
 
-        public Point3d StandInMax => Vec.Set(StandInBody.StandInMax, StandInAxis, StandInBody.StandInCoordinate(StandInAxis, StandInSide));
+        public Point3d StandInMax => Vec.Set(StandInBody.StandInCorner(StandInBox, 1), StandInAxis, StandInBody.StandInCoordinate(StandInBox, StandInAxis, StandInSide));
 
         /// <summary>The centre of the face.</summary>
         public Point3d StandInCenter => Vec.Mid(StandInMin, StandInMax);
@@ -185,11 +280,11 @@ namespace NXOpen
 
         public Body StandInBody { get; }
 
-        /// <summary>axis * 4 + corner; the corner's bit 0 and 1 pick min/max on the two other axes.</summary>
-        public int StandInIndex { get; }
+        /// <summary>box * 12 + axis * 4 + corner; the corner's bit 0 and 1 pick min/max on the two other axes.</summary>
+        public int StandInIndex { get; internal set; }
 
         /// <summary>The axis the edge runs along.</summary>
-        public int StandInAxis => StandInIndex / 4;
+        public int StandInAxis => StandInIndex % 12 / 4;
 
         public override BasePart OwningPart => StandInBody.OwningPart;
 
@@ -210,7 +305,7 @@ namespace NXOpen
             {
                 int b = (StandInAxis + 1) % 3, c = (StandInAxis + 2) % 3;
                 int corner = StandInIndex % 4;
-                return new[] { b * 2 + (corner & 1), c * 2 + ((corner >> 1) & 1) };
+                return new[] { StandInIndex / 12 * 6 + b * 2 + (corner & 1), StandInIndex / 12 * 6 + c * 2 + ((corner >> 1) & 1) };
             }
         }
 
@@ -240,9 +335,9 @@ namespace NXOpen
             int b = (StandInAxis + 1) % 3, c = (StandInAxis + 2) % 3;
             int corner = StandInIndex % 4;
             var p = new Point3d();
-            p = Vec.Set(p, StandInAxis, StandInBody.StandInCoordinate(StandInAxis, end));
-            p = Vec.Set(p, b, StandInBody.StandInCoordinate(b, corner & 1));
-            p = Vec.Set(p, c, StandInBody.StandInCoordinate(c, (corner >> 1) & 1));
+            p = Vec.Set(p, StandInAxis, StandInBody.StandInCoordinate(StandInIndex / 12, StandInAxis, end));
+            p = Vec.Set(p, b, StandInBody.StandInCoordinate(StandInIndex / 12, b, corner & 1));
+            p = Vec.Set(p, c, StandInBody.StandInCoordinate(StandInIndex / 12, c, (corner >> 1) & 1));
             return p;
         }
     }

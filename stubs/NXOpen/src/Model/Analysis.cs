@@ -95,8 +95,7 @@ namespace NXOpen
 
         internal static double VolumeOf(Body b)
         {
-            var d = Vec.Sub(b.StandInMax, b.StandInMin);
-            return Math.Abs(d.X * d.Y * d.Z);
+            return b.StandInBoxes.Select(x => Vec.Sub(x[1], x[0])).Sum(d => Math.Abs(d.X * d.Y * d.Z));
         }
     }
 

@@ -259,16 +259,14 @@ namespace NXOpen.Assemblies
                 if (occ is StandInBodyOccurrence b)
                 {
                     var proto = (Body)b.Prototype;
-                    t.ApplyBox(proto.StandInMin, proto.StandInMax, out var min, out var max);
-                    b.StandInMin = min;
-                    b.StandInMax = max;
+                    b.StandInSetBoxes(proto.StandInBoxes.Select(x => BoxOps.Transform(x, t)));
                     CopyLook(proto, b);
                     foreach (var face in proto.StandInFaces)
                     {
                         // The face of the occurrence that the transform turns this face into.
                         var n = t.ApplyVector(face.StandInNormal);
                         int axis = Math.Abs(n.X) > 0.5 ? 0 : Math.Abs(n.Y) > 0.5 ? 1 : 2;
-                        ShareAttributes(face, b.StandInFaces[axis * 2 + ((axis == 0 ? n.X : axis == 1 ? n.Y : n.Z) > 0 ? 1 : 0)]);
+                        ShareAttributes(face, b.StandInFaces[face.StandInBox * 6 + axis * 2 + ((axis == 0 ? n.X : axis == 1 ? n.Y : n.Z) > 0 ? 1 : 0)]);
                     }
                 }
                 else if (occ is StandInPointOccurrence p)

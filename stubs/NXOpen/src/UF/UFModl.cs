@@ -236,7 +236,7 @@ namespace NXOpen.UF
 
         public void AskBodyFaces(Tag body, out Tag[] faces)
         {
-            faces = UFModelTools.Get<Body>(body).StandInFaces.Select(f => f.Tag).ToArray();
+            faces = UFModelTools.Get<Body>(body).GetFaces().Select(f => f.Tag).ToArray();
         }
 
         public void AskBodyEdges(Tag body, out Tag[] edges)
@@ -253,7 +253,7 @@ namespace NXOpen.UF
         public void AskAdjacFaces(Tag face, out Tag[] faces)
         {
             var f = UFModelTools.Get<Face>(face);
-            faces = f.StandInBody.StandInFaces.Where(o => o.StandInAxis != f.StandInAxis).Select(o => o.Tag).ToArray();
+            faces = f.StandInBody.StandInFaces.Where(o => o.StandInBox == f.StandInBox && o.StandInAxis != f.StandInAxis).Select(o => o.Tag).ToArray();
         }
 
         public void AskFaceBody(Tag face, out Tag body)

@@ -57,8 +57,8 @@ namespace NXOpen.UF
             status = 0;
         }
 
-        /// <summary>Places an object where the transform takes the source: a body's box (the box of its
-        /// moved corners; the names, colours and attributes of its faces and edges go with them), a
+        /// <summary>Places an object where the transform takes the source: a body's boxes (each the box of
+        /// its moved corners; the names, colours and attributes of its faces and edges go with them), a
         /// point, a coordinate system. The source is the object (or the original of a copy).</summary>
         internal static void StandInTransform(NXObject obj, Affine transform, NXObject source)
         {
@@ -69,9 +69,7 @@ namespace NXOpen.UF
                     var children = from.StandInChildren().Cast<DisplayableObject>().ToList();
                     var centres = children.Select(c => transform.Apply(Centre(c))).ToList();
                     var snapshot = children.Select(Properties.Of).ToList();
-                    transform.ApplyBox(from.StandInMin, from.StandInMax, out var min, out var max);
-                    body.StandInMin = min;
-                    body.StandInMax = max;
+                    body.StandInSetBoxes(from.StandInBoxes.Select(b => BoxOps.Transform(b, transform)));
                     var targets = body.StandInChildren().Cast<DisplayableObject>().ToList();
                     var taken = new HashSet<DisplayableObject>();
                     for (int i = 0; i < children.Count; i++)
