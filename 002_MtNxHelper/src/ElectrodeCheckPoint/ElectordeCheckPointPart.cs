@@ -464,9 +464,9 @@ namespace MtNxHelper.ElectrodeCheckPoint
             SetStartOriginalCoordinate();
 
             bodyBoxes.Clear();
-            foreach (Body body in bodies)
+            foreach (Face face in allFaces)
             {
-                bodyBoxes.Add(GetBox(body.Tag));
+                bodyBoxes.Add(GetBox(face.Tag));
             }
             FindShapeFaces();
             IsLoadDataFinish = true;
@@ -1313,7 +1313,7 @@ namespace MtNxHelper.ElectrodeCheckPoint
 
         /// <summary>
         /// The shortest distance from a segment (check coordinates) to the boxes of the electrode
-        /// bodies, measured at steps a quarter millimetre apart.
+        /// bodies' faces, measured at steps a quarter millimetre apart.
         /// </summary>
         private double SegmentDistance(double[] from, double[] to)
         {
