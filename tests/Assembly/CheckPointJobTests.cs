@@ -31,6 +31,19 @@ namespace Tests.Assembly
         }
 
         [Fact]
+        public void CheckDataFindsTheDatumPlaneBesideTheShapeOfAnElectrodeFromCreateBase()
+        {
+            // The electrode part create base made of M002-P05's SHAPE (its CAM copy left out): one
+            // body, the base under the shape, DatumFace on the base's face beside the shape.
+            var run = Run("M002-P05-E01.prt", "Mt_Electrode_Check_Data", "ElectrodeCheckPointDialog=Ok\n");
+
+            var points = Points(run.Folder, "M002-P05-E01");
+            Assert.Equal(4, points["DatumPlanePoints"].Count());
+            Assert.Equal(4, points["DatumSidePoints"].Count());
+            Assert.Equal(9, points["ShapePoints"].Count());
+        }
+
+        [Fact]
         public void CheckDataOnAPartWithoutElectrodeShowsItsMessage()
         {
             var run = Run("M001-CORE.prt", "Mt_Electrode_Check_Data", string.Empty);

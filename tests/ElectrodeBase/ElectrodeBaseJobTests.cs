@@ -37,7 +37,9 @@ CreateElectrodeBaseDialog=Ok");
             // The type the electrode jobs look for (PropertyTool.IsElectrode).
             Assert.Equal(ObjectTypeEnum.EDM_ELECTRODE.ToString(), PartFile.Get(body, "Object_Type"));
             Assert.True(double.Parse(body["max"].Split(',')[2]) > 55, "the base stands on the shape");
-            Assert.Contains(run.Saved.Of("face"), f => f["body"] == body["id"] && PartFile.Get(f, "DatumFace") == "1");
+            // The datum face is the base's lower face beside the shape (its box ends above the shape's tip).
+            var datum = run.Saved.Of("face").Single(f => f["body"] == body["id"] && PartFile.Get(f, "DatumFace") == "1");
+            Assert.True(double.Parse(body["boxes"].Split(';')[int.Parse(datum["index"]) / 6].Split(',')[2]) > double.Parse(body["min"].Split(',')[2]));
         }
 
         [Fact]
