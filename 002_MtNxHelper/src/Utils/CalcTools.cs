@@ -265,8 +265,9 @@ namespace MtNxHelper.Utils
         }
 
         /// <summary>
-        /// The electrode's back orientation: that of its datum plane, Z pointing from the base to
-        /// the shape. False when no face of the body carries a datum-plane attribute.
+        /// The electrode's back orientation: that of its datum plane (whose face looks at the
+        /// shape) turned half a turn about Y, Z pointing from the shape to the base. False when
+        /// no face of the body carries a datum-plane attribute.
         /// </summary>
         public static bool GetElectrodeBackM3x3(Tag body, out Matrix3x3 matrix)
         {
@@ -277,7 +278,7 @@ namespace MtNxHelper.Utils
                 Tag face = faces.FirstOrDefault(f => PropertyTool.CheckPropertyExist(f, title));
                 if (face != Tag.Null)
                 {
-                    matrix = GetFaceM3(face);
+                    matrix = GetYAxisRotate180(GetFaceM3(face));
                     return true;
                 }
             }
@@ -285,7 +286,7 @@ namespace MtNxHelper.Utils
         }
 
         /// <summary>
-        /// The back orientation of an electrode component: its part is modelled with the base on
+        /// The back orientation of an electrode component: its part is modelled with the shape on
         /// top, so the component's orientation is turned half a turn about Y.
         /// </summary>
         public static bool GetEleComponentM3x3(Component component, out Matrix3x3 matrix)
