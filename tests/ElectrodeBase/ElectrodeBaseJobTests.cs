@@ -100,7 +100,9 @@ OtherElectrodeAttributeToLanrelorDialog=Ok");
         [Fact]
         public void EditEDMDirection_WritesTheRetreatAttributes()
         {
+            // The retract preview, on at -Z first, moves the copy up, away from the workpiece.
             var run = Run(Electrodes, "Mt_Edit_Electrode_EDM_Direction", @"Select=M002-P05-E01
+EditElectrodeEDMDirectionDialog.toggleSideDirectionEDM=true
 EditElectrodeEDMDirectionDialog.enumSideDirectionEDM=+X
 EditElectrodeEDMDirectionDialog.doubleSideDistance=12.5
 EditElectrodeEDMDirectionDialog=Ok");
@@ -109,6 +111,7 @@ EditElectrodeEDMDirectionDialog=Ok");
             Assert.Equal(EDMSideDirectionEnum.PlusX.ToString(), PartFile.Get(body, "Processing_Side_Direction"));
             Assert.Equal("12.5", PartFile.Get(body, "Processing_Retreat_Distance"));
             Assert.Contains("+X", PartFile.Get(body, "EDM_Retreat_DistanceRemark"));
+            Assert.DoesNotContain("interference", run.Output);
         }
 
         [Fact]

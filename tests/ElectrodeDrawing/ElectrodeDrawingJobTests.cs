@@ -82,7 +82,9 @@ namespace Tests.ElectrodeDrawing
             var sheet = run.Saved.Of("sheet").Single();
             Assert.Equal("M002-P05-E01", PartFile.Get(sheet, "Electorde_ID"));
             Assert.Contains(run.Saved.Objects, o => o["kind"] == "dim.ordinate" && PartFile.Get(o, "sheet") == sheet["id"]);
-            Assert.NotNull(FileOf(run, "M002-P05-E01.xml"));
+            // A vertical electrode: Standard, its table without a start-point row.
+            Assert.Contains("<ClampingDirection>Standard</ClampingDirection>", File.ReadAllText(FileOf(run, "M002-P05-E01.xml")));
+            Assert.DoesNotContain(run.Saved.Of("note"), n => PartFile.Get(n, "sheet") == sheet["id"] && PartFile.Get(n, "text") == "Start Point");
         }
 
         [Fact]
