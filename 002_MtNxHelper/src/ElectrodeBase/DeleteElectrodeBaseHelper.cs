@@ -54,7 +54,7 @@ namespace MtNxHelper.ElectrodeBase
                     // Only planar faces are checked here for the datum-plane attributes.
                     if (face.SolidFaceType == Face.FaceType.Planar)
                     {
-                        if (PropertyTool.CheckPropertyExist(face, DatumFaceEnum.Plane_2Dcoordinate.ToString()))
+                        if (PropertyTool.CheckPropertyExist(face, DatumFaceEnum.Plane_2Dcoordinate.ToString()) || PropertyTool.CheckPropertyExist(face, DatumFaceEnum.DatumFace.ToString()))
                             faceData1 = new FaceData(face.Tag);
                         if (PropertyTool.CheckPropertyExist(face, DatumFaceEnum.Plane_2Dcoordinate_Minus.ToString()))
                             faceData2 = new FaceData(face.Tag);
