@@ -115,18 +115,21 @@ EditElectrodeEDMDirectionDialog=Ok");
         }
 
         [Fact]
-        public void DeleteBase_ClearsTheElectrodes_AndFindsTheNonStandardDatumPlane()
+        public void DeleteBase_ClearsTheElectrodes_AndFindsTheirDatumPlanes()
         {
             var run = Run(Electrodes, "Mt_Delete_Electrode_Base", "Select=M002-P05-E01,M002-P05-E02");
 
             Assert.Empty(run.Saved.Of("body").Where(b => b.ContainsKey("name") && b["name"].StartsWith("M002-P05-E")));
             Assert.DoesNotContain(run.Saved.Objects, o => PartFile.Get(o, "Electorde_ID") != null);
             Assert.All(run.Saved.Of("layer-category"), c => Assert.Equal(string.Empty, c["layers"]));
-            // The standard electrode has no datum-plane attribute: the code says so. The
-            // non-standard one has: its datum face gets back the scribe colour before the trim.
-            Assert.Contains("M002-P05-E01The electrode properties have been deleted. The electrode datum plane was not found", run.Output);
-            Assert.DoesNotContain("M002-P05-E02The electrode properties", run.Output);
+            // Both datum planes are found (create base marks DatumFace, non-standard Plane_2Dcoordinate);
+            // the datum face gets back the scribe colour before the trim.
+            Assert.DoesNotContain("The electrode datum plane was not found", run.Output);
             Assert.Contains(run.Saved.Of("face"), f => f.ContainsKey("color") && f["color"] == "106");
+            // The standard electrode is trimmed at its base's lower face (z 57): its shape is left.
+            var shape = run.Saved.Of("body").Single(b => b["layer"] == "101");
+            Assert.Equal("40,30,40", shape["min"]);
+            Assert.Equal("80,50,57", shape["max"]);
         }
 
         [Fact]
