@@ -193,7 +193,9 @@ namespace NXOpen.Assemblies
             DisplayableObject copy;
             if (obj is Body body)
             {
-                copy = Model.CreateBox(part, body.StandInMin, body.StandInMax);
+                var box = Model.CreateBox(part, body.StandInMin, body.StandInMax);
+                box.StandInSetBoxes(body.StandInBoxes);
+                copy = box;
             }
             else if (obj is Point point)
             {
