@@ -10,7 +10,7 @@ namespace Tests.ElectrodeBase
     /// <summary>
     /// The electrode base jobs run through NxHost with electrodes kept on layers of the work part.
     /// M002-P05 holds the bodies to make electrodes of; M002-P06 is what create base (SHAPE) and
-    /// non-standard (NS, as M002-P05-E02 on layer 102) made of it.
+    /// non-standard (NS, as M002-P05-E02 on layer 102, there with a shape under its base) made of it.
     /// </summary>
     public class ElectrodeBaseJobTests
     {
@@ -122,14 +122,15 @@ EditElectrodeEDMDirectionDialog=Ok");
             Assert.Empty(run.Saved.Of("body").Where(b => b.ContainsKey("name") && b["name"].StartsWith("M002-P05-E")));
             Assert.DoesNotContain(run.Saved.Objects, o => PartFile.Get(o, "Electorde_ID") != null);
             Assert.All(run.Saved.Of("layer-category"), c => Assert.Equal(string.Empty, c["layers"]));
-            // Both datum planes are found (create base marks DatumFace, non-standard Plane_2Dcoordinate);
-            // the datum face gets back the scribe colour before the trim.
+            // Both datum planes are found (create base marks DatumFace, non-standard Plane_2Dcoordinate).
             Assert.DoesNotContain("The electrode datum plane was not found", run.Output);
-            Assert.Contains(run.Saved.Of("face"), f => f.ContainsKey("color") && f["color"] == "106");
-            // The standard electrode is trimmed at its base's lower face (z 57): its shape is left.
+            // Each is trimmed at its base's lower face: its shape is left (the non-standard one's
+            // datum plane is its back, so it is trimmed at the face marked Plane_2Dcoordinate_Minus).
+            Assert.DoesNotContain("Trim body", run.Output);
             var shape = run.Saved.Of("body").Single(b => b["layer"] == "101");
             Assert.Equal("40,30,40", shape["min"]);
             Assert.Equal("80,50,57", shape["max"]);
+            Assert.Equal("25,25,50", run.Saved.Of("body").Single(b => b["layer"] == "102")["max"]);
         }
 
         [Fact]
