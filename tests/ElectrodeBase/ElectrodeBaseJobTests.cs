@@ -10,7 +10,7 @@ namespace Tests.ElectrodeBase
     /// <summary>
     /// The electrode base jobs run through NxHost with electrodes kept on layers of the work part.
     /// M002-P05 holds the bodies to make electrodes of; M002-P06 is what create base (SHAPE) and
-    /// non-standard (NS, as M002-P05-E02 on layer 102) made of it.
+    /// non-standard (NS, as M002-P05-E02 on layer 102, there with a shape under its base) made of it.
     /// </summary>
     public class ElectrodeBaseJobTests
     {
@@ -37,7 +37,9 @@ CreateElectrodeBaseDialog=Ok");
             // The type the electrode jobs look for (PropertyTool.IsElectrode).
             Assert.Equal(ObjectTypeEnum.EDM_ELECTRODE.ToString(), PartFile.Get(body, "Object_Type"));
             Assert.True(double.Parse(body["max"].Split(',')[2]) > 55, "the base stands on the shape");
-            Assert.Contains(run.Saved.Of("face"), f => f["body"] == body["id"] && PartFile.Get(f, "DatumFace") == "1");
+            // The datum face is the base's lower face beside the shape (its box ends above the shape's tip).
+            var datum = run.Saved.Of("face").Single(f => f["body"] == body["id"] && PartFile.Get(f, "DatumFace") == "1");
+            Assert.True(double.Parse(body["boxes"].Split(';')[int.Parse(datum["index"]) / 6].Split(',')[2]) > double.Parse(body["min"].Split(',')[2]));
         }
 
         [Fact]
@@ -103,7 +105,9 @@ OtherElectrodeAttributeToLanrelorDialog=Ok");
         [Fact]
         public void EditEDMDirection_WritesTheRetreatAttributes()
         {
+            // The retract preview, on at -Z first, moves the copy up, away from the workpiece.
             var run = Run(Electrodes, "Mt_Edit_Electrode_EDM_Direction", @"Select=M002-P05-E01
+EditElectrodeEDMDirectionDialog.toggleSideDirectionEDM=true
 EditElectrodeEDMDirectionDialog.enumSideDirectionEDM=+X
 EditElectrodeEDMDirectionDialog.doubleSideDistance=12.5
 EditElectrodeEDMDirectionDialog=Ok");
@@ -112,21 +116,26 @@ EditElectrodeEDMDirectionDialog=Ok");
             Assert.Equal(EDMSideDirectionEnum.PlusX.ToString(), PartFile.Get(body, "Processing_Side_Direction"));
             Assert.Equal("12.5", PartFile.Get(body, "Processing_Retreat_Distance"));
             Assert.Contains("+X", PartFile.Get(body, "EDM_Retreat_DistanceRemark"));
+            Assert.DoesNotContain("interference", run.Output);
         }
 
         [Fact]
-        public void DeleteBase_ClearsTheElectrodes_AndFindsTheNonStandardDatumPlane()
+        public void DeleteBase_ClearsTheElectrodes_AndFindsTheirDatumPlanes()
         {
             var run = Run(Electrodes, "Mt_Delete_Electrode_Base", "Select=M002-P05-E01,M002-P05-E02");
 
             Assert.Empty(run.Saved.Of("body").Where(b => b.ContainsKey("name") && b["name"].StartsWith("M002-P05-E")));
             Assert.DoesNotContain(run.Saved.Objects, o => PartFile.Get(o, "Electorde_ID") != null);
             Assert.All(run.Saved.Of("layer-category"), c => Assert.Equal(string.Empty, c["layers"]));
-            // The standard electrode has no datum-plane attribute: the code says so. The
-            // non-standard one has: its datum face gets back the scribe colour before the trim.
-            Assert.Contains("M002-P05-E01The electrode properties have been deleted. The electrode datum plane was not found", run.Output);
-            Assert.DoesNotContain("M002-P05-E02The electrode properties", run.Output);
-            Assert.Contains(run.Saved.Of("face"), f => f.ContainsKey("color") && f["color"] == "106");
+            // Both datum planes are found (create base marks DatumFace, non-standard Plane_2Dcoordinate).
+            Assert.DoesNotContain("The electrode datum plane was not found", run.Output);
+            // Each is trimmed at its base's lower face: its shape is left (the non-standard one's
+            // datum plane is its back, so it is trimmed at the face marked Plane_2Dcoordinate_Minus).
+            Assert.DoesNotContain("Trim body", run.Output);
+            var shape = run.Saved.Of("body").Single(b => b["layer"] == "101");
+            Assert.Equal("40,30,40", shape["min"]);
+            Assert.Equal("80,50,57", shape["max"]);
+            Assert.Equal("25,25,50", run.Saved.Of("body").Single(b => b["layer"] == "102")["max"]);
         }
 
         [Fact]

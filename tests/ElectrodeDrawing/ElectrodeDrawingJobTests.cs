@@ -100,7 +100,9 @@ namespace Tests.ElectrodeDrawing
             foreach (var sheet in sheets)
             {
                 Assert.Contains(run.Saved.Objects, o => o["kind"] == "dim.ordinate" && PartFile.Get(o, "sheet") == sheet["id"]);
-                Assert.NotNull(FileOf(run, PartFile.Get(sheet, "Electorde_ID") + ".xml"));
+                // A vertical electrode: Standard, its table without a start-point row.
+                Assert.Contains("<ClampingDirection>Standard</ClampingDirection>", File.ReadAllText(FileOf(run, PartFile.Get(sheet, "Electorde_ID") + ".xml")));
+                Assert.DoesNotContain(run.Saved.Of("note"), n => PartFile.Get(n, "sheet") == sheet["id"] && PartFile.Get(n, "text") == "Start Point");
                 var views = run.Saved.Of("baseview").Where(v => v["sheet"] == sheet["id"]).ToList();
                 var own = views.Where(v => v["name"].StartsWith("Electrode")).Select(v => v["bodies"]).Distinct().Single().Split(',');
                 Assert.All(views, v => Assert.Empty(own.Except(v["bodies"].Split(','))));

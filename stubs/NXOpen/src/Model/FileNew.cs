@@ -195,6 +195,7 @@ namespace NXOpen.Assemblies
             if (obj is Body body)
             {
                 var box = Model.CreateBox(part, body.StandInMin, body.StandInMax);
+                box.StandInSetBoxes(body.StandInBoxes);
                 for (int i = 0; i < box.StandInFaces.Length; i++)
                 {
                     CopyAttributes(body.StandInFaces[i], box.StandInFaces[i]);
