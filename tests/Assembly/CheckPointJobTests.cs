@@ -31,18 +31,10 @@ namespace Tests.Assembly
         }
 
         [Fact]
-        public void CheckDataLeavesOutTheCamCopyOfCreateBase()
+        public void CheckDataOnAnElectrodeFromCreateBaseFindsItsDatumPlaneBesideTheShapeAndLeavesOutTheCamCopy()
         {
-            var run = Run("K7-C2-E01.prt", "Mt_Electrode_Check_Data", "ElectrodeCheckPointDialog=Ok\n");
-
-            Assert.Equal(4, Points(run.Folder, "K7-C2-E01")["DatumSidePoints"].Count());
-        }
-
-        [Fact]
-        public void CheckDataFindsTheDatumPlaneBesideTheShapeOfAnElectrodeFromCreateBase()
-        {
-            // The electrode part create base made of M002-P05's SHAPE (its CAM copy left out): one
-            // body, the base under the shape, DatumFace on the base's face beside the shape.
+            // The electrode part create base made of M002-P05's SHAPE: one body, the base under the shape,
+            // DatumFace on the base's face beside the shape; its CAM copy (turned) is left out.
             var run = Run("M002-P05-E01.prt", "Mt_Electrode_Check_Data", "ElectrodeCheckPointDialog=Ok\n");
 
             var points = Points(run.Folder, "M002-P05-E01");
