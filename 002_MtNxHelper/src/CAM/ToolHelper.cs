@@ -1070,11 +1070,11 @@ namespace MtNxHelper.CAM
 
                 tool.TlDiameterBuilder.Value = toolData.Diameter;
 
-                tool.TlPointAngBuilder.Value = toolData.PointAngle;
+                tool.TlShankDiaBuilder.Value = toolData.NeckDiameter;
 
-                tool.TlPointLengthBuilder.Value = toolData.PointLength;
+                tool.TlCor1RadBuilder.Value = toolData.LowerRadius;
 
-                tool.TlCor1RadBuilder.Value = toolData.CornerRadius;
+                tool.TlTaperAngBuilder.Value = toolData.TaperAngle;
 
                 tool.TlHeightBuilder.Value = toolData.Length;
 
