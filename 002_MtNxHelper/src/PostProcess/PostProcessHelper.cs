@@ -104,6 +104,7 @@ namespace MtNxHelper.PostProcess
                 if (!postbill.Selected) { continue; }
                 if (!postbill.CalcData(Data.Template))
                 {
+                    WringInfos.AddRange(postbill.WringInfos);
                     return false;
                 }
             }
