@@ -36,6 +36,9 @@ namespace Tests.Cam
                 "ToolLibraryDialog.tree_controlLibrary=select Default", "ToolLibraryDialog.buttonAddTool=click",
                 "CreateToolDialog.stringName=D6", "CreateToolDialog.doubleDiameter=6", "CreateToolDialog.integerToolNumber=3", "CreateToolDialog=Ok",
                 "ToolLibraryDialog.tree_controlTools=select D6", "ToolLibraryDialog.buttonCreateToNx=click",
+                "ToolLibraryDialog.buttonAddTool=click", "CreateToolDialog.stringName=DT12", "CreateToolDialog.enumToolType=DovetailMill",
+                "CreateToolDialog.doubleDiameter=12", "CreateToolDialog.doubleNeckDiameter=6", "CreateToolDialog.doubleLowerRadius=0.5",
+                "CreateToolDialog.doubleTaperAngle=45", "CreateToolDialog=Ok", "ToolLibraryDialog.tree_controlTools=select DT12", "ToolLibraryDialog.buttonCreateToNx=click",
                 "ToolLibraryDialog.buttonExport=click", "FileDialog=" + xlsx,
                 "ToolLibraryDialog.buttonImport=click", "FileDialog=" + xlsx, "InputStringDialog.tbValue=Imported", "InputStringDialog=Ok",
                 "ToolLibraryDialog=Ok"), folder =>
@@ -50,7 +53,10 @@ namespace Tests.Cam
             Assert.Equal("6", PartFile.Get(tool, "d.TlDiameter"));
             Assert.Equal("3", PartFile.Get(tool, "i.TlNumber"));
             Assert.Equal(run.Saved.Of("ncgroup", "GENERIC_MACHINE").Single()["id"], PartFile.Get(tool, "parent"));
-            Assert.Contains("3 tools imported", run.Output);
+            // The dovetail mill takes its neck, lower radius and taper from the dialog.
+            var dovetail = run.Saved.Of("camtool", "DT12").Single();
+            Assert.Equal(new[] { "6", "0.5", "45" }, new[] { "d.TlShankDia", "d.TlCor1Rad", "d.TlTaperAng" }.Select(k => PartFile.Get(dovetail, k)));
+            Assert.Contains("4 tools imported", run.Output);
             string imported = File.ReadAllText(Resource(run, "Library", "Imported.tlb"));
             Assert.Contains("<ToolName>D6</ToolName>", imported);
             Assert.Contains("<Ycenter>2.5</Ycenter>", imported);
@@ -157,6 +163,15 @@ namespace Tests.Cam
             Assert.Equal(2, run.Output.Split('\n').Count(l => l.Contains("The electrode is not programmed and the program sheet cannot be generated")));
             Assert.Contains("刀具名称不能为空", run.Output);
             Assert.Equal(2, Regex.Matches(File.ReadAllText(Resource(run, "Library", "Default.tlb")), "<Tool>").Count);
+
+            // E1 with its finishing in the roughing group (a tool change) and D4's adjust register 3 (tool number 2).
+            run = NxHostRun.Start(Path.Combine("Cam", "E1.prt"), "Mt_Post_Process", "PostProcessDialog=Ok", folder =>
+            {
+                string part = Path.Combine(folder, "work", "E1.prt");
+                File.WriteAllText(part, File.ReadAllText(part).Replace("i.TlAdjReg=2", "i.TlAdjReg=3").Replace("FINISH\tprogram=7", "FINISH\tprogram=6"));
+            });
+            Assert.Contains("E1_R1: the program group changes tools multiple times", run.Output);
+            Assert.Contains("Please reset the tool numbers.,FINISH  D4", run.Output);
         }
     }
 }
