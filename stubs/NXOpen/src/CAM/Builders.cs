@@ -134,10 +134,6 @@ namespace NXOpen.CAM
 
         public DoubleValueBuilder TlYcenBarrelBuilder => Double("TlYcenBarrel");
 
-        public DoubleValueBuilder TlPointAngBuilder => Double("TlPointAng");
-
-        public DoubleValueBuilder TlPointLengthBuilder => Double("TlPointLength");
-
         public DoubleValueBuilder TlTipDiameterBuilder => Double("TlTipDiameter");
 
         public DoubleValueBuilder TlTipLengthBuilder => Double("TlTipLength");
@@ -239,6 +235,10 @@ namespace NXOpen.CAM
         internal DrillStdToolBuilder(Tool tool) : base(tool)
         {
         }
+
+        public DoubleValueBuilder TlPointAngBuilder => Double("TlPointAng");
+
+        public DoubleValueBuilder TlPointLengthBuilder => Double("TlPointLength");
     }
 
     public partial class DrillCenterBellToolBuilder : MillingToolBuilder
@@ -246,6 +246,10 @@ namespace NXOpen.CAM
         internal DrillCenterBellToolBuilder(Tool tool) : base(tool)
         {
         }
+
+        public DoubleValueBuilder TlPointAngBuilder => Double("TlPointAng");
+
+        public DoubleValueBuilder TlPointLengthBuilder => Double("TlPointLength");
     }
 
     public partial class DrillCtskToolBuilder : MillingToolBuilder
@@ -260,6 +264,10 @@ namespace NXOpen.CAM
         internal DrillSpotdrillToolBuilder(Tool tool) : base(tool)
         {
         }
+
+        public DoubleValueBuilder TlPointAngBuilder => Double("TlPointAng");
+
+        public DoubleValueBuilder TlPointLengthBuilder => Double("TlPointLength");
     }
 
     public partial class DrillBoreToolBuilder : MillingToolBuilder
@@ -281,6 +289,10 @@ namespace NXOpen.CAM
         internal DrillStepToolBuilder(Tool tool) : base(tool)
         {
         }
+
+        public DoubleValueBuilder TlPointAngBuilder => Double("TlPointAng");
+
+        public DoubleValueBuilder TlPointLengthBuilder => Double("TlPointLength");
     }
 
     public partial class DrillCoreToolBuilder : MillingToolBuilder
@@ -288,6 +300,10 @@ namespace NXOpen.CAM
         internal DrillCoreToolBuilder(Tool tool) : base(tool)
         {
         }
+
+        public DoubleValueBuilder TlPointAngBuilder => Double("TlPointAng");
+
+        public DoubleValueBuilder TlPointLengthBuilder => Double("TlPointLength");
     }
 
     public partial class DrillCounterboreToolBuilder : MillingToolBuilder
