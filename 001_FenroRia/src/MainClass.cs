@@ -687,7 +687,7 @@ namespace FenroRia
         /// <returns></returns>
         public static MenuBarManager.CallbackStatus Mt_Rib_Strengthen_Side(MenuButtonEvent menu)
         {
-            MtNxHelper.ET.RibStrengthenSide2.RibStrengthenSide.Main();
+            MtNxHelper.ET.RibStrengthenSide.RibStrengthenSide.Main();
             return MenuBarManager.CallbackStatus.Continue;
         }
 

@@ -72,7 +72,11 @@ namespace MtNxHelper.ET.RibStrengthenSide
                 {
                     MyDialog = new RibStrengthenSideDialog();
                     MyDialog.Data = Data;
-                    MyDialog.Show();
+                    // On OK the rib is built from the values the dialog left in Data.
+                    if (MyDialog.Show() == NXOpen.Selection.Response.Ok)
+                    {
+                        new RibStrengthenSide { Data = Data }.CreateBox();
+                    }
                 }
                 catch (System.Exception ex)
                 {
@@ -288,16 +292,23 @@ namespace MtNxHelper.ET.RibStrengthenSide
             {
                 Tag tag;
 
+                // Length runs along the picked face and Width away from it: along WCS X on the
+                // Front/Back faces, along WCS Y on the Left/Right ones.
+                bool alongX = Data.WcsFaceDir == RibStrengthenSideData.DirectionEnum.Front || Data.WcsFaceDir == RibStrengthenSideData.DirectionEnum.Back;
+                double sizeX = alongX ? Data.Length : Data.Width;
+                double sizeY = alongX ? Data.Width : Data.Length;
                 string[] argsLWH;
-                argsLWH = new string[] { Data.Length.ToString(), Data.Width.ToString(), Data.Height.ToString() };
+                argsLWH = new string[] { sizeX.ToString(), sizeY.ToString(), Data.Height.ToString() };
 
                 FeatureSigns p2 = FeatureSigns.Nullsign;
 
 
-                // The block corner is offset by half the length and width so the block is centred
-                // on the top centre; for example a centre X of 10 with length 4 gives a corner at
-                // X 8.
-                double[] point = new double[] { Data.TopCenPoint.X - Data.Length / 2, Data.TopCenPoint.Y - Data.Width / 2, Data.TopCenPoint.Z };
+                // The block stands on the face's bottom centre, centred along the face and growing
+                // out of it; for example on a Right face at X 108 with width 4 it spans X 108..112,
+                // on a Front face at Y 10 with width 3 it spans Y 7..10.
+                double cornerX = Data.SideBtCenPoint.X - (alongX ? sizeX / 2 : Data.WcsFaceDir == RibStrengthenSideData.DirectionEnum.Left ? sizeX : 0);
+                double cornerY = Data.SideBtCenPoint.Y - (alongX ? (Data.WcsFaceDir == RibStrengthenSideData.DirectionEnum.Front ? sizeY : 0) : sizeY / 2);
+                double[] point = new double[] { cornerX, cornerY, Data.SideBtCenPoint.Z };
                 double[] workPoint = new double[3];
                 NXOpen.UF.UFSession.GetUFSession().Csys.MapPoint(NXOpen.UF.UFConstants.UF_CSYS_ROOT_WCS_COORDS, point, NXOpen.UF.UFConstants.UF_CSYS_ROOT_COORDS,
                     workPoint);
@@ -328,7 +339,7 @@ namespace MtNxHelper.ET.RibStrengthenSide
             {
                 FeatureSigns p2 = FeatureSigns.Nullsign;
 
-                double[] point = new double[] { Data.TopCenPoint.X, Data.TopCenPoint.Y, Data.TopCenPoint.Z };
+                double[] point = new double[] { Data.SideBtCenPoint.X, Data.SideBtCenPoint.Y, Data.SideBtCenPoint.Z };
                 double[] workPoint = new double[3];
                 NXOpen.UF.UFSession.GetUFSession().Csys.MapPoint(NXOpen.UF.UFConstants.UF_CSYS_ROOT_WCS_COORDS, point, NXOpen.UF.UFConstants.UF_CSYS_ROOT_COORDS,
                            workPoint);
@@ -339,7 +350,7 @@ namespace MtNxHelper.ET.RibStrengthenSide
                 double Diam1 = Convert.ToDouble(Data.Diam);
                 Tag tag;
                 // The cylinder axis is the Z column of M3, the rib frame's up direction, so it
-                // grows up from the top centre.
+                // grows up from the face's bottom centre.
                 ufs.Modl.CreateCylinder(p2, Tag.Null, workPoint, Convert.ToString(Lenth), Convert.ToString(Diam1), new double[] { Data.M3.Zx, Data.M3.Zy, Data.M3.Zz }, out tag);
 
                 ufs.Modl.AskFeatBody(tag, out RibBase_body_tag);

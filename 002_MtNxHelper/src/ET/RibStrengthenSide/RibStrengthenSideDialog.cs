@@ -31,6 +31,17 @@ namespace MtNxHelper.ET.RibStrengthenSide
         private Toggle toggleRadius;// Block type: Toggle
         private DoubleBlock doubleRadius;// Block type: Double 
 
+        protected override byte[] DlxResource => MtDialog.Properties.Resources.RibStrengthenSideDialog;
+        protected override ResourceManager DlxLableResource => RibStrengthenSideRes.ResourceManager;
+
+        /// <summary>
+        /// The values are read in update_cb and the rib is made after OK, so applying does nothing.
+        /// </summary>
+        public override int apply_cb()
+        {
+            return 0;
+        }
+
         /// <summary>
         /// Copies block values into Data. A length, width or diameter below 1.0, or a radius below
         /// 0.1, counts as unset: the block is refilled from Data and Data keeps its value. E.g. baL
