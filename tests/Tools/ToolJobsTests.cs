@@ -59,12 +59,20 @@ namespace Tests.Tools
         }
 
         [Fact]
-        public void SideRibTakesTheFaceSizeAndFifteenAcrossIt()
+        public void SideRibStandsOnThePickedFaceWithTheDialogsSizes()
         {
-            var run = Run("Rib.prt", "Mt_Rib_Strengthen_Side", "Select=RIBSIDE", "RibStrengthenSideDialog=Ok");
+            var run = Run("Rib.prt", "Mt_Rib_Strengthen_Side",
+                "Select=RIBSIDE", "RibStrengthenSideDialog.baL=10", "RibStrengthenSideDialog.baW=3", "RibStrengthenSideDialog=Ok",
+                "Select=RIBSIDE", "RibStrengthenSideDialog.enum0=Circular", "RibStrengthenSideDialog.baDia=6", "RibStrengthenSideDialog=Ok");
 
-            // The face spans 30 along X and 15 along Z at y = 32; the block starts at its centre point.
-            AssertBox(NewBodies(run).Single(), "55,32,27.5", "85,47,42.5");
+            var ribs = NewBodies(run);
+            Assert.Equal(2, ribs.Count);
+            // The face is the rib's +Y face (y = 32, x 40..70, z 20..35): 10 along it about its centre,
+            // 3 out of it, as high as the rib.
+            AssertBox(ribs[0], "50,32,20", "60,35,35");
+            // Circular: a cylinder of diameter 6 about the face's bottom centre, the proposed 4 high.
+            Assert.Contains(run.Saved.Of("feature.body"), f => PartFile.Get(f, "p.type") == "CYLINDER" && PartFile.Get(f, "p.diameter") == "6");
+            AssertBox(ribs[1], "52,29,20", "58,35,24");
         }
 
         [Fact]
