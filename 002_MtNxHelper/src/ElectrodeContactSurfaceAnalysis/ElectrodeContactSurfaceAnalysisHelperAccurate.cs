@@ -78,6 +78,7 @@ namespace MtNxHelper.ElectrodeContactSurfaceAnalysis
             bool isFollower = attribute.Object_Type == ObjectTypeEnum.FollowerElectrode;
             Dictionary<string, List<Tag>> eleFaceFittags = new Dictionary<string, List<Tag>>();
             bool isInterference = false;
+            bool isContact = false;
             foreach (Tag eleTag in sheet.ElectrodeBodyTags)
             {
                 List<Tag> curEleFaces = new List<Tag>();
@@ -87,14 +88,7 @@ namespace MtNxHelper.ElectrodeContactSurfaceAnalysis
                     {
                         Dictionary<string, List<Face>> results = GetSimpleInterferenceFace(NXObjectManager.Get(partTag) as Body, NXObjectManager.Get(eleTag) as Body);
                         List<Face> eleFaces = results[ElectrodeKey].Where(f => LiesAgainst(f, results[PartKey])).ToList();
-                        if (eleFaces.Count < 1)
-                        {
-                            string message = $"{sheet.Attribute.Electorde_ID}电极没有跟零件接触，未能正常分析。";
-                            if (!WaringInformations.Contains(message))
-                            {
-                                WaringInformations.Add(message);
-                            }
-                        }
+                        isContact |= results[ElectrodeKey].Count > 0;
                         foreach (Face face in eleFaces)
                         {
                             if (!AllEleFaceFittags.Contains(face.Tag))
@@ -128,6 +122,10 @@ namespace MtNxHelper.ElectrodeContactSurfaceAnalysis
                 PubTools.MtUGProgress.ShowAllProgress();
             }
             SameEleFaceCopyFitFace(eleFaceFittags, sheet.ElectrodeBodyTags, isFollower);
+            if (!isContact)
+            {
+                WaringInformations.Add($"{sheet.Attribute.Electorde_ID}电极没有跟零件接触，未能正常分析。");
+            }
             if (isInterference)
             {
                 WaringInformations.Add(sheet.Attribute.Electorde_ID + ToolsRes.The_body_interferes);

@@ -100,6 +100,7 @@ namespace MtNxHelper.ElectrodeContactSurfaceAnalysis
             eleTags.AddRange(sheetD.ElectrodeBodyTags);
             Dictionary<string, List<Tag>> eleFaceFittags = new Dictionary<string, List<Tag>>();
             bool isInterference = false;
+            bool isContact = false;
             foreach (var st in eleTags)
             {
                 List<Tag> curEleTags = new List<Tag>();
@@ -109,17 +110,13 @@ namespace MtNxHelper.ElectrodeContactSurfaceAnalysis
                     {
                         Dictionary<string, List<Face>> results = GetSimpleInterferenceFace(NXObjectManager.Get(seat) as Body, NXObjectManager.Get(st) as Body);
                         // An electrode body that misses one part is normal when several parts
-                        // exist; the no-contact warning is de-duplicated so each electrode is
-                        // reported once however many parts it misses.
+                        // exist; the electrode is reported once, after all its bodies, only when
+                        // none of them touches any part.
                         if (results[ElectrodeKey].Count < 1)
                         {
-                            string message = $"{sheetD.Attribute.Electorde_ID}电极没有跟零件接触，未能正常分析。";
-                            if (!WaringInformations.Contains(message))
-                            {
-                                WaringInformations.Add(message);
-                            }
                             continue;
                         }
+                        isContact = true;
                         if (Data.IsPartFaceSetColor)
                         {
                             foreach (var item in results[PartKey])
@@ -158,6 +155,10 @@ namespace MtNxHelper.ElectrodeContactSurfaceAnalysis
             // Runs after every body of the sheet so the copy sees contact faces gathered from all
             // of them.
             SameEleFaceCopyFitFace(eleFaceFittags, sheetD.ElectrodeBodyTags, isFollower);
+            if (!isContact)
+            {
+                WaringInformations.Add($"{sheetD.Attribute.Electorde_ID}电极没有跟零件接触，未能正常分析。");
+            }
             if (isInterference)
             {
                 WaringInformations.Add(sheetD.Attribute.Electorde_ID + ToolsRes.The_body_interferes);
