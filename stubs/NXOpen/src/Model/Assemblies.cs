@@ -201,7 +201,7 @@ namespace NXOpen.Assemblies
 
             if (prototype is Face face)
             {
-                return (FindOccurrence(face.StandInBody) as Body)?.StandInFaces[face.StandInIndex];
+                return FindOccurrence(face.StandInBody) is Body body ? StandInTurnedFace(face, StandInTransform, body) : null;
             }
 
             if (prototype is Edge edge)
@@ -263,10 +263,7 @@ namespace NXOpen.Assemblies
                     CopyLook(proto, b);
                     foreach (var face in proto.StandInFaces)
                     {
-                        // The face of the occurrence that the transform turns this face into.
-                        var n = t.ApplyVector(face.StandInNormal);
-                        int axis = Math.Abs(n.X) > 0.5 ? 0 : Math.Abs(n.Y) > 0.5 ? 1 : 2;
-                        ShareAttributes(face, b.StandInFaces[face.StandInBox * 6 + axis * 2 + ((axis == 0 ? n.X : axis == 1 ? n.Y : n.Z) > 0 ? 1 : 0)]);
+                        ShareAttributes(face, StandInTurnedFace(face, t, b));
                     }
                 }
                 else if (occ is StandInPointOccurrence p)
@@ -358,6 +355,14 @@ namespace NXOpen.Assemblies
             {
                 occ.SetName(proto.Name);
             }
+        }
+
+        /// <summary>The face of the body (the face's box in it) that the transform turns the face into.</summary>
+        internal static Face StandInTurnedFace(Face face, Affine t, Body body)
+        {
+            var n = t.ApplyVector(face.StandInNormal);
+            int axis = Math.Abs(n.X) > 0.5 ? 0 : Math.Abs(n.Y) > 0.5 ? 1 : 2;
+            return body.StandInFaces[face.StandInBox * 6 + axis * 2 + ((axis == 0 ? n.X : axis == 1 ? n.Y : n.Z) > 0 ? 1 : 0)];
         }
 
         /// <summary>An occurrence reads and writes its prototype's attributes (one list for both).</summary>

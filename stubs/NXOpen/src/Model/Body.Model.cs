@@ -35,8 +35,8 @@ namespace NXOpen
 
         public override bool IsOccurrence => StandInBody.IsOccurrence;
 
-        /// <summary>The same face of the prototype body for a face of an occurrence.</summary>
-        public override NXObject Prototype => StandInBody.IsOccurrence ? ((Body)StandInBody.Prototype).StandInFaces[StandInIndex] : this;
+        /// <summary>The face of the prototype body that the component's transform turns into this face of an occurrence.</summary>
+        public override NXObject Prototype => StandInBody.IsOccurrence ? Component.StandInTurnedFace(this, OwningComponent.StandInTransform.Inverse(), (Body)StandInBody.Prototype) : this;
     }
 
     public partial class Edge
