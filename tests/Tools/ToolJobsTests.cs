@@ -8,8 +8,10 @@ namespace Tests.Tools
 {
     /// <summary>
     /// The tool jobs run from NxHost on tests/Data/Tools: Rib.prt (a plate, a rib 30 x 4 x 15 standing
-    /// on it at (40,28,20), the rib's +Y face named RIBSIDE) and Contact.prt (a steel block and an
-    /// electrode E1 standing on it, its top face marked as the datum plane).
+    /// on it at (40,28,20), the rib's +Y face named RIBSIDE), Contact.prt (a steel block and an insert,
+    /// an electrode E1 standing on the block, its top face marked as the datum plane, and E2 in the air)
+    /// and ContactTop.prt (Rib.prt as the steel, the electrode part ContactE1.prt turned half a turn
+    /// about Y so that its part's +Z face stands on the plate).
     /// </summary>
     public class ToolJobsTests
     {
@@ -19,9 +21,9 @@ namespace Tests.Tools
         }
 
         /// <summary>Contact analysis with the electrodes kept as bodies on layers (layer management).</summary>
-        private static NxHostRun RunContact(string part)
+        private static NxHostRun RunContact(string part, string action = "Mt_Electrode_Contact_Surface_Analyze", string answers = "")
         {
-            return NxHostRun.Start(Path.Combine("Tools", part), "Mt_Electrode_Contact_Surface_Analyze", "", folder =>
+            return NxHostRun.Start(Path.Combine("Tools", part), action, answers, folder =>
             {
                 string config = Path.Combine(folder, "application", "SystemConfig.xml");
                 File.WriteAllText(config, File.ReadAllText(config).Replace(">Component</ElectrodeManagementType>", ">Layer</ElectrodeManagementType>"));
@@ -106,16 +108,32 @@ namespace Tests.Tools
             AssertBox(NewBodies(run).Single(), "10,20,30", "50,120,35");
         }
 
-        [Fact]
-        public void ContactAnalysisColoursTheElectrodeFaceOnTheSteel()
+        /// <summary>The contact job (fast analysis) and the drawing's Find Center option (accurate).</summary>
+        [Theory]
+        [InlineData("Mt_Electrode_Contact_Surface_Analyze", "", "快速分析")]
+        [InlineData("Mt_Electrode_Drawing", "ElectrodeDrawingDialog.toggleContactSurface=true\nElectrodeDrawingDialog.enumAnalysisType=Find Center\nElectrodeDrawingDialog=Ok", "精确分析")]
+        public void ContactAnalysisColoursTheElectrodeFaceOnTheSteel(string action, string answers, string analysis)
         {
-            var run = RunContact("Contact.prt");
+            var run = RunContact("Contact.prt", action, answers);
 
             Assert.True(run.Saved != null, run.Output);
             string electrode = run.Saved.Of("body", "E1").Single()["id"];
             var coloured = run.Saved.Of("face").Where(f => PartFile.Get(f, "body") == electrode && PartFile.Get(f, "color") == "186");
             Assert.Equal("4", PartFile.Get(coloured.Single(), "index"));
-            Assert.Contains("快速分析", run.Output);
+            Assert.Contains(analysis, run.Output);
+            // E1 misses the insert but stands on the block: only E2 touches no part.
+            Assert.DoesNotContain("E1电极没有跟零件接触", run.Output);
+            Assert.Contains("E2电极没有跟零件接触", run.Output);
+
+            // Component mode: the turned electrode's colour goes to its part's face on the plate (+Z), not the datum face.
+            var turned = NxHostRun.Start(Path.Combine("Tools", "ContactTop.prt"), action, answers, folder =>
+            {
+                File.Copy(Path.Combine(NxHostRun.Root, "tests", "Data", "Tools", "Rib.prt"), Path.Combine(folder, "work", "Rib.prt"));
+                File.Copy(Path.Combine(NxHostRun.Root, "tests", "Data", "Tools", "ContactE1.prt"), Path.Combine(folder, "work", "ContactE1.prt"));
+            });
+            var part = new PartFile(Path.Combine(turned.Folder, "work", "ContactE1.prt"));
+            Assert.Equal("5", PartFile.Get(part.Of("face").Single(f => PartFile.Get(f, "color") == "186"), "index"));
+            Assert.DoesNotContain("电极没有跟零件接触", turned.Output);
         }
 
         [Fact]
