@@ -88,7 +88,7 @@ namespace MtNxHelper.ElectrodeContactSurfaceAnalysis
                     {
                         Dictionary<string, List<Face>> results = GetSimpleInterferenceFace(NXObjectManager.Get(partTag) as Body, NXObjectManager.Get(eleTag) as Body);
                         List<Face> eleFaces = results[ElectrodeKey].Where(f => LiesAgainst(f, results[PartKey])).ToList();
-                        isContact |= results[ElectrodeKey].Count > 0;
+                        isContact |= eleFaces.Count > 0;
                         foreach (Face face in eleFaces)
                         {
                             if (!AllEleFaceFittags.Contains(face.Tag))

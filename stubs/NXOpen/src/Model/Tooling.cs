@@ -77,7 +77,7 @@ namespace NXOpen.Tooling
                     {
                         foreach (var face in check.GetInterferenceResults().OfType<Face>().Where(f => f.GetBody() == ele))
                         {
-                            ((Body)ele.Prototype).StandInFaces[face.StandInIndex].Color = work.Color;
+                            ((Face)face.Prototype).Color = work.Color;
                         }
                     }
 
