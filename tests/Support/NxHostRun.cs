@@ -4,6 +4,9 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 
+// The runs go one at a time: Mono starting and waiting for several processes at once is not relied on.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Tests.Support
 {
     /// <summary>
@@ -42,11 +45,12 @@ namespace Tests.Support
             string savedPath = Path.Combine(run.Folder, "saved.prt");
             prepare?.Invoke(run.Folder);
 
-            var info = new ProcessStartInfo("mono", $"\"{Path.Combine(run.Folder, "startup", "NxHost.exe")}\" \"{partPath}\" {actions} --answers \"{answersPath}\" --save \"{savedPath}\"")
+            // NxHost's output goes to a file, not through pipes to this process, and a run that does not
+            // end within five minutes is stopped: no run can hold the test process up.
+            string outputPath = Path.Combine(run.Folder, "output.txt");
+            var info = new ProcessStartInfo("/bin/sh", $"-c 'exec mono \"{Path.Combine(run.Folder, "startup", "NxHost.exe")}\" \"{partPath}\" {actions} --answers \"{answersPath}\" --save \"{savedPath}\" > \"{outputPath}\" 2>&1'")
             {
                 UseShellExecute = false,
-                RedirectStandardOutput = true,
-                RedirectStandardError = true,
                 WorkingDirectory = run.Folder,
             };
             info.EnvironmentVariables["MONO_IOMAP"] = "all";
@@ -56,16 +60,16 @@ namespace Tests.Support
 
             using (var process = Process.Start(info))
             {
-                var error = process.StandardError.ReadToEndAsync();
-                run.Output = process.StandardOutput.ReadToEnd() + error.Result;
                 if (!process.WaitForExit(300000))
                 {
                     process.Kill();
+                    process.WaitForExit();
                 }
 
                 run.ExitCode = process.ExitCode;
             }
 
+            run.Output = File.ReadAllText(outputPath);
             if (File.Exists(savedPath))
             {
                 run.Saved = new PartFile(savedPath);
