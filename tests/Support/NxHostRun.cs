@@ -45,10 +45,10 @@ namespace Tests.Support
             string savedPath = Path.Combine(run.Folder, "saved.prt");
             prepare?.Invoke(run.Folder);
 
-            // NxHost's output goes to a file, not through pipes to this process, and a run that does not
-            // end within five minutes is stopped: no run can hold the test process up.
+            // NxHost's output goes to a file, not through pipes to this process; a run that writes a file
+            // past 20 MB, or does not end within five minutes, is stopped: no run can hold the tests up.
             string outputPath = Path.Combine(run.Folder, "output.txt");
-            var info = new ProcessStartInfo("/bin/sh", $"-c 'exec mono \"{Path.Combine(run.Folder, "startup", "NxHost.exe")}\" \"{partPath}\" {actions} --answers \"{answersPath}\" --save \"{savedPath}\" > \"{outputPath}\" 2>&1'")
+            var info = new ProcessStartInfo("/bin/sh", $"-c 'ulimit -f 40000; exec mono \"{Path.Combine(run.Folder, "startup", "NxHost.exe")}\" \"{partPath}\" {actions} --answers \"{answersPath}\" --save \"{savedPath}\" > \"{outputPath}\" 2>&1'")
             {
                 UseShellExecute = false,
                 WorkingDirectory = run.Folder,
