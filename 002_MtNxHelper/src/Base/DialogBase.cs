@@ -220,7 +220,7 @@ namespace MtNxHelper.Base
                         // Only quoted occurrences are replaced, so a key matches a whole quoted
                         // label and not part of a longer text.
                         string key = "\"" + row.Value.Key.ToString() + "\"";
-                        string value = "\"" + row.Value.Value.ToString() + "\"";
+                        string value = "\"" + System.Security.SecurityElement.Escape(row.Value.Value.ToString()) + "\"";
                         content = content.Replace(key, value);
                     }
 
