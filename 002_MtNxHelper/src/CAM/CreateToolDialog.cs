@@ -711,9 +711,10 @@ namespace MtNxHelper.CAM
             SetDoubleValue(doubleTipAngle, this.tool.TipAngle);
             SetDoubleValue(doubleTaperAngle, this.tool.TaperAngle);
             SetDoubleValue(doublePitch, this.tool.Pitch);
-            // ChamferAngle is read back on apply but is not written here, so that control opens
-            // with its layout default.
+            // ChamferAngle is read back on apply and is written here too, so that control opens
+            // with the stored value.
             SetDoubleValue(doubleChamferLength, this.tool.ChamferLength);
+            SetDoubleValue(doubleChamferAngle, this.tool.ChamferAngle);
             SetDoubleValue(doubleNeckDiameter, this.tool.NeckDiameter);
             SetDoubleValue(doublePointAngle, this.tool.PointAngle);
             SetDoubleValue(doublePointLength, this.tool.PointLength);

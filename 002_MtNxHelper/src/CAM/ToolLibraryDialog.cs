@@ -727,6 +727,7 @@ namespace MtNxHelper.CAM
                 TaperAngle = source.TaperAngle,
                 Pitch = source.Pitch,
                 ChamferLength = source.ChamferLength,
+                ChamferAngle = source.ChamferAngle,
                 NeckDiameter = source.NeckDiameter,
                 BarrelRadius = source.BarrelRadius,
                 Ycenter = source.Ycenter,
@@ -773,6 +774,7 @@ namespace MtNxHelper.CAM
             target.TaperAngle = source.TaperAngle;
             target.Pitch = source.Pitch;
             target.ChamferLength = source.ChamferLength;
+            target.ChamferAngle = source.ChamferAngle;
             target.NeckDiameter = source.NeckDiameter;
             target.BarrelRadius = source.BarrelRadius;
             target.Ycenter = source.Ycenter;
