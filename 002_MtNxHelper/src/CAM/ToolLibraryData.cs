@@ -5,6 +5,7 @@ using NXOpen.UF;
 using NXOpen.Utilities;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 
 namespace MtNxHelper.CAM
@@ -359,10 +360,9 @@ namespace MtNxHelper.CAM
                                     DataType = DocumentFormat.OpenXml.Spreadsheet.CellValues.String,
                                     CellValue = new DocumentFormat.OpenXml.Spreadsheet.CellValue(ToolLibrary.Tools[rowIndex].ToolType.ToString())
                                 });
-                                // Numeric cells hold ToString output in the current culture. With
-                                // a comma decimal separator the stored text is not a valid
-                                // spreadsheet number, but InputExcel on the same culture still
-                                // reads it back.
+                                // Decimal cells hold ToString output in the invariant culture, the
+                                // form spreadsheet numbers require, and InputExcel parses them
+                                // back with the same culture.
                                 dataRow.Append(new DocumentFormat.OpenXml.Spreadsheet.Cell()
                                 {
                                     CellReference = $"{columnName[i++]}{rowIndex + 2}",
@@ -385,19 +385,19 @@ namespace MtNxHelper.CAM
                                 {
                                     CellReference = $"{columnName[i++]}{rowIndex + 2}",
                                     DataType = DocumentFormat.OpenXml.Spreadsheet.CellValues.Number,
-                                    CellValue = new DocumentFormat.OpenXml.Spreadsheet.CellValue(ToolLibrary.Tools[rowIndex].Diameter.ToString())
+                                    CellValue = new DocumentFormat.OpenXml.Spreadsheet.CellValue(ToolLibrary.Tools[rowIndex].Diameter.ToString(CultureInfo.InvariantCulture))
                                 });
                                 dataRow.Append(new DocumentFormat.OpenXml.Spreadsheet.Cell()
                                 {
                                     CellReference = $"{columnName[i++]}{rowIndex + 2}",
                                     DataType = DocumentFormat.OpenXml.Spreadsheet.CellValues.Number,
-                                    CellValue = new DocumentFormat.OpenXml.Spreadsheet.CellValue(ToolLibrary.Tools[rowIndex].Length.ToString())
+                                    CellValue = new DocumentFormat.OpenXml.Spreadsheet.CellValue(ToolLibrary.Tools[rowIndex].Length.ToString(CultureInfo.InvariantCulture))
                                 });
                                 dataRow.Append(new DocumentFormat.OpenXml.Spreadsheet.Cell()
                                 {
                                     CellReference = $"{columnName[i++]}{rowIndex + 2}",
                                     DataType = DocumentFormat.OpenXml.Spreadsheet.CellValues.Number,
-                                    CellValue = new DocumentFormat.OpenXml.Spreadsheet.CellValue(ToolLibrary.Tools[rowIndex].FluteLength.ToString())
+                                    CellValue = new DocumentFormat.OpenXml.Spreadsheet.CellValue(ToolLibrary.Tools[rowIndex].FluteLength.ToString(CultureInfo.InvariantCulture))
                                 });
                                 dataRow.Append(new DocumentFormat.OpenXml.Spreadsheet.Cell()
                                 {
@@ -409,19 +409,19 @@ namespace MtNxHelper.CAM
                                 {
                                     CellReference = $"{columnName[i++]}{rowIndex + 2}",
                                     DataType = DocumentFormat.OpenXml.Spreadsheet.CellValues.Number,
-                                    CellValue = new DocumentFormat.OpenXml.Spreadsheet.CellValue(ToolLibrary.Tools[rowIndex].Ycenter.ToString())
+                                    CellValue = new DocumentFormat.OpenXml.Spreadsheet.CellValue(ToolLibrary.Tools[rowIndex].Ycenter.ToString(CultureInfo.InvariantCulture))
                                 });
                                 dataRow.Append(new DocumentFormat.OpenXml.Spreadsheet.Cell()
                                 {
                                     CellReference = $"{columnName[i++]}{rowIndex + 2}",
                                     DataType = DocumentFormat.OpenXml.Spreadsheet.CellValues.Number,
-                                    CellValue = new DocumentFormat.OpenXml.Spreadsheet.CellValue(ToolLibrary.Tools[rowIndex].LowerRadius.ToString())
+                                    CellValue = new DocumentFormat.OpenXml.Spreadsheet.CellValue(ToolLibrary.Tools[rowIndex].LowerRadius.ToString(CultureInfo.InvariantCulture))
                                 });
                                 dataRow.Append(new DocumentFormat.OpenXml.Spreadsheet.Cell()
                                 {
                                     CellReference = $"{columnName[i++]}{rowIndex + 2}",
                                     DataType = DocumentFormat.OpenXml.Spreadsheet.CellValues.Number,
-                                    CellValue = new DocumentFormat.OpenXml.Spreadsheet.CellValue(ToolLibrary.Tools[rowIndex].UpRadius.ToString())
+                                    CellValue = new DocumentFormat.OpenXml.Spreadsheet.CellValue(ToolLibrary.Tools[rowIndex].UpRadius.ToString(CultureInfo.InvariantCulture))
                                 });
                                 dataRow.Append(new DocumentFormat.OpenXml.Spreadsheet.Cell()
                                 {
@@ -433,115 +433,115 @@ namespace MtNxHelper.CAM
                                 {
                                     CellReference = $"{columnName[i++]}{rowIndex + 2}",
                                     DataType = DocumentFormat.OpenXml.Spreadsheet.CellValues.Number,
-                                    CellValue = new DocumentFormat.OpenXml.Spreadsheet.CellValue(ToolLibrary.Tools[rowIndex].TaperAngle.ToString())
+                                    CellValue = new DocumentFormat.OpenXml.Spreadsheet.CellValue(ToolLibrary.Tools[rowIndex].TaperAngle.ToString(CultureInfo.InvariantCulture))
                                 });
                                 dataRow.Append(new DocumentFormat.OpenXml.Spreadsheet.Cell()
                                 {
                                     CellReference = $"{columnName[i++]}{rowIndex + 2}",
                                     DataType = DocumentFormat.OpenXml.Spreadsheet.CellValues.Number,
-                                    CellValue = new DocumentFormat.OpenXml.Spreadsheet.CellValue(ToolLibrary.Tools[rowIndex].Pitch.ToString())
+                                    CellValue = new DocumentFormat.OpenXml.Spreadsheet.CellValue(ToolLibrary.Tools[rowIndex].Pitch.ToString(CultureInfo.InvariantCulture))
                                 });
                                 dataRow.Append(new DocumentFormat.OpenXml.Spreadsheet.Cell()
                                 {
                                     CellReference = $"{columnName[i++]}{rowIndex + 2}",
                                     DataType = DocumentFormat.OpenXml.Spreadsheet.CellValues.Number,
-                                    CellValue = new DocumentFormat.OpenXml.Spreadsheet.CellValue(ToolLibrary.Tools[rowIndex].ChamferLength.ToString())
+                                    CellValue = new DocumentFormat.OpenXml.Spreadsheet.CellValue(ToolLibrary.Tools[rowIndex].ChamferLength.ToString(CultureInfo.InvariantCulture))
                                 });
                                 dataRow.Append(new DocumentFormat.OpenXml.Spreadsheet.Cell()
                                 {
                                     CellReference = $"{columnName[i++]}{rowIndex + 2}",
                                     DataType = DocumentFormat.OpenXml.Spreadsheet.CellValues.Number,
-                                    CellValue = new DocumentFormat.OpenXml.Spreadsheet.CellValue(ToolLibrary.Tools[rowIndex].ChamferAngle.ToString())
+                                    CellValue = new DocumentFormat.OpenXml.Spreadsheet.CellValue(ToolLibrary.Tools[rowIndex].ChamferAngle.ToString(CultureInfo.InvariantCulture))
                                 });
                                 dataRow.Append(new DocumentFormat.OpenXml.Spreadsheet.Cell()
                                 {
                                     CellReference = $"{columnName[i++]}{rowIndex + 2}",
                                     DataType = DocumentFormat.OpenXml.Spreadsheet.CellValues.Number,
-                                    CellValue = new DocumentFormat.OpenXml.Spreadsheet.CellValue(ToolLibrary.Tools[rowIndex].NeckDiameter.ToString())
+                                    CellValue = new DocumentFormat.OpenXml.Spreadsheet.CellValue(ToolLibrary.Tools[rowIndex].NeckDiameter.ToString(CultureInfo.InvariantCulture))
                                 });
                                 dataRow.Append(new DocumentFormat.OpenXml.Spreadsheet.Cell()
                                 {
                                     CellReference = $"{columnName[i++]}{rowIndex + 2}",
                                     DataType = DocumentFormat.OpenXml.Spreadsheet.CellValues.Number,
-                                    CellValue = new DocumentFormat.OpenXml.Spreadsheet.CellValue(ToolLibrary.Tools[rowIndex].BarrelRadius.ToString())
+                                    CellValue = new DocumentFormat.OpenXml.Spreadsheet.CellValue(ToolLibrary.Tools[rowIndex].BarrelRadius.ToString(CultureInfo.InvariantCulture))
                                 });
                                 dataRow.Append(new DocumentFormat.OpenXml.Spreadsheet.Cell()
                                 {
                                     CellReference = $"{columnName[i++]}{rowIndex + 2}",
                                     DataType = DocumentFormat.OpenXml.Spreadsheet.CellValues.Number,
-                                    CellValue = new DocumentFormat.OpenXml.Spreadsheet.CellValue(ToolLibrary.Tools[rowIndex].PointAngle.ToString())
+                                    CellValue = new DocumentFormat.OpenXml.Spreadsheet.CellValue(ToolLibrary.Tools[rowIndex].PointAngle.ToString(CultureInfo.InvariantCulture))
                                 });
                                 dataRow.Append(new DocumentFormat.OpenXml.Spreadsheet.Cell()
                                 {
                                     CellReference = $"{columnName[i++]}{rowIndex + 2}",
                                     DataType = DocumentFormat.OpenXml.Spreadsheet.CellValues.Number,
-                                    CellValue = new DocumentFormat.OpenXml.Spreadsheet.CellValue(ToolLibrary.Tools[rowIndex].PointLength.ToString())
+                                    CellValue = new DocumentFormat.OpenXml.Spreadsheet.CellValue(ToolLibrary.Tools[rowIndex].PointLength.ToString(CultureInfo.InvariantCulture))
                                 });
                                 dataRow.Append(new DocumentFormat.OpenXml.Spreadsheet.Cell()
                                 {
                                     CellReference = $"{columnName[i++]}{rowIndex + 2}",
                                     DataType = DocumentFormat.OpenXml.Spreadsheet.CellValues.Number,
-                                    CellValue = new DocumentFormat.OpenXml.Spreadsheet.CellValue(ToolLibrary.Tools[rowIndex].CornerRadius.ToString())
+                                    CellValue = new DocumentFormat.OpenXml.Spreadsheet.CellValue(ToolLibrary.Tools[rowIndex].CornerRadius.ToString(CultureInfo.InvariantCulture))
                                 });
                                 dataRow.Append(new DocumentFormat.OpenXml.Spreadsheet.Cell()
                                 {
                                     CellReference = $"{columnName[i++]}{rowIndex + 2}",
                                     DataType = DocumentFormat.OpenXml.Spreadsheet.CellValues.Number,
-                                    CellValue = new DocumentFormat.OpenXml.Spreadsheet.CellValue(ToolLibrary.Tools[rowIndex].TaperDiameterDistance.ToString())
+                                    CellValue = new DocumentFormat.OpenXml.Spreadsheet.CellValue(ToolLibrary.Tools[rowIndex].TaperDiameterDistance.ToString(CultureInfo.InvariantCulture))
                                 });
                                 dataRow.Append(new DocumentFormat.OpenXml.Spreadsheet.Cell()
                                 {
                                     CellReference = $"{columnName[i++]}{rowIndex + 2}",
                                     DataType = DocumentFormat.OpenXml.Spreadsheet.CellValues.Number,
-                                    CellValue = new DocumentFormat.OpenXml.Spreadsheet.CellValue(ToolLibrary.Tools[rowIndex].TipDiameter.ToString())
+                                    CellValue = new DocumentFormat.OpenXml.Spreadsheet.CellValue(ToolLibrary.Tools[rowIndex].TipDiameter.ToString(CultureInfo.InvariantCulture))
                                 });
                                 dataRow.Append(new DocumentFormat.OpenXml.Spreadsheet.Cell()
                                 {
                                     CellReference = $"{columnName[i++]}{rowIndex + 2}",
                                     DataType = DocumentFormat.OpenXml.Spreadsheet.CellValues.Number,
-                                    CellValue = new DocumentFormat.OpenXml.Spreadsheet.CellValue(ToolLibrary.Tools[rowIndex].MinHoleDiameter.ToString())
+                                    CellValue = new DocumentFormat.OpenXml.Spreadsheet.CellValue(ToolLibrary.Tools[rowIndex].MinHoleDiameter.ToString(CultureInfo.InvariantCulture))
                                 });
                                 dataRow.Append(new DocumentFormat.OpenXml.Spreadsheet.Cell()
                                 {
                                     CellReference = $"{columnName[i++]}{rowIndex + 2}",
                                     DataType = DocumentFormat.OpenXml.Spreadsheet.CellValues.Number,
-                                    CellValue = new DocumentFormat.OpenXml.Spreadsheet.CellValue(ToolLibrary.Tools[rowIndex].InsertSize.ToString())
+                                    CellValue = new DocumentFormat.OpenXml.Spreadsheet.CellValue(ToolLibrary.Tools[rowIndex].InsertSize.ToString(CultureInfo.InvariantCulture))
                                 });
                                 dataRow.Append(new DocumentFormat.OpenXml.Spreadsheet.Cell()
                                 {
                                     CellReference = $"{columnName[i++]}{rowIndex + 2}",
                                     DataType = DocumentFormat.OpenXml.Spreadsheet.CellValues.Number,
-                                    CellValue = new DocumentFormat.OpenXml.Spreadsheet.CellValue(ToolLibrary.Tools[rowIndex].BellAngle.ToString())
+                                    CellValue = new DocumentFormat.OpenXml.Spreadsheet.CellValue(ToolLibrary.Tools[rowIndex].BellAngle.ToString(CultureInfo.InvariantCulture))
                                 });
                                 dataRow.Append(new DocumentFormat.OpenXml.Spreadsheet.Cell()
                                 {
                                     CellReference = $"{columnName[i++]}{rowIndex + 2}",
                                     DataType = DocumentFormat.OpenXml.Spreadsheet.CellValues.Number,
-                                    CellValue = new DocumentFormat.OpenXml.Spreadsheet.CellValue(ToolLibrary.Tools[rowIndex].BellDiameter.ToString())
+                                    CellValue = new DocumentFormat.OpenXml.Spreadsheet.CellValue(ToolLibrary.Tools[rowIndex].BellDiameter.ToString(CultureInfo.InvariantCulture))
                                 });
                                 dataRow.Append(new DocumentFormat.OpenXml.Spreadsheet.Cell()
                                 {
                                     CellReference = $"{columnName[i++]}{rowIndex + 2}",
                                     DataType = DocumentFormat.OpenXml.Spreadsheet.CellValues.Number,
-                                    CellValue = new DocumentFormat.OpenXml.Spreadsheet.CellValue(ToolLibrary.Tools[rowIndex].TipLength.ToString())
+                                    CellValue = new DocumentFormat.OpenXml.Spreadsheet.CellValue(ToolLibrary.Tools[rowIndex].TipLength.ToString(CultureInfo.InvariantCulture))
                                 });
                                 dataRow.Append(new DocumentFormat.OpenXml.Spreadsheet.Cell()
                                 {
                                     CellReference = $"{columnName[i++]}{rowIndex + 2}",
                                     DataType = DocumentFormat.OpenXml.Spreadsheet.CellValues.Number,
-                                    CellValue = new DocumentFormat.OpenXml.Spreadsheet.CellValue(ToolLibrary.Tools[rowIndex].FrontInsertLength.ToString())
+                                    CellValue = new DocumentFormat.OpenXml.Spreadsheet.CellValue(ToolLibrary.Tools[rowIndex].FrontInsertLength.ToString(CultureInfo.InvariantCulture))
                                 });
                                 dataRow.Append(new DocumentFormat.OpenXml.Spreadsheet.Cell()
                                 {
                                     CellReference = $"{columnName[i++]}{rowIndex + 2}",
                                     DataType = DocumentFormat.OpenXml.Spreadsheet.CellValues.Number,
-                                    CellValue = new DocumentFormat.OpenXml.Spreadsheet.CellValue(ToolLibrary.Tools[rowIndex].BackInsertLength.ToString())
+                                    CellValue = new DocumentFormat.OpenXml.Spreadsheet.CellValue(ToolLibrary.Tools[rowIndex].BackInsertLength.ToString(CultureInfo.InvariantCulture))
                                 });
                                 dataRow.Append(new DocumentFormat.OpenXml.Spreadsheet.Cell()
                                 {
                                     CellReference = $"{columnName[i++]}{rowIndex + 2}",
                                     DataType = DocumentFormat.OpenXml.Spreadsheet.CellValues.Number,
-                                    CellValue = new DocumentFormat.OpenXml.Spreadsheet.CellValue(ToolLibrary.Tools[rowIndex].LeadAngle.ToString())
+                                    CellValue = new DocumentFormat.OpenXml.Spreadsheet.CellValue(ToolLibrary.Tools[rowIndex].LeadAngle.ToString(CultureInfo.InvariantCulture))
                                 });
                                 sheetData.Append(dataRow);
                             }
@@ -613,43 +613,42 @@ namespace MtNxHelper.CAM
                                     if (cells.Length >= 32) // 确保有足够的列
                                     {
                                         // Every numeric field falls back to 0 when its text is
-                                        // empty or does not parse. Values are parsed with the
-                                        // current culture, the same culture ToString used on
-                                        // export, so a file round-trips only between machines that
-                                        // share a decimal separator.
+                                        // empty or does not parse. Decimal values are parsed with
+                                        // the invariant culture, the form in which spreadsheet
+                                        // files and ExportExcel store numbers.
                                         var tool = new Tool
                                         {
                                             ToolName = GetCellValue(workbookPart, cells[0]) ?? "",
                                             ToolNumber = int.TryParse(GetCellValue(workbookPart, cells[2]), out int toolNumber) ? toolNumber : 0,
                                             AdjustRegister = int.TryParse(GetCellValue(workbookPart, cells[3]), out int adjustRegister) ? adjustRegister : 0,
                                             CutcomRegister = int.TryParse(GetCellValue(workbookPart, cells[4]), out int cutcomRegister) ? cutcomRegister : 0,
-                                            Diameter = double.TryParse(GetCellValue(workbookPart, cells[5]), out double diameter) ? diameter : 0,
-                                            Length = double.TryParse(GetCellValue(workbookPart, cells[6]), out double length) ? length : 0,
-                                            FluteLength = double.TryParse(GetCellValue(workbookPart, cells[7]), out double fluteLength) ? fluteLength : 0,
+                                            Diameter = double.TryParse(GetCellValue(workbookPart, cells[5]), NumberStyles.Float, CultureInfo.InvariantCulture, out double diameter) ? diameter : 0,
+                                            Length = double.TryParse(GetCellValue(workbookPart, cells[6]), NumberStyles.Float, CultureInfo.InvariantCulture, out double length) ? length : 0,
+                                            FluteLength = double.TryParse(GetCellValue(workbookPart, cells[7]), NumberStyles.Float, CultureInfo.InvariantCulture, out double fluteLength) ? fluteLength : 0,
                                             Flutes = int.TryParse(GetCellValue(workbookPart, cells[8]), out int flutes) ? flutes : 0,
-                                            Ycenter = double.TryParse(GetCellValue(workbookPart, cells[9]), out double ycenter) ? ycenter : 0,
-                                            LowerRadius = double.TryParse(GetCellValue(workbookPart, cells[10]), out double lowerRadius) ? lowerRadius : 0,
-                                            UpRadius = double.TryParse(GetCellValue(workbookPart, cells[11]), out double upRadius) ? upRadius : 0,
+                                            Ycenter = double.TryParse(GetCellValue(workbookPart, cells[9]), NumberStyles.Float, CultureInfo.InvariantCulture, out double ycenter) ? ycenter : 0,
+                                            LowerRadius = double.TryParse(GetCellValue(workbookPart, cells[10]), NumberStyles.Float, CultureInfo.InvariantCulture, out double lowerRadius) ? lowerRadius : 0,
+                                            UpRadius = double.TryParse(GetCellValue(workbookPart, cells[11]), NumberStyles.Float, CultureInfo.InvariantCulture, out double upRadius) ? upRadius : 0,
                                             TipAngle = int.TryParse(GetCellValue(workbookPart, cells[12]), out int tipAngle) ? tipAngle : 0,
-                                            TaperAngle = double.TryParse(GetCellValue(workbookPart, cells[13]), out double taperAngle) ? taperAngle : 0,
-                                            Pitch = double.TryParse(GetCellValue(workbookPart, cells[14]), out double pitch) ? pitch : 0,
-                                            ChamferLength = double.TryParse(GetCellValue(workbookPart, cells[15]), out double chamferLength) ? chamferLength : 0,
-                                            ChamferAngle = double.TryParse(GetCellValue(workbookPart, cells[16]), out double chamferAngle) ? chamferAngle : 0,
-                                            NeckDiameter = double.TryParse(GetCellValue(workbookPart, cells[17]), out double neckDiameter) ? neckDiameter : 0,
-                                            BarrelRadius = double.TryParse(GetCellValue(workbookPart, cells[18]), out double barrelRadius) ? barrelRadius : 0,
-                                            PointAngle = double.TryParse(GetCellValue(workbookPart, cells[19]), out double pointAngle) ? pointAngle : 0,
-                                            PointLength = double.TryParse(GetCellValue(workbookPart, cells[20]), out double pointLength) ? pointLength : 0,
-                                            CornerRadius = double.TryParse(GetCellValue(workbookPart, cells[21]), out double cornerRadius) ? cornerRadius : 0,
-                                            TaperDiameterDistance = double.TryParse(GetCellValue(workbookPart, cells[22]), out double taperDiameterDistance) ? taperDiameterDistance : 0,
-                                            TipDiameter = double.TryParse(GetCellValue(workbookPart, cells[23]), out double tipDiameter) ? tipDiameter : 0,
-                                            MinHoleDiameter = double.TryParse(GetCellValue(workbookPart, cells[24]), out double minHoleDiameter) ? minHoleDiameter : 0,
-                                            InsertSize = double.TryParse(GetCellValue(workbookPart, cells[25]), out double insertSize) ? insertSize : 0,
-                                            BellAngle = double.TryParse(GetCellValue(workbookPart, cells[26]), out double bellAngle) ? bellAngle : 0,
-                                            BellDiameter = double.TryParse(GetCellValue(workbookPart, cells[27]), out double bellDiameter) ? bellDiameter : 0,
-                                            TipLength = double.TryParse(GetCellValue(workbookPart, cells[28]), out double tipLength) ? tipLength : 0,
-                                            FrontInsertLength = double.TryParse(GetCellValue(workbookPart, cells[29]), out double frontInsertLength) ? frontInsertLength : 0,
-                                            BackInsertLength = double.TryParse(GetCellValue(workbookPart, cells[30]), out double backInsertLength) ? backInsertLength : 0,
-                                            LeadAngle = double.TryParse(GetCellValue(workbookPart, cells[31]), out double leadAngle) ? leadAngle : 0
+                                            TaperAngle = double.TryParse(GetCellValue(workbookPart, cells[13]), NumberStyles.Float, CultureInfo.InvariantCulture, out double taperAngle) ? taperAngle : 0,
+                                            Pitch = double.TryParse(GetCellValue(workbookPart, cells[14]), NumberStyles.Float, CultureInfo.InvariantCulture, out double pitch) ? pitch : 0,
+                                            ChamferLength = double.TryParse(GetCellValue(workbookPart, cells[15]), NumberStyles.Float, CultureInfo.InvariantCulture, out double chamferLength) ? chamferLength : 0,
+                                            ChamferAngle = double.TryParse(GetCellValue(workbookPart, cells[16]), NumberStyles.Float, CultureInfo.InvariantCulture, out double chamferAngle) ? chamferAngle : 0,
+                                            NeckDiameter = double.TryParse(GetCellValue(workbookPart, cells[17]), NumberStyles.Float, CultureInfo.InvariantCulture, out double neckDiameter) ? neckDiameter : 0,
+                                            BarrelRadius = double.TryParse(GetCellValue(workbookPart, cells[18]), NumberStyles.Float, CultureInfo.InvariantCulture, out double barrelRadius) ? barrelRadius : 0,
+                                            PointAngle = double.TryParse(GetCellValue(workbookPart, cells[19]), NumberStyles.Float, CultureInfo.InvariantCulture, out double pointAngle) ? pointAngle : 0,
+                                            PointLength = double.TryParse(GetCellValue(workbookPart, cells[20]), NumberStyles.Float, CultureInfo.InvariantCulture, out double pointLength) ? pointLength : 0,
+                                            CornerRadius = double.TryParse(GetCellValue(workbookPart, cells[21]), NumberStyles.Float, CultureInfo.InvariantCulture, out double cornerRadius) ? cornerRadius : 0,
+                                            TaperDiameterDistance = double.TryParse(GetCellValue(workbookPart, cells[22]), NumberStyles.Float, CultureInfo.InvariantCulture, out double taperDiameterDistance) ? taperDiameterDistance : 0,
+                                            TipDiameter = double.TryParse(GetCellValue(workbookPart, cells[23]), NumberStyles.Float, CultureInfo.InvariantCulture, out double tipDiameter) ? tipDiameter : 0,
+                                            MinHoleDiameter = double.TryParse(GetCellValue(workbookPart, cells[24]), NumberStyles.Float, CultureInfo.InvariantCulture, out double minHoleDiameter) ? minHoleDiameter : 0,
+                                            InsertSize = double.TryParse(GetCellValue(workbookPart, cells[25]), NumberStyles.Float, CultureInfo.InvariantCulture, out double insertSize) ? insertSize : 0,
+                                            BellAngle = double.TryParse(GetCellValue(workbookPart, cells[26]), NumberStyles.Float, CultureInfo.InvariantCulture, out double bellAngle) ? bellAngle : 0,
+                                            BellDiameter = double.TryParse(GetCellValue(workbookPart, cells[27]), NumberStyles.Float, CultureInfo.InvariantCulture, out double bellDiameter) ? bellDiameter : 0,
+                                            TipLength = double.TryParse(GetCellValue(workbookPart, cells[28]), NumberStyles.Float, CultureInfo.InvariantCulture, out double tipLength) ? tipLength : 0,
+                                            FrontInsertLength = double.TryParse(GetCellValue(workbookPart, cells[29]), NumberStyles.Float, CultureInfo.InvariantCulture, out double frontInsertLength) ? frontInsertLength : 0,
+                                            BackInsertLength = double.TryParse(GetCellValue(workbookPart, cells[30]), NumberStyles.Float, CultureInfo.InvariantCulture, out double backInsertLength) ? backInsertLength : 0,
+                                            LeadAngle = double.TryParse(GetCellValue(workbookPart, cells[31]), NumberStyles.Float, CultureInfo.InvariantCulture, out double leadAngle) ? leadAngle : 0
                                         };
 
                                         // ToolType is column B. Enum.TryParse accepts the enum
