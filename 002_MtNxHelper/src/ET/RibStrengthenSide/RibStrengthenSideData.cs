@@ -332,7 +332,7 @@ namespace MtNxHelper.ET.RibStrengthenSide
         {
             // Only a face whose normal rounds to +Z at 4 decimals is treated as the top; any other
             // face returns false before edges are read.
-            if (Math.Round(Faced.Direction[2], 4) != 1)
+            if (Faced == null || Math.Round(Faced.Direction[2], 4) != 1)
             {
                 return false;
             }
