@@ -184,6 +184,7 @@ namespace MtNxHelper.ET.RibStrengthenSide
                 else if (block == toggleRadius)
                 {
                     //---------block type is toggle---------
+                    Data.IsRadius = toggleRadius.Value;
                 }
                 else if (block == doubleRadius)
                 {
