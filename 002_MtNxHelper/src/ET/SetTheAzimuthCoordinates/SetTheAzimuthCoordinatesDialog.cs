@@ -128,7 +128,7 @@ namespace MtNxHelper.ET.SetTheAzimuthCoordinates
                     Data.KeepTheLastSelectedObject = toggleKeepTheLastSelectedObject.GetProperties().GetLogical("Value");
                 } else if( block == toggleMoveTheObjectToAbsoluteCoordinates)
                 {
-
+                    Data.MoveTheObjectToAbsoluteCoordinates = toggleMoveTheObjectToAbsoluteCoordinates.GetProperties().GetLogical("Value");
                 } else if( block == manipManipulator)
                 {
 
