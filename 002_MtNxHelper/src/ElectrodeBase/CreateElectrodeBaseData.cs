@@ -405,7 +405,7 @@ namespace MtNxHelper.ElectrodeBase
                 BlankLength = blenth;
                 BlankWidth = bwidth;
 
-                blenghtZ = Math.Round((box.WcsHeight + BaseHeight + (BaseZC - box.WcsMaxZ))) + (BaseConfig.BaseClampingHeight < 5 ? 0 : 1);
+                blenghtZ = Math.Round((box.WcsHeight + BaseHeight + BaseConfig.BaseClampingHeight + (BaseZC - box.WcsMaxZ))) + (BaseConfig.BaseClampingHeight < 5 ? 0 : 1);
             }
 
 

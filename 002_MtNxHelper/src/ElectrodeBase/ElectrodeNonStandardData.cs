@@ -494,7 +494,7 @@ namespace MtNxHelper.ElectrodeBase
             {
                 EleData.BlankLength = bl;
                 EleData.BlankWidth = bw;//配件宽度加避空距离
-                bz = Math.Round(bbx.WcsHeight + EleData.BaseHeight + (EleData.BaseZC - bbx.WcsMaxZ), 0) + (EleData.BaseConfig.BaseClampingHeight < 5 ? 0 : 1);
+                bz = Math.Round(bbx.WcsHeight + EleData.BaseHeight + EleData.BaseConfig.BaseClampingHeight + (EleData.BaseZC - bbx.WcsMaxZ), 0) + (EleData.BaseConfig.BaseClampingHeight < 5 ? 0 : 1);
             }
 
             // A flat fixture needs a blank height of at least 30. For example, a height of 24
