@@ -501,9 +501,9 @@ namespace MtNxHelper.ElectrodeBase
                 else
                 {
                     // An unmatched name falls back to the first configured tolerance template.
-                    // This fallback is the shared config object itself, not a clone. With an empty
+                    // This fallback is held as a clone as well. With an empty
                     // list it is null.
-                    ToleranceTypeTemplate = defaultBaseConfig.ElectrodeToleranceTemplates.FirstOrDefault();
+                    ToleranceTypeTemplate = defaultBaseConfig.ElectrodeToleranceTemplates.FirstOrDefault()?.Clone() as ElectrodeToleranceTemplate;
                 }
                 if (ToleranceTypeTemplate is not null)
                 {
