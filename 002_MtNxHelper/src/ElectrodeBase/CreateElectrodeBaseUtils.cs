@@ -24,6 +24,7 @@ namespace MtNxHelper.ElectrodeBase
                 Part prototype = component.Prototype as Part;
                 ReferenceSet[] allReferenceSets = prototype.GetAllReferenceSets();
                 List<NXObject> nxObjectList = new List<NXObject>();
+                bool isEntirePart = component.ReferenceSet == "Entire Part";
                 foreach (ReferenceSet referenceSet in allReferenceSets)
                 {
                     // "Entire Part" means every reference set contributes, so the filter below
@@ -45,9 +46,9 @@ namespace MtNxHelper.ElectrodeBase
                         layer = component.Layer;
                     if (NXOpen.Session.GetSession().Parts.Display.Layers.GetState(layer) == NXOpen.Layer.State.Hidden)
                         continue;
-                    // An empty member list means no reference set matched, and then every body
-                    // passes this filter.
-                    if (body.IsBlanked || body.IsSheetBody || !nxObjectList.Contains(body) && nxObjectList.Count > 0)
+                    // With "Entire Part" every body passes this filter; otherwise a body must be a
+                    // member of the component's reference set.
+                    if (body.IsBlanked || body.IsSheetBody || !isEntirePart && !nxObjectList.Contains(body))
                         continue;
                     // The body tag lives in the prototype, so it is mapped to its occurrence under
                     // this component to be usable in the assembly.
