@@ -157,12 +157,12 @@ namespace MtNxHelper.ElectrodeBase
             // The fixture centre is the box centre plus the saved offset. CheckData stores
             // FixtureCentetPoint minus XC/YC as the new offset, so an unchanged point gives back
             // the same offset.
-            XC = EleMaxBox.WcsMinX + EleMaxBox.WcsLength / 2 + ElectrodeData.Attribute.Fixture_Center_Offset_X;
-            YC = EleMaxBox.WcsMinY + EleMaxBox.WcsWidth / 2 + ElectrodeData.Attribute.Fixture_Center_Offset_Y;
+            XC = EleMaxBox.WcsMinX + EleMaxBox.WcsLength / 2;
+            YC = EleMaxBox.WcsMinY + EleMaxBox.WcsWidth / 2;
             // This falls back to 0, the WCS top of the body, when no secondary datum face is
             // tagged.
             ZC = GetDatumFaceZ(body);
-            var fixturePoint = new double[3] { XC, YC, ZC };
+            var fixturePoint = new double[3] { XC + ElectrodeData.Attribute.Fixture_Center_Offset_X, YC + ElectrodeData.Attribute.Fixture_Center_Offset_Y, ZC };
             var fixuturePoint = CalcTools.GetAbsPoint(fixturePoint);
             FixturePoint = new Point3d(fixuturePoint[0], fixuturePoint[1], fixuturePoint[2]);
             UpdateFixtureCenterPoint();
