@@ -463,8 +463,10 @@ namespace MtNxHelper.ElectrodeBase
             if (Data.BaseConfig.IsTranslucencyOnTheBack)
             {
                 if (Data.BaseConfig.IsGenerateBaseClampingMaterial)
-                    ufs.Obj.SetTranslucency(EleGDI.Raw_BackFace_tag, 100);
-                else
+                {
+                    if (EleGDI.Raw_BackFace_tag != Tag.Null) ufs.Obj.SetTranslucency(EleGDI.Raw_BackFace_tag, 100);
+                }
+                else if (EleGDI.Base_BackFace_tag != Tag.Null)
                     ufs.Obj.SetTranslucency(EleGDI.Base_BackFace_tag, 100);
             }
 
@@ -488,8 +490,10 @@ namespace MtNxHelper.ElectrodeBase
                 SolidColorTool.SetObjColor(baseTag, Data.BaseConfig.OnlyDatumColor, 0);
                 //按要求将后视图面也设置为半透明
                 if(Data.BaseConfig.IsGenerateBaseClampingMaterial)
-                    ufs.Obj.SetTranslucency(EleGDI.Raw_BackFace_tag, 100);
-                else
+                {
+                    if (EleGDI.Raw_BackFace_tag != Tag.Null) ufs.Obj.SetTranslucency(EleGDI.Raw_BackFace_tag, 100);
+                }
+                else if (EleGDI.Base_BackFace_tag != Tag.Null)
                     ufs.Obj.SetTranslucency(EleGDI.Base_BackFace_tag, 100);
             }
             return true;

@@ -451,7 +451,7 @@ namespace MtNxHelper.ElectrodeBase
 
             // Full translucency (100) is applied to the back face only when the flag was passed to
             // the constructor. The face tag is returned either way.
-            if (IsTranslucencyOnTheBack)
+            if (IsTranslucencyOnTheBack && BackFace_tag != Tag.Null)
             {
                 ufs.Obj.SetTranslucency(BackFace_tag, 100);
             }
@@ -736,11 +736,12 @@ namespace MtNxHelper.ElectrodeBase
         /// </summary>
         public void CleanAllGraphic()
         {
-            // Extrusions are deleted before the blocks. Their tags on the items are not cleared
+            // Extrusions are deleted before the blocks. Their tags on the items are cleared
             // here.
             foreach (var expData in ExtrudeFaces)
             {
                 CleanExtrudeGraphic(expData.ExtrudeFeature);
+                expData.ExtrudeFeature = Tag.Null;
             }
             CleanBaseGraphic();
             CleanRawGraphic();
@@ -767,6 +768,11 @@ namespace MtNxHelper.ElectrodeBase
             {
                 ufs.Modl.DeleteFeature(new Tag[] { BaseTag });
                 BaseTag = Tag.Null;
+                ChamferTag = Tag.Null;
+                ChamferBlendTag = Tag.Null;
+                BlendTag = Tag.Null;
+                Base_body_tag = Tag.Null;
+                Base_BackFace_tag = Tag.Null;
             }
         }
         /// <summary>
@@ -778,6 +784,9 @@ namespace MtNxHelper.ElectrodeBase
             {
                 ufs.Modl.DeleteFeature(new Tag[] { RawTag });
                 RawTag = Tag.Null;
+                RawChamferTag = Tag.Null;
+                Raw_body_tag = Tag.Null;
+                Raw_BackFace_tag = Tag.Null;
             }
         }
         /// <summary>
