@@ -68,7 +68,7 @@ namespace MtNxHelper.ElectrodeBase
                     boxtags.Add(item.ShapeBox.Tag);
                     topfacetaga.Add(item.TopFaceBox.Tag);
                 }
-                CheckElectrodeBuckleFaces(boxtags.ToArray(), topfacetaga.ToArray());
+                if (!CheckElectrodeBuckleFaces(boxtags.ToArray(), topfacetaga.ToArray())) return false;
             }
 
             return true;
