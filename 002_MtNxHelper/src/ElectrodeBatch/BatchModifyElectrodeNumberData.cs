@@ -6,6 +6,7 @@ using NXOpen;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Text.RegularExpressions;
 
 namespace MtNxHelper.ElectrodeBatch
 {
@@ -75,6 +76,7 @@ namespace MtNxHelper.ElectrodeBatch
         /// </summary>
         public void ToRename()
         {
+            var renamedCategories = new HashSet<NXOpen.Tag>();
             foreach (var ele in this.ChangeElectrodeles)
             {
                 // The old ID is read before any body is renamed, because it is the text searched
@@ -91,13 +93,14 @@ namespace MtNxHelper.ElectrodeBatch
                 {
                     foreach (var la in NXOpen.Session.GetSession().Parts.Work.LayerCategories)
                     {
-                        // Plain substring replace: every category whose name contains the old ID
-                        // is renamed, including names where that ID is only part of a longer
-                        // number.
-                        if (la.Name.Contains(oldName))
+                        // Only a whole occurrence of the old ID is replaced, not one that is part
+                        // of a longer number, and each category is renamed at most once.
+                        var pattern = "(?<![0-9A-Za-z])" + Regex.Escape(oldName) + "(?![0-9A-Za-z])";
+                        if (!renamedCategories.Contains(la.Tag) && Regex.IsMatch(la.Name, pattern))
                         {
-                            var newName = la.Name.Replace(oldName, ele.NewName);
+                            var newName = Regex.Replace(la.Name, pattern, m => ele.NewName);
                             la.SetName(newName);
+                            renamedCategories.Add(la.Tag);
                         }
                     }
                 }
