@@ -70,8 +70,8 @@ namespace MtNxHelper.ElectrodeBatch
                     item.SetName(tempCategory);
                 }
             }
-            // Sheets come from the session's work part, not from renamePartData.Part.
-            foreach (var item in NXOpen.Session.GetSession().Parts.Work.DrawingSheets)
+            // Sheets come from renamePartData.Part.
+            foreach (var item in renamePartData.Part.DrawingSheets)
             {
                 if (item.Name.Contains(this.Find))
                 {
