@@ -780,7 +780,7 @@ namespace MtNxHelper.ElectrodeDrawing
         /// </summary>
         public static ChamferDirectionType GetChamferLocation(Tag[] datumChamferFaces)
         {
-            // The reference is the unit diagonal toward -X -Y. The face angle is cut to an int and
+            // The reference is the unit diagonal toward -X -Y. The face angle is rounded to an int and
             // mapped through GetChamferLoc. Results from several faces are combined with OR into
             // one flag value.
             double[] vector = new double[] { -0.707106781, -0.707106781, 0 };
@@ -791,7 +791,7 @@ namespace MtNxHelper.ElectrodeDrawing
             }
             foreach (var face in datumChamferFaces)
             {
-                int angle = (int)(CalcTools.GetAngle(face, vector));
+                int angle = (int)Math.Round(CalcTools.GetAngle(face, vector)) % 360;
                 chamferL |= GetChamferLoc(angle);
             }
             return chamferL;
@@ -801,7 +801,7 @@ namespace MtNxHelper.ElectrodeDrawing
         /// </summary>
         private static ChamferDirectionType GetChamferLoc(int ang)
         {
-            // Only exact 0, 90, 180 or 270 values map to a corner. Any other truncated angle gives
+            // Only exact 0, 90, 180 or 270 values map to a corner. Any other rounded angle gives
             // No.
             switch (ang)
             {
@@ -832,12 +832,16 @@ namespace MtNxHelper.ElectrodeDrawing
             {
                 fb = new DetailedBox(coordinate.MinusZDirPlanTag);
             }
-            else
+            else if (coordinate.DatumPlaneTags.Count > 0)
             {
                 fb = new DetailedBox(coordinate.DatumPlaneTags[0]);
             }
 
-            ufs.Modl.AskAdjacFaces(fb.Tag, out Tag[] adjFaces);
+            Tag[] adjFaces = new Tag[0];
+            if (fb != null)
+            {
+                ufs.Modl.AskAdjacFaces(fb.Tag, out adjFaces);
+            }
             List<DetailedBox> igBodyList = new List<DetailedBox>();
             foreach (var item in adjFaces)
             {
