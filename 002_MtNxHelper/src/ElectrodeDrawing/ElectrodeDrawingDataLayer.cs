@@ -252,14 +252,14 @@ namespace MtNxHelper.ElectrodeDrawing
                     dataItem.Pt3 = new Point3d(pt[0], pt[1], pt[2]);
 
                     // Bodies with no back matrix get no data entry and are left out of sorting.
-                    // When two or more bodies qualify, they drop out of the sheet, and
-                    // InitElectrodeBody's dictionary lookup fails for them.
+                    // When at least one body qualifies, the others drop out of the sheet, so
+                    // InitElectrodeBody's dictionary lookup finds every remaining body.
                     sheet.ElectrodeNxObjectsData.Add(item, dataItem);
                     fixturesPoint.Add(dataItem);  //先把数据存储到子类里(避免冗余数据)
                 }
             }
 
-            if (fixturesPoint.Count > 1)
+            if (fixturesPoint.Count > 0)
             {
                 //夹持
                 fixturesPoint.Sort(new NxEleBodyPositionCompare(sheet.SheetCoordinates.PartM3x3));
