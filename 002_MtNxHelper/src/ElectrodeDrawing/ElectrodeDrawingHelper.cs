@@ -67,7 +67,10 @@ namespace MtNxHelper.ElectrodeDrawing
                 Utils.NXOpenAPI.ToUG_APP_DRAFTING();
                 drawingStyleSetting.SetNxToolDwgBackColor();
             }
-            catch (Exception) { }
+            catch (Exception ex)
+            {
+                UI.GetUI().NXMessageBox.Show("Drawing", NXMessageBox.DialogType.Error, ex.Message);
+            }
             finally
             {
                 ProgressManager.Close();
