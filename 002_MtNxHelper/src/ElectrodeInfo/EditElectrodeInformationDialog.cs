@@ -953,10 +953,10 @@ namespace MtNxHelper.ElectrodeInfo
                     int height = integerBlankHeight.GetProperties().GetInteger("Value");
                     double baseImsHeight = doubleBaseHeight.GetProperties().GetDouble("Value");
 
-                    // Material height is rebuilt from the blank height plus the base height plus
-                    // 1, and truncated. For example, blank 20 and base 30 gives 51, which
-                    // LoadElectrodeInfo later shows as blank height 21.
-                    int imsHeight = (int)(height + baseImsHeight + 1);
+                    // Material height is rebuilt from the blank height plus the base height,
+                    // rounded up to a whole number. For example, blank 20 and base 30 gives 50 and
+                    // base 25.3 gives 46, which LoadElectrodeInfo later shows as blank height 20.
+                    int imsHeight = (int)Math.Ceiling(height + baseImsHeight);
 
                     doubleMatrialHeight.GetProperties().SetDouble("Value", imsHeight);
                 }
