@@ -683,9 +683,9 @@ namespace MtNxHelper.ElectrodeInfo
             var rangname = string.Empty;
             foreach (var item in list)
             {
-                // The running id starts as an empty string, so a first body with an empty id is
-                // appended to the last group. That is an empty list, and Last() throws.
-                if (item.Attribute.Electorde_ID != rangname)
+                // The running id starts as an empty string, so the first body always starts a
+                // new group, whatever its id.
+                if (electrodeBodyDatas.Count == 0 || item.Attribute.Electorde_ID != rangname)
                 {
                     rangname = item.Attribute.Electorde_ID;
                     var bodys = new List<Body>();
@@ -709,7 +709,7 @@ namespace MtNxHelper.ElectrodeInfo
             var rangname = string.Empty;
             foreach (var item in list)
             {
-                if (item.Attribute.Electorde_ID != rangname)
+                if (electrodeBodyDatas.Count == 0 || item.Attribute.Electorde_ID != rangname)
                 {
                     rangname = item.Attribute.Electorde_ID;
                     var bodys = new List<Body>();
