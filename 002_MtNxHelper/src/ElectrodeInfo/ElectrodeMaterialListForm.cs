@@ -286,6 +286,10 @@ namespace MtNxHelper.ElectrodeInfo
         {
             // Data is set before InitPageSettings on every print, so the output always reflects
             // the bill currently loaded.
+            if (tsPrintTemplate.SelectedItem != null)
+            {
+                Report.Template = (ElectrodeReportTemplate)tsPrintTemplate.SelectedItem;
+            }
             Report.Data = Bill;
             Report.InitPageSettings();
             PrintDialog printDialog = new PrintDialog();
@@ -329,7 +333,11 @@ namespace MtNxHelper.ElectrodeInfo
                     case DialogResult.Cancel:
                         return;
                     case DialogResult.Yes:
-                        tsSave_Click(sender, e);
+                        if (!saveBill())
+                        {
+                            return;
+                        }
+                        NeedSave = false;
                         break;
                     case DialogResult.No:
                         break;
@@ -446,6 +454,7 @@ namespace MtNxHelper.ElectrodeInfo
         private void tsExport_Click(object sender, EventArgs e)
         {
             string path = LocalFileManager.GetElectrodeMaterialBillExcelFilePath(Bill.OrderNumber);
+            excelExporter = null;
             if (ExcelExporter.ExportToExcel(path, true))
             {
                 FileInfo excelFile = new FileInfo(path);
@@ -475,6 +484,10 @@ namespace MtNxHelper.ElectrodeInfo
                         break;
                     case DialogResult.Yes:
                         tsSave_Click(sender, e);
+                        if (NeedSave)
+                        {
+                            e.Cancel = true;
+                        }
                         break;
                     case DialogResult.No:
                         break;
