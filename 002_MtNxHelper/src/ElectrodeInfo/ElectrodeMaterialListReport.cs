@@ -183,6 +183,11 @@ namespace MtNxHelper.ElectrodeInfo
             dialog.Document = PrintDocument;
             if (dialog.ShowDialog() == DialogResult.OK)
             {
+                var settings = PrintDocument.DefaultPageSettings;
+                TableRectangle = new Rectangle(settings.Margins.Left,
+                    Template.Header,
+                    settings.Bounds.Width - settings.Margins.Right - settings.Margins.Left,
+                    settings.Bounds.Height - Template.Header - Template.Footer);
             }
         }
 
@@ -215,6 +220,8 @@ namespace MtNxHelper.ElectrodeInfo
 
         void PrintDocument_BeginPrint(object sender, PrintEventArgs e)
         {
+            InitRowHeight = false;
+            InitPage();
 
         }
 
@@ -337,7 +344,7 @@ namespace MtNxHelper.ElectrodeInfo
                         total = 0;
                         foreach (var v in column.Values)
                         {
-                            if (double.TryParse(v.ToString(), out double v1))
+                            if (double.TryParse(Convert.ToString(v), out double v1))
                             {
                                 total += v1;
                             }
@@ -348,7 +355,7 @@ namespace MtNxHelper.ElectrodeInfo
                         total = 0;
                         foreach (var v in column.Values)
                         {
-                            if (double.TryParse(v.ToString(), out double v1))
+                            if (double.TryParse(Convert.ToString(v), out double v1))
                             {
                                 total += v1;
                             }
@@ -389,9 +396,8 @@ namespace MtNxHelper.ElectrodeInfo
         {
             var brush = new SolidBrush(Color.Black);
             var stringFormat = getStringFormat(StringAlignment.Left);
-            // Footer is placed from the paper height, not the page bounds, so it ignores landscape
-            // orientation.
-            var bound = new Rectangle(Template.LeftMargin, PrintDocument.DefaultPageSettings.PaperSize.Height
+            // Footer is placed from the page bounds height, so it follows the page orientation.
+            var bound = new Rectangle(Template.LeftMargin, PrintDocument.DefaultPageSettings.Bounds.Height
                 - Template.Footer, 300, 20);
             var culture = Thread.CurrentThread.CurrentCulture;
             string str = string.Empty;
