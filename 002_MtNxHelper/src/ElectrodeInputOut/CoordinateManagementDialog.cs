@@ -309,6 +309,11 @@ namespace MtNxHelper.ElectrodeInputOut
                         Utils.PropertyTool.SetAttribute(CurrentCoordinate, "Default_Coordinates", true);
                         // Reloads so the Default column shows the new state.
                         LoadData();
+                        CurrentNode = keyValues.Where(kv => kv.Value.Tag == CurrentCoordinate.Tag).Select(kv => kv.Key).FirstOrDefault();
+                        if (CurrentNode != null)
+                        {
+                            tree_control0.SelectNode(CurrentNode, true, true);
+                        }
                     }
                 }
             }
