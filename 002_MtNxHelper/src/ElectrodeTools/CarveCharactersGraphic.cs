@@ -37,6 +37,7 @@ namespace MtNxHelper.ElectrodeTools
                 // list throws there, and the empty catch ends Create with nothing carved.
                 int textCount = Data.Texts.Count;
                 Body EstimateVolumeBody;
+                bool carved;
                 if (textCount == 2)
                 {
                     Point3d p31;
@@ -46,17 +47,18 @@ namespace MtNxHelper.ElectrodeTools
                     double offsetValue = Data.FontSize / 2 + 0.5;
                     var wcsP3 = CalcTools.GetWCSPoint(Data.WorkP3);
                     p31 = CalcTools.GetAbsPoint3d(new double[] { wcsP3[0], wcsP3[1] + offsetValue, wcsP3[2] });
-                    FaceCarveCharacters(Data.WorkFace, Data.Texts[0], p31, Data.WorkM3);
+                    carved = FaceCarveCharacters(Data.WorkFace, Data.Texts[0], p31, Data.WorkM3);
                     p31 = CalcTools.GetAbsPoint3d(new double[] { wcsP3[0], wcsP3[1] - offsetValue, wcsP3[2] });
-                    FaceCarveCharacters(Data.WorkFace, Data.Texts[1], p31, Data.WorkM3);
+                    carved = FaceCarveCharacters(Data.WorkFace, Data.Texts[1], p31, Data.WorkM3) || carved;
 
                 }
                 else
                 {
-                    FaceCarveCharacters(Data.WorkFace, Data.Texts[0], Data.WorkP3, Data.WorkM3);
+                    carved = FaceCarveCharacters(Data.WorkFace, Data.Texts[0], Data.WorkP3, Data.WorkM3);
                 }
                 // This runs after both carves: the body is tagged first, then its feature
                 // parameters are removed.
+                if (!carved) return;
                 EstimateVolumeBody = Data.WorkFace.GetBody();
                 PropertyTool.SetAttribute(EstimateVolumeBody, Carve, 1);
                 ufs.Modl.DeleteBodyParms(new Tag[] { EstimateVolumeBody.Tag });
@@ -135,6 +137,10 @@ namespace MtNxHelper.ElectrodeTools
             {
                 // On failure the letter bodies are deleted and the method reports false.
                 PubTools.ShowListingWindow("FaceCenterLettering" + ex.Message);
+                if (NXOpen.Session.GetSession().Parts.Work != displayPart)
+                {
+                    PubTools.SetWorkPart(displayPart);
+                }
 
                 if (btgs != null)
                 {
