@@ -204,6 +204,11 @@ namespace MtNxHelper.ElectrodeTools
                 Tag featureBodyTag;
                 ufs.Modl.AskFeatBody(BoxTag, out featureBodyTag);
                 _BoxBodyTag = featureBodyTag;
+                if (_boxcolor != 0)
+                {
+                    UpdateColor();
+                }
+                UpdateTranslucency();
             }
             else
             {
@@ -224,8 +229,7 @@ namespace MtNxHelper.ElectrodeTools
         /// </summary>
         void UpdateColor()
         {
-            // With no body the color is only stored. It is applied by a later setter call that
-            // changes the value.
+            // With no body the color is only stored. It is applied when the body is built again.
             if (BoxBodyTag != Tag.Null)
             {
                 ufs.Obj.SetColor(BoxBodyTag, BoxColor);
