@@ -139,6 +139,10 @@ namespace MtNxHelper.ElectrodeTools
         {
             // An empty array is passed rather than null to clear the selection.
             this.selection_Object.GetProperties().SetTaggedObjectVector("SelectedObjects", new NXOpen.TaggedObject[] { });
+            this.Data.tagObjArray = new NXOpen.TaggedObject[] { };
+            this.Data.CalcSelectedBox();
+            this.BodyDrawing.PreviewBlock();
+            this.sethandle();
             this.enumSelectFilters.GetProperties().SetEnum("Value", (int)this.Data.SelectFilters);
             this.doubleOffsetValue.GetProperties().SetDouble("Value", this.Data.OffsetValue);
             this.toggleBoolSubtract.GetProperties().SetLogical("Value", this.Data.BoolSubtract);
