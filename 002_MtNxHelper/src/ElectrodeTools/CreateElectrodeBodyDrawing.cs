@@ -36,6 +36,7 @@ namespace MtNxHelper.ElectrodeTools
         }
         public void CreateBodySubtract()
         {
+            System.Exception subtractError = null;
             try
             {
                 if (Data.BoolSubtract)
@@ -62,9 +63,9 @@ namespace MtNxHelper.ElectrodeTools
                     ufs.Obj.SetLayer(Data.BoxBodyTag, Data.Layer);
                 }
             }
-            catch (System.Exception)
+            catch (System.Exception ex)
             {
-
+                subtractError = ex;
             }
 
             try
@@ -81,6 +82,11 @@ namespace MtNxHelper.ElectrodeTools
 
             // The next preview then builds a new block instead of editing this one's expressions.
             cBlockGDI = null;
+
+            if (subtractError != null)
+            {
+                System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(subtractError).Throw();
+            }
 
 
 
