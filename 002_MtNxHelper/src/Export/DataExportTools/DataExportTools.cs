@@ -69,11 +69,11 @@ namespace MtNxHelper.Export.DataExportTools
 
                     // The CSV is named after the displayed part, e.g. "tool.prt" becomes
                     // "tool.csv", in the part's folder or the chosen folder.
-                    OutputFile = System.IO.Path.Combine(file.DirectoryName, file.Name.Replace(".prt", ".csv"));
+                    OutputFile = System.IO.Path.Combine(file.DirectoryName, System.IO.Path.ChangeExtension(file.Name, ".csv"));
                 }
                 else
                 {
-                    OutputFile = System.IO.Path.Combine(data.WorkPath, file.Name.Replace(".prt", ".csv"));
+                    OutputFile = System.IO.Path.Combine(data.WorkPath, System.IO.Path.ChangeExtension(file.Name, ".csv"));
                 }
 
 
