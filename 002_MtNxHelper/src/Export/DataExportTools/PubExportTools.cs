@@ -226,14 +226,14 @@ namespace MtNxHelper.Export.DataExportTools
             string OutputFile;
             if (string.IsNullOrEmpty(Destination))
             {
-                // Replace is case sensitive and hits every ".prt" in the whole path, including
-                // folder names; e.g. "D:\x.prt\a.prt" becomes "D:\x.stp\a.stp".
-                OutputFile = InputFile.Replace(".prt", fileExt);
+                // Only the file's extension is changed, whatever its case; e.g. "D:\x.prt\a.PRT"
+                // becomes "D:\x.prt\a.stp".
+                OutputFile = System.IO.Path.ChangeExtension(InputFile, fileExt);
             }
             else
             {
                 FileInfo file = new FileInfo(InputFile);
-                OutputFile = System.IO.Path.Combine(Destination, file.Name.Replace(".prt", fileExt));
+                OutputFile = System.IO.Path.Combine(Destination, System.IO.Path.ChangeExtension(file.Name, fileExt));
             }
 
             if (afterExportRenamed)
@@ -282,7 +282,7 @@ namespace MtNxHelper.Export.DataExportTools
                     foreach (T obj in objects)
                     {
                         // 获取属性值并用逗号分隔
-                        string[] values = properties.Select(p => p.GetValue(obj)?.ToString() ?? "").ToArray();
+                        string[] values = properties.Select(p => EscapeCsv(p.GetValue(obj)?.ToString() ?? "")).ToArray();
                         string line = string.Join(",", values);
                         // 写入到文件
                         writer.WriteLine(line);
@@ -295,6 +295,13 @@ namespace MtNxHelper.Export.DataExportTools
             {
                 Console.WriteLine("导出数据时发生错误: " + ex.Message);
             }
+        }
+
+        private static string EscapeCsv(string value)
+        {
+            if (value.IndexOfAny(new[] { ',', '"', '\r', '\n' }) < 0)
+                return value;
+            return "\"" + value.Replace("\"", "\"\"") + "\"";
         }
     }
 }
