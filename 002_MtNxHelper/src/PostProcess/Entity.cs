@@ -256,6 +256,7 @@ namespace MtNxHelper.PostProcess
                         {
                             //重建机床清单
                             orientGeometry = ogeo;
+                            postObject = null;
                             // A new bill starts at the first operation of each root group, and for
                             // steel parts also whenever the MCS differs from the previous
                             // operation's. Electrodes never split within a root group because
@@ -463,6 +464,7 @@ namespace MtNxHelper.PostProcess
                         {
                             NCGroup subGrop = (NCGroup)item;
                             bool subFound = false;
+                            bool deepFound = false;
                             foreach (CAMObject oper in subGrop.GetMembers())
                             {
                                 if (oper is Operation op)
@@ -484,8 +486,11 @@ namespace MtNxHelper.PostProcess
                                             // The sub-group can be added once for each grandchild
                                             // that holds operations, because subFound only stops
                                             // the inner loops.
-                                            nCGroups.Add(subGrop);
-                                            subFound = true;
+                                            if (!deepFound)
+                                            {
+                                                nCGroups.Add(subGrop);
+                                                subFound = true;
+                                            }
                                             break;
                                         }
                                         else if (op1 is NCGroup)
@@ -503,6 +508,7 @@ namespace MtNxHelper.PostProcess
                                             }
                                             if (leafFound)
                                             {
+                                                deepFound = true;
                                                 break;
                                             }
                                         }
