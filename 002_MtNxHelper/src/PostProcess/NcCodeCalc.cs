@@ -307,10 +307,10 @@ namespace MtNxHelper.PostProcess
             else
             {
 
-                if (Regex.IsMatch(Line, @"G00\s|G0\s|G00|G0"))
+                if (Regex.IsMatch(Line, @"G00?(?!\d)"))
                 {
                     // A rapid move resets the running Z to 0, so depth is measured from the last
-                    // rapid position. The G0 pattern also matches G01.
+                    // rapid position. The G0 pattern does not match G01.
                     Temp_z = 0;
                 }
                 //没碰到换刀指令的时候依旧用上一把的。
