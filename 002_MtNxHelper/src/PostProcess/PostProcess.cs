@@ -29,8 +29,8 @@ namespace MtNxHelper.PostProcess
 
             try
             {
-                // Exceptions in init, the dialog or the post run are swallowed, and the user gets
-                // no message.
+                // Exceptions in init, the dialog or the post run are shown to the user in the
+                // listing window.
                 style.InitNxToolDrawingStyle();
 
                 //初始化数据，电极与程序的关联数据
@@ -60,8 +60,9 @@ namespace MtNxHelper.PostProcess
 
                 }
             }
-            catch (Exception )
+            catch (Exception ex)
             {
+                PubTools.ShowListingWindow(ex.Message);
                 return;
             }
             finally {
