@@ -394,11 +394,11 @@ namespace MtNxHelper.PostProcess
 
                     if (selected)
                     {
-                        StateChangeChildNode(item, 2, tree.RootNode);
+                        StateChangeChildNode(item, 2, GetTopNode(item));
                     }
                     else
                     {
-                        StateChangeChildNode(item, 1, tree.RootNode);
+                        StateChangeChildNode(item, 1, GetTopNode(item));
                     }
                 }
             }
@@ -406,11 +406,11 @@ namespace MtNxHelper.PostProcess
             {
                 if (selected)
                 {
-                    StateChangeChildNode(node, 2, tree.RootNode);
+                    StateChangeChildNode(node, 2, GetTopNode(node));
                 }
                 else
                 {
-                    StateChangeChildNode(node, 1, tree.RootNode);
+                    StateChangeChildNode(node, 1, GetTopNode(node));
                 }
             }
         }
@@ -492,6 +492,15 @@ namespace MtNxHelper.PostProcess
             {
                 ChangeBillSelected(parentNode, selected);
             }
+        }
+
+        private Node GetTopNode(Node node)
+        {
+            while (node.ParentNode != null)
+            {
+                node = node.ParentNode;
+            }
+            return node;
         }
 
         public void OnSelectcallback(Tree tree, Node node, int columnID, bool Selected)
