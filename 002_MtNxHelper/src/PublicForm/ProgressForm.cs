@@ -87,7 +87,7 @@ namespace MtNxHelper.PublicForm
 
         private void BackgroundWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            if (e.Result != null)
+            if (e.Error == null && !e.Cancelled && e.Result != null)
             {
                 PubTools.ShowListingWindow(e.Result.ToString());
             }
