@@ -114,7 +114,10 @@ namespace MtNxHelper.SelectObject
                 cBlockGDI.CleanBoxGraphic();
             }
             // The box from the last selection update is stored even if the selection is now empty.
-            Data.SymmetryPartBox = symmetryPartBox;
+            if ((SelectFaceType & SelectFaceTypeEnum.AngleDimensions) == 0)
+            {
+                Data.SymmetryPartBox = symmetryPartBox;
+            }
             NXOpen.TaggedObject[] selObjs = selectionSymmetry.GetProperties().GetTaggedObjectVector("SelectedObjects");
             // Old face attributes and tags are removed before the new ones are added, so a face
             // that is deselected loses its attribute.
