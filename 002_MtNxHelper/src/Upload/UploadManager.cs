@@ -80,9 +80,8 @@ namespace MtNxHelper.Upload
                     runResult = MtEntity.Server.Server.ServerEntrance.UpdateCheckBill(uploadData.CheckDataPackets, backgroundWorker, server);
                     if (runResult.Result < 0)
                     {
-                        // The first packet's electrode ID is put in the message, so an empty but
-                        // non-null list throws here when the upload fails.
-                        runResultInfo.Add(Utils.ToolsRes.Measurement_point_upload_failed + uploadData.CheckDataPackets[0].Electorde_ID + runResult.ResultInfo);
+                        // The first packet's electrode ID, if there is one, is put in the message.
+                        runResultInfo.Add(Utils.ToolsRes.Measurement_point_upload_failed + uploadData.CheckDataPackets.FirstOrDefault()?.Electorde_ID + runResult.ResultInfo);
                     }
                 }
                 if (uploadData.ElectrodeMaterialBills != null)
@@ -98,9 +97,8 @@ namespace MtNxHelper.Upload
                     runResult = MtEntity.Server.Server.ServerEntrance.UpdateProgramBill(uploadData.ProgramBillPackets, backgroundWorker, server);
                     if (runResult.Result < 0)
                     {
-                        // The first packet's ResId is put in the message, so an empty list throws
-                        // here on failure.
-                        runResultInfo.Add(Utils.ToolsRes.The_NC_program_list_upload_failed + uploadData.ProgramBillPackets[0].ResId + runResult.ResultInfo);
+                        // The first packet's ResId, if there is one, is put in the message.
+                        runResultInfo.Add(Utils.ToolsRes.The_NC_program_list_upload_failed + uploadData.ProgramBillPackets.FirstOrDefault()?.ResId + runResult.ResultInfo);
                     }
                 }
                 if (uploadData.Files != null)
