@@ -138,9 +138,17 @@ public class DetailedBox
 
             WcsPoint1 = temp;
 
-            // The max corner is the min corner plus the distances along WCS X, Y and Z. For
-            // example, a min of 1,2,3 with distances 10,5,4 gives a max of 11,7,7.
-            WcsPoint2 = new double[] { temp[0] + Distances[0], temp[1] + Distances[1], temp[2] + Distances[2] };
+            // The max corner is the min corner plus the distances along the csys axes, mapped
+            // into the WCS the same way as the min corner.
+            var maxCorner = new double[3];
+            for (var i = 0; i < 3; i++)
+            {
+                maxCorner[i] = MinCorner[i] + Directions[0, i] * Distances[0] + Directions[1, i] * Distances[1] + Directions[2, i] * Distances[2];
+            }
+
+            var temp2 = new double[3];
+            ufs.Csys.MapPoint(NXOpen.UF.UFConstants.UF_CSYS_ROOT_COORDS, maxCorner, NXOpen.UF.UFConstants.UF_CSYS_ROOT_WCS_COORDS, temp2);
+            WcsPoint2 = temp2;
 
             WcsMinX = WcsPoint1[0];
             WcsMinY = WcsPoint1[1];
