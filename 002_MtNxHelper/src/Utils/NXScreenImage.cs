@@ -396,9 +396,9 @@ namespace MtNxHelper.Utils
                 byte[] bytes = null;
                 //原來的格式不支援png
                 img.Save(ms, ImageFormat.Png);
-                // GetBuffer returns the whole internal buffer, which can be longer than the
-                // written PNG and padded with zeros.
-                bytes = ms.GetBuffer();
+                // ToArray returns only the written PNG bytes, without the unused part of the
+                // internal buffer.
+                bytes = ms.ToArray();
                 // Disposes the image passed in, so callers must not use it afterwards.
                 img.Dispose();
                 return bytes;
@@ -413,7 +413,7 @@ namespace MtNxHelper.Utils
                 byte[] bytes = null;
                 //原來的格式不支援png
                 bmp.Save(ms, ImageFormat.Png);
-                bytes = ms.GetBuffer();
+                bytes = ms.ToArray();
                 bmp.Dispose();
                 return bytes;
             }
