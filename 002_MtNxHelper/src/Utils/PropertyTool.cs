@@ -629,7 +629,7 @@ namespace MtNxHelper.Utils
                 //电极用料规格
                 ELE_BLANK_SIZE = electrode.Material_Spec,
                 //电极材料
-                ELE_MATERIAL = MaterialList.Count > 1 ? string.Join("\\", MaterialList.ToArray()) : MaterialList[0],
+                ELE_MATERIAL = MaterialList.Count > 1 ? string.Join("\\", MaterialList.ToArray()) : MaterialList.FirstOrDefault(),
                 //建电极人
                 ELE_BY_NAME = electrode.Creator,
                 //粗公火花间隙
