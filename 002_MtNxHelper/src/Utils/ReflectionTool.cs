@@ -97,8 +97,8 @@ namespace MtNxHelper.Utils
             // caller.
             targets = new List<T>();
 
-            // Each object is cast to T, so a source of another type throws InvalidCastException.
-            foreach (T source in sources)
+            // Each object is passed as is, so properties are copied by name whatever its type.
+            foreach (var source in sources)
             {
                 T newTarget = default(T);
                 Clone(source, ref newTarget);
