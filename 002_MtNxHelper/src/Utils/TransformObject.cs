@@ -99,13 +99,14 @@ namespace MtNxHelper.Utils
                 int err;
                 double[] matrix = new double[12];
                 ufs.Trns.CreateCsysMappingMatrix(ref_csys, dest_csys, matrix, out err);
+                if (err != 0) return false;
                 CopiesTags = new NXOpen.Tag[OriginalTags.Length];
                 int num = OriginalTags.Length;
                 int transformationType = (int)TranType;
                 int makeNonParametric = 2;
                 NXOpen.Tag errorGeom = 0;
-                // Only the transform's err decides the result; the mapping's err variable is
-                // reused for it.
+                // After the mapping succeeds, the transform's err decides the result; the
+                // mapping's err variable is reused for it.
                 ufs.Trns.TransformObjects(matrix, OriginalTags, ref num, ref transformationType, ref DesLayer, ref makeNonParametric, CopiesTags, out errorGeom, out err);
 
                 if (err == 0) return true;
@@ -131,12 +132,14 @@ namespace MtNxHelper.Utils
                 int err;
                 double[] matrix = new double[12];
                 ufs.Trns.CreateCsysMappingMatrix(ref_csys, dest_csys, matrix, out err);
+                if (err != 0) return CopiesTags;
                 CopiesTags = new NXOpen.Tag[OriginalTags.Length];
                 int num = OriginalTags.Length;
                 int transformationType = (int)TranType;
                 int makeNonParametric = 2;
                 NXOpen.Tag errorGeom = 0;
-                // err is not checked here; the caller gets CopiesTags whatever the outcome.
+                // The transform's err is not checked; the caller gets CopiesTags whatever its
+                // outcome.
                 ufs.Trns.TransformObjects(matrix, OriginalTags, ref num, ref transformationType, ref DesLayer, ref makeNonParametric, CopiesTags, out errorGeom, out err);
             }
             catch (System.Exception ex)
@@ -162,6 +165,7 @@ namespace MtNxHelper.Utils
             {
                 double[] matrix = new double[12];
                 ufs.Trns.CreateRotationMatrix(origin, Vector, ref Angle, matrix, out int err);
+                if (err != 0) return false;
                 CopiesTags = new NXOpen.Tag[OriginalTags.Length];
                 int num = OriginalTags.Length;
                 int transformationType = (int)TranType;
