@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
@@ -117,6 +118,46 @@ EditElectrodeEDMDirectionDialog=Ok");
             Assert.Equal("12.5", PartFile.Get(body, "Processing_Retreat_Distance"));
             Assert.Contains("+X", PartFile.Get(body, "EDM_Retreat_DistanceRemark"));
             Assert.DoesNotContain("interference", run.Output);
+        }
+
+        [Fact]
+        public void EditEDMDirection_KeepsTheSavedFixtureOffset()
+        {
+            // M002-P05-E01 with a fixture offset of 3, -2 saved; OK without moving the fixture.
+            string dir = Path.Combine(Path.GetTempPath(), "offset-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            string part = Path.Combine(dir, "M002-P06.prt");
+            File.WriteAllLines(part, File.ReadAllLines(Path.Combine(NxHostRun.Root, "tests", "Data", Electrodes)).Select(l => l.Contains("\tname=M002-P05-E01\t")
+                ? l.Replace("Fixture_Center_Offset_X=0", "Fixture_Center_Offset_X=3").Replace("Fixture_Center_Offset_Y=0", "Fixture_Center_Offset_Y=-2") : l));
+
+            var run = Run(part, "Mt_Edit_Electrode_EDM_Direction", "Select=M002-P05-E01\nEditElectrodeEDMDirectionDialog=Ok");
+
+            var body = run.Saved.Of("body", "M002-P05-E01").Single();
+            Assert.Equal("3", PartFile.Get(body, "Fixture_Center_Offset_X"));
+            Assert.Equal("-2", PartFile.Get(body, "Fixture_Center_Offset_Y"));
+        }
+
+        [Fact]
+        public void CreateBase_WithoutBlankIncrements_KeepsTheClampingHeightInTheBlank()
+        {
+            var run = Run(Shapes, "Mt_Electrode_Create_Base", "Select=SHAPE\nCreateElectrodeBaseDialog.toggleBlackAutoIncremental=false\nCreateElectrodeBaseDialog=Ok\nSelect=\n");
+
+            // Shape and base 29 high, clamping 10, and 1 more for a clamping height of 5 or more.
+            Assert.Equal("48*28*40", PartFile.Get(run.Saved.Of("body", "M002-P05-E01").Single(), "Material_Spec"));
+        }
+
+        [Fact]
+        public void NonStandard_WithoutBlankIncrements_KeepsTheClampingHeightInTheBlank()
+        {
+            var run = Run(Shapes, "Mt_Electrode_Non_Standard", @"Select=NS
+ElectrodeNonStandardDialog.toggleBlackAutoIncremental=false
+ElectrodeNonStandardDialog.integerBlankHeight=12
+ElectrodeNonStandardDialog.faceDatumPlane=NS_TOP
+ElectrodeNonStandardDialog.faceDatumFace=NS_SIDE
+ElectrodeNonStandardDialog=Ok");
+
+            // Shape 22 high, clamping 12, and 1 more for a clamping height of 5 or more.
+            Assert.Equal("28*28*35", PartFile.Get(run.Saved.Of("body", "M002-P05-E01").Single(), "Material_Spec"));
         }
 
         [Fact]
