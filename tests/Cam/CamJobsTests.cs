@@ -82,6 +82,57 @@ namespace Tests.Cam
         }
 
         [Fact]
+        public void ModifyingAChamferMillKeepsItsChamferAngle()
+        {
+            var run = Run(Path.Combine("Cam", "E1.prt"), "Mt_Tool_Library",
+                "ToolLibraryDialog.tree_controlLibrary=select Default", "ToolLibraryDialog.buttonAddTool=click",
+                "CreateToolDialog.stringName=C6", "CreateToolDialog.enumToolType=ChamferMill", "CreateToolDialog.doubleChamferAngle=30", "CreateToolDialog=Ok",
+                "ToolLibraryDialog.tree_controlTools=select C6", "ToolLibraryDialog.buttonModifyTool=click",
+                "CreateToolDialog.doubleDiameter=6.5", "CreateToolDialog=Ok", "ToolLibraryDialog=Ok");
+
+            string c6 = Regex.Split(File.ReadAllText(Resource(run, "Library", "Default.tlb")), "<Tool>").Single(s => s.Contains("<ToolName>C6</ToolName>"));
+            Assert.Contains("<Diameter>6.5</Diameter>", c6);
+            Assert.Contains("<ChamferAngle>30</ChamferAngle>", c6);
+        }
+
+        [Fact]
+        public void ImportUnderACommaCultureReadsTheXlsxsDecimalPoints()
+        {
+            string xlsx = Path.Combine(Path.GetTempPath(), "cam-" + Guid.NewGuid().ToString("N") + ".xlsx");
+            NxHostRun.Start(Path.Combine("Cam", "E1.prt"), "Mt_Tool_Library", string.Join("\n",
+                "ToolLibraryDialog.tree_controlLibrary=select Default", "ToolLibraryDialog.buttonAddTool=click",
+                "CreateToolDialog.stringName=D6.5", "CreateToolDialog.doubleDiameter=6.5", "CreateToolDialog=Ok",
+                "ToolLibraryDialog.buttonExport=click", "FileDialog=" + xlsx, "ToolLibraryDialog=Ok"), folder =>
+                {
+                    // D10 of the shipped library is given a barrel centre of 2.5.
+                    string library = Path.Combine(folder, "application", "Resource", "Library", "Default.tlb");
+                    File.WriteAllText(library, new Regex("<Ycenter>0</Ycenter>").Replace(File.ReadAllText(library), "<Ycenter>2.5</Ycenter>", 1));
+                });
+
+            // The xlsx holds 6.5 as spreadsheet numbers do; a user whose culture writes 6,5 imports it.
+            string lang = Environment.GetEnvironmentVariable("LANG"), all = Environment.GetEnvironmentVariable("LC_ALL");
+            NxHostRun run;
+            try
+            {
+                Environment.SetEnvironmentVariable("LANG", "de_DE.UTF-8");
+                Environment.SetEnvironmentVariable("LC_ALL", "de_DE.UTF-8");
+                run = NxHostRun.Start(Path.Combine("Cam", "E1.prt"), "Mt_Tool_Library", string.Join("\n",
+                    "ToolLibraryDialog.buttonImport=click", "FileDialog=" + xlsx, "InputStringDialog.tbValue=Imported", "InputStringDialog=Ok",
+                    "ToolLibraryDialog=Ok"));
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("LANG", lang);
+                Environment.SetEnvironmentVariable("LC_ALL", all);
+                File.Delete(xlsx);
+            }
+
+            string imported = File.ReadAllText(Resource(run, "Library", "Imported.tlb"));
+            Assert.Contains("<Diameter>6.5</Diameter>", imported);
+            Assert.Contains("<Ycenter>2.5</Ycenter>", imported);
+        }
+
+        [Fact]
         public void HolderLibraryCreatesEditsCopiesRenamesAndDeletesHolderFiles()
         {
             var run = Run(Path.Combine("Cam", "E1.prt"), "Mt_Holder_Library",

@@ -58,6 +58,14 @@ namespace Tests.Cam
         }
 
         [Fact]
+        public void IncrementalProgramAddsTheStepsOfItsG01Lines()
+        {
+            File.WriteAllText(file, "(INCREMENTAL)\nG91\nG00 Z5.\nG01 Z-9. F500\nG01 Z-6.\n");
+
+            Assert.Equal(-10, Calc(new IncreaseCodeCalc(file, true, 0)).Min_z);
+        }
+
+        [Fact]
         public void HsmProgramAboveZeroReportsItsOwnLowestZ()
         {
             File.WriteAllText(file, "0 BEGIN PGM E1 MM\n1 TOOL CALL 7 Z S9000\n2 L Z+50 R0 FMAX\n3 L X+10 Z+12.5 F800\n4 L Z+30 FMAX\n5 END PGM E1 MM\n");
