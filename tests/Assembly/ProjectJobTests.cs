@@ -95,5 +95,19 @@ namespace Tests.Assembly
             Assert.Equal("true", PartFile.Get(csys, "Default_Coordinates"));
             Assert.Empty(run.Saved.Of("line"));
         }
+
+        [Fact]
+        public void DrawingCoordinatesDeletesTheRowSetAsDefault()
+        {
+            // CS_A set as default, then deleted: the list is empty again, so the next new csys is the default.
+            var run = Run("M001-P01.prt", "Mt_Drawing_Coordinates",
+                "CoordinateManagementDialog.tree_control0=select CS_A\nCoordinateManagementDialog.buttonDefault=click\nCoordinateManagementDialog.buttonDelete=click\n" +
+                "CoordinateManagementDialog.buttonNew=click\nSelect=WORKPIECE\nCsys=1,2,3\n",
+                folder => File.AppendAllText(Path.Combine(folder, "work", "M001-P01.prt"), "csys\t5000\tname=CS_A\tlayer=61\torigin=5,5,5\tmatrix=1,0,0,0,1,0,0,0,1\n"));
+
+            var csys = run.Saved.Of("csys").Single();
+            Assert.Equal("1,2,3", PartFile.Get(csys, "origin"));
+            Assert.Equal("true", PartFile.Get(csys, "Default_Coordinates"));
+        }
     }
 }

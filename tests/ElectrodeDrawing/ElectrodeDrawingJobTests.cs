@@ -81,6 +81,19 @@ namespace Tests.ElectrodeDrawing
             }
         }
 
+        [Fact]
+        public void DrawingKeepsTheSymmetryBoxAfterTheAngleDimensionFace()
+        {
+            // Symmetry on the WORKPIECE's +X face (#1015, x = 120), then the angle-dimension dialog OKed.
+            var run = NxHostRun.Start(Part, "Mt_Electrode_Drawing",
+                "ElectrodeDrawingDialog.tree_control0=select M001-P01-E01\nElectrodeDrawingDialog.buttonPlaneOfSymmety=click\n" +
+                "CreateBoxByFaceDialog.selectionSymmetry=#1015\nCreateBoxByFaceDialog=Ok\n" +
+                "ElectrodeDrawingDialog.buttonSpecifyAngleDimensions=click\nCreateBoxByFaceDialog=Ok\nElectrodeDrawingDialog=Ok\n", LayerMode);
+
+            // The workpiece box is the symmetry face's (x 120..120), not the whole part's (x 0..120).
+            Assert.Contains(run.Saved.Of("point"), p => PartFile.Get(p, "at") == "120,0,40");
+        }
+
         /// <summary>Two electrodes from create base on one layer (layer mode: bodies of the part; component
         /// mode: components of the assembly K207-C03-ASM, its steel a component): a sheet each, every
         /// view of which shows that electrode, its electrode views that electrode alone.</summary>

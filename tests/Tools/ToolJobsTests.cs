@@ -78,6 +78,17 @@ namespace Tests.Tools
         }
 
         [Fact]
+        public void SideRibWithTheFilletTickedHasItsCornersBlended()
+        {
+            var run = Run("Rib.prt", "Mt_Rib_Strengthen_Side",
+                "Select=RIBSIDE", "RibStrengthenSideDialog.toggleRadius=true", "RibStrengthenSideDialog.doubleRadius=1.5", "RibStrengthenSideDialog=Ok");
+
+            Assert.Single(NewBodies(run));
+            // The four upright edges of the rib block, each with the typed radius.
+            Assert.Equal(4, run.Saved.Of("feature.edit").Count(f => PartFile.Get(f, "p.type") == "BLEND" && PartFile.Get(f, "p.radius") == "1.5"));
+        }
+
+        [Fact]
         public void ElectrodeBodyIsTheSelectionsBoxGrownByTheOffsetAndSideExtensions()
         {
             var run = Run("Rib.prt", "Mt_Create_Electrode_Body",
