@@ -155,5 +155,17 @@ namespace Tests.ElectrodeInfo
             Assert.All(e1, b => Assert.Equal(("Deep rib", "5"), (PartFile.Get(b, "EDM_Remarks"), b["layer"])));
             Assert.Equal("2", run.Saved.Of("body", "E2").Single()["layer"]);
         }
+
+        [Fact]
+        public void EditInformationWithEveryStageOffWritesNoMaterialOnTheElectrodesBodies()
+        {
+            var run = Run("Mt_Edit_Electrode_Information", string.Join("\n", "EditElectrodeInformationDialog.tree_control0=select E1",
+                "EditElectrodeInformationDialog.useRough=false", "EditElectrodeInformationDialog.useSemiFinish=false",
+                "EditElectrodeInformationDialog.useFine=false", "EditElectrodeInformationDialog.buttonMtApply=click", "EditElectrodeInformationDialog=Ok"));
+
+            var e1 = run.Saved.Of("body", "E1").ToList();
+            Assert.Equal(2, e1.Count);
+            Assert.All(e1, b => Assert.Equal(("0", ""), (PartFile.Get(b, "Rough_Count"), PartFile.Get(b, "ELE_MATERIAL"))));
+        }
     }
 }
