@@ -53,6 +53,16 @@ namespace Tests.Assembly
         }
 
         [Fact]
+        public void RenumberOntoAnotherElectrodesNumberRenamesEachLayerCategoryOnce()
+        {
+            // M001-E1 becomes M001-E2 and M001-E2 becomes M001-E3.
+            var run = Run("M001-P01.prt", "Mt_Batch_Modify_Electrode_Number",
+                "BatchModifyElectrodeNumberDialog.stringName=M001-E2\nBatchModifyElectrodeNumberDialog.toggleCreateLayer=true\nBatchModifyElectrodeNumberDialog.buttonPreview=click\n");
+
+            Assert.Equal(new[] { "M001-E2", "M001-E3" }, run.Saved.Of("layer-category").Select(c => PartFile.Get(c, "name")));
+        }
+
+        [Fact]
         public void RenumberOfPickedElectrodesGivesTheFirstTheStartNumber()
         {
             var run = Run("M001-P01.prt", "Mt_Batch_Modify_Electrode_Number", "BatchModifyElectrodeNumberDialog.enumProcessType=1\n" +

@@ -94,6 +94,41 @@ namespace Tests.ElectrodeDrawing
             Assert.Contains(run.Saved.Of("point"), p => PartFile.Get(p, "at") == "120,0,40");
         }
 
+        /// <summary>Layer mode, with the part's text changed before the run (pairs of old and new text).</summary>
+        private static System.Action<string> LayerModeWith(params string[] fromTo)
+        {
+            return folder =>
+            {
+                LayerMode(folder);
+                string part = Path.Combine(folder, "work", "M001-P01.prt");
+                string text = File.ReadAllText(part);
+                for (int i = 0; i < fromTo.Length; i += 2)
+                {
+                    text = text.Replace(fromTo[i], fromTo[i + 1]);
+                }
+                File.WriteAllText(part, text);
+            };
+        }
+
+        [Fact]
+        public void DrawingOfAnElectrodeWhoseDatumPlaneHasAnotherMarkStillMakesItsSheet()
+        {
+            var run = NxHostRun.Start(Part, "Mt_Electrode_Drawing", prepare: LayerModeWith("1057\t@Integer:Pritarix:DatumPlanFlag", "1057\t@Integer:Pritarix:Plane_2Dcoordinate"));
+
+            Assert.Equal(Ids, run.Saved.Of("sheet").Select(s => PartFile.Get(s, "Electorde_ID")));
+        }
+
+        [Fact]
+        public void DrawingOfASheetWithAnUnmarkedBodyOfTheSameElectrodeShowsTheMarkedOne()
+        {
+            // E02's body becomes a second body of E01 on E01's layer, without its datum plane mark.
+            var run = NxHostRun.Start(Part, "Mt_Electrode_Drawing", prepare: LayerModeWith("1057\t@Integer:Pritarix:DatumPlanFlag=1\t", "1057\t",
+                Ids[1], Ids[0], "layer=12", "layer=11"));
+
+            var sheet = run.Saved.Of("sheet").Single();
+            Assert.Equal("1032", run.Saved.Of("baseview").Single(v => v["sheet"] == sheet["id"] && v["name"].StartsWith("ElectrodeTopView"))["bodies"]);
+        }
+
         /// <summary>Two electrodes from create base on one layer (layer mode: bodies of the part; component
         /// mode: components of the assembly K207-C03-ASM, its steel a component): a sheet each, every
         /// view of which shows that electrode, its electrode views that electrode alone.</summary>
