@@ -249,7 +249,7 @@ namespace MtNxHelper.ElectrodeInfo
                 List<Tag> tags = BodyTools.MoveBodytags(trantags, new double[3], new double[3], ConfigData.Config.DefaultElectrodeBaseConfig.CopyElectrodeCamLayer, TransformObject.TransTypeEnum.copy);
                 DetailedBox box = new DetailedBox(copytag);
                 // Compared at one decimal so near-square boxes do not rotate; when longer across
-                // than along, all copies turn 90° about the WCS Z axis at the origin.
+                // than along, the CAM-layer copies turn 90° about the WCS Z axis at the origin.
                 if (Math.Round(box.WcsLength, 1) < Math.Round(box.WcsWidth, 1))
                 {
                     TransformObject tm = new TransformObject(tags.ToArray());
