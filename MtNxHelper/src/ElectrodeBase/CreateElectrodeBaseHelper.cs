@@ -462,12 +462,8 @@ namespace MtNxHelper.ElectrodeBase
             Data.ElectrodeData.GraphicData.Base_Back_tag = EleGDI.Base_BackFace_tag;
             if (Data.BaseConfig.IsTranslucencyOnTheBack)
             {
-                if (Data.BaseConfig.IsGenerateBaseClampingMaterial)
-                {
-                    if (EleGDI.Raw_BackFace_tag != Tag.Null) ufs.Obj.SetTranslucency(EleGDI.Raw_BackFace_tag, 100);
-                }
-                else if (EleGDI.Base_BackFace_tag != Tag.Null)
-                    ufs.Obj.SetTranslucency(EleGDI.Base_BackFace_tag, 100);
+                Tag backFace = Data.BaseConfig.IsGenerateBaseClampingMaterial ? EleGDI.Raw_BackFace_tag : EleGDI.Base_BackFace_tag;
+                if (backFace != Tag.Null) ufs.Obj.SetTranslucency(backFace, 100);
             }
 
             if (!Data.IsGenerateELEbaseOnly)
@@ -489,12 +485,8 @@ namespace MtNxHelper.ElectrodeBase
             {
                 SolidColorTool.SetObjColor(baseTag, Data.BaseConfig.OnlyDatumColor, 0);
                 //按要求将后视图面也设置为半透明
-                if(Data.BaseConfig.IsGenerateBaseClampingMaterial)
-                {
-                    if (EleGDI.Raw_BackFace_tag != Tag.Null) ufs.Obj.SetTranslucency(EleGDI.Raw_BackFace_tag, 100);
-                }
-                else if (EleGDI.Base_BackFace_tag != Tag.Null)
-                    ufs.Obj.SetTranslucency(EleGDI.Base_BackFace_tag, 100);
+                Tag backFace = Data.BaseConfig.IsGenerateBaseClampingMaterial ? EleGDI.Raw_BackFace_tag : EleGDI.Base_BackFace_tag;
+                if (backFace != Tag.Null) ufs.Obj.SetTranslucency(backFace, 100);
             }
             return true;
         }
