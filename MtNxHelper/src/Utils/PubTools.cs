@@ -31,15 +31,6 @@ public static class PubTools
         // "*" puts no name limit on workpieces or electrodes.
         eleChecking.WorkpieceNameFilter = "*";//工件过滤
         eleChecking.ElectrodeNameFilter = "*";//电极过滤
-        Body body = null;
-        try
-        {
-            body = workpart.Bodies.FindObject("UNPARAMETERIZED_FEATURE(0)");
-        }
-        catch (Exception)
-        {
-            // ignored
-        }
         var check1 = eleChecking.Workpiece.Add(Workpiece);//添加工件
         var check2 = eleChecking.Electrode.Add(Electrode);//添加电极
         eleChecking.SameParent = true;//必须选择. 如果所选部件在同一部件中, 则启用对这些活动电极的识别
