@@ -124,13 +124,12 @@ EditElectrodeEDMDirectionDialog=Ok");
         public void EditEDMDirection_KeepsTheSavedFixtureOffset()
         {
             // M002-P05-E01 with a fixture offset of 3, -2 saved; OK without moving the fixture.
-            string dir = Path.Combine(Path.GetTempPath(), "offset-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            string part = Path.Combine(dir, "M002-P06.prt");
-            File.WriteAllLines(part, File.ReadAllLines(Path.Combine(NxHostRun.Root, "tests", "Data", Electrodes)).Select(l => l.Contains("\tname=M002-P05-E01\t")
-                ? l.Replace("Fixture_Center_Offset_X=0", "Fixture_Center_Offset_X=3").Replace("Fixture_Center_Offset_Y=0", "Fixture_Center_Offset_Y=-2") : l));
-
-            var run = Run(part, "Mt_Edit_Electrode_EDM_Direction", "Select=M002-P05-E01\nEditElectrodeEDMDirectionDialog=Ok");
+            var run = Run(Electrodes, "Mt_Edit_Electrode_EDM_Direction", "Select=M002-P05-E01\nEditElectrodeEDMDirectionDialog=Ok", folder =>
+            {
+                string part = Path.Combine(folder, "work", Path.GetFileName(Electrodes));
+                File.WriteAllLines(part, File.ReadAllLines(part).Select(l => l.Contains("\tname=M002-P05-E01\t")
+                    ? l.Replace("Fixture_Center_Offset_X=0", "Fixture_Center_Offset_X=3").Replace("Fixture_Center_Offset_Y=0", "Fixture_Center_Offset_Y=-2") : l));
+            });
 
             var body = run.Saved.Of("body", "M002-P05-E01").Single();
             Assert.Equal("3", PartFile.Get(body, "Fixture_Center_Offset_X"));
@@ -190,13 +189,14 @@ ElectrodeNonStandardDialog=Ok");
             Assert.DoesNotContain(run.Saved.Of("face"), f => f["body"] == body["id"] && PartFile.Get(f, "DatumFace") != null);
         }
 
-        /// <summary>Runs the job with the settings' electrode management set to layers.</summary>
-        internal static NxHostRun Run(string part, string action, string answers)
+        /// <summary>Runs the job with the settings' electrode management set to layers, after <paramref name="prepare"/>.</summary>
+        internal static NxHostRun Run(string part, string action, string answers, Action<string> prepare = null)
         {
             return NxHostRun.Start(part, action, answers, folder =>
             {
                 string config = Path.Combine(folder, "application", "SystemConfig.xml");
                 File.WriteAllText(config, Regex.Replace(File.ReadAllText(config), "<ElectrodeManagementType>\\w+<", "<ElectrodeManagementType>Layer<"));
+                prepare?.Invoke(folder);
             });
         }
     }
