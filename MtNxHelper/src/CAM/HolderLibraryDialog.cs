@@ -147,10 +147,10 @@ namespace MtNxHelper.CAM
                         string oldName = Data.CurrentHolder.HolderName;
                         string newName = InputStringDialog.GetString(HolderLibraryRes.Input_Holder_Name, oldName);
 
-                        // An unchanged name is a no-op. This uses an ordinal comparison, so a
-                        // case-only change reaches the duplicate check below, where the holder
-                        // matches itself and the rename is refused.
-                        if (oldName != newName)
+                        // An unchanged, empty or cancelled name is a no-op. This uses an ordinal
+                        // comparison, so a case-only change reaches the duplicate check below,
+                        // where the holder matches itself and the rename is refused.
+                        if (!string.IsNullOrEmpty(newName) && oldName != newName)
                         {
                             bool isExist = Data.Holders.Any(d => d.HolderName.Equals(newName, StringComparison.OrdinalIgnoreCase));
                             if (!isExist)

@@ -241,6 +241,7 @@ namespace MtNxHelper.CAM
                         {
                             // 为新节点绑定数据
                             ToolLibraryDataDict[newNode] = libraryData;
+                            OnLibrarySelectCallback(tree_controlLibrary, newNode, 0, true);
                         }
 
                         // 刷新工具库树显示所有工具库并选择当前操作的刀具库
@@ -300,6 +301,7 @@ namespace MtNxHelper.CAM
                                 {
                                     // 为新节点绑定数据
                                     ToolLibraryDataDict[newNode] = copiedLibraryData;
+                                    OnLibrarySelectCallback(tree_controlLibrary, newNode, 0, true);
                                 }
 
                                 // 刷新工具树显示所有工具库并选择当前操作的刀具库
@@ -573,7 +575,7 @@ namespace MtNxHelper.CAM
                     tree_controlLibrary.InsertNode(libraryNode, null, null, Tree.NodeInsertOption.Last);
 
                     // 选型树中新创建的节点
-                    tree_controlLibrary.SelectNode(libraryNode, false, false);
+                    tree_controlLibrary.SelectNode(libraryNode, true, false);
 
                     // 返回创建的节点
                     return libraryNode;
@@ -1392,19 +1394,25 @@ namespace MtNxHelper.CAM
                     // 创建新的文件路径
                     string newLibraryFilePath = CamResourceManager.GetToolLibraryFilePath(libraryData.ToolLibrary.Name);
 
-                    // 如果旧文件存在，则删除它
-                    if (System.IO.File.Exists(oldLibraryFilePath))
+                    // 保存刀具库到新名称的文件
+                    CamResourceManager.SaveToolLibrary(libraryData);
+                    // SaveToolLibrary shows its own error and does not throw, so a missing new
+                    // file means the save failed: the old file is kept and the name stays changed
+                    // in memory.
+                    if (!System.IO.File.Exists(newLibraryFilePath))
                     {
-                        // The old file is removed before the new one is written. The saved file
-                        // name follows the new ToolLibrary.Name.
+                        return;
+                    }
+
+                    // 如果旧文件存在，则删除它
+                    if (System.IO.File.Exists(oldLibraryFilePath) && !oldLibraryFilePath.Equals(newLibraryFilePath, StringComparison.OrdinalIgnoreCase))
+                    {
+                        // The old file is removed only once the new one is written, and not when
+                        // the two paths differ in case alone. The saved file name follows the new
+                        // ToolLibrary.Name.
                         System.IO.File.Delete(oldLibraryFilePath);
                     }
 
-                    // 保存刀具库到新名称的文件
-                    CamResourceManager.SaveToolLibrary(libraryData);
-
-                    // The success message is shown after the save; if SaveToolLibrary throws, the
-                    // catch reports the error instead and the name stays changed in memory.
                     theUI.NXMessageBox.Show(ToolLibraryRes.Rename_Library,NXMessageBox.DialogType.Information, ToolLibraryRes.Library_Rename_Success);
                 }
             }

@@ -446,7 +446,7 @@ namespace MtNxHelper.ElectrodeAssembly
             {
                 // File names in the displayed part's folder count as taken too, without their
                 // extension, so "A.prt" blocks the name "A".
-                ExcludNewPartsName.Add(item.Name.Replace(item.Extension, ""));
+                ExcludNewPartsName.Add(Path.GetFileNameWithoutExtension(item.Name));
             }
         }
         /// <summary>
@@ -632,6 +632,7 @@ namespace MtNxHelper.ElectrodeAssembly
                 {
                     Data.ObjectType = (SelectObjectTypeEnum)enumObjectType.GetProperties().GetEnum("Value");
                     SelectFilters();
+                    Data.SelectObjects = new TaggedObject[] { };
                 }
                 else if (block == selection_Object)
                 {
@@ -644,9 +645,9 @@ namespace MtNxHelper.ElectrodeAssembly
                 }
                 else if (block == buttonUndo)
                 {
-                    // Clears the selection in the dialog only; Data.SelectObjects keeps its last
-                    // value until the selection changes again.
+                    // Clears the selection in the dialog and in Data.
                     selection_Object.GetProperties().SetTaggedObjectVector("SelectedObjects", new TaggedObject[] { });
+                    Data.SelectObjects = new TaggedObject[] { };
                 }
                 else if (block == stringPartNumber)
                 {

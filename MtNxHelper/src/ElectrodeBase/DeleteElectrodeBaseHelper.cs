@@ -43,6 +43,9 @@ namespace MtNxHelper.ElectrodeBase
                     // For an assembly electrode the linked body in the work part is edited
                     // instead, and it must be found before its component is deleted.
                     eleTag2 = GetAssemblyMainBodyTag(eleTag1);
+                    // The error is already shown, and the component is kept.
+                    if (eleTag2 == Tag.Null)
+                        continue;
                     DelComponent(nxObject.OwningComponent);
                 }
                 Body taggedObject = ufs.GetObjectManager().GetTaggedObject(eleTag2) as Body;

@@ -174,9 +174,10 @@ namespace MtNxHelper.ElectrodeBatch
                     }
                     if (File.Exists(newFilePath)) //判断同目录下文件名是否重复。
                     {
-                        // A file already at the target path is deleted so that File.Move can
-                        // succeed, and that file is lost.
-                        File.Delete(newFilePath);
+                        // A file already at the target path is another part: it is kept, and this
+                        // part keeps its file name.
+                        UI.GetUI().NXMessageBox.Show("Rename Part", NXOpen.NXMessageBox.DialogType.Error, newFilePath + " " + ElectrodeExplorerRes.The_file_already_exists_Please_delete_the_file_and_try_again);
+                        return false;
                     }
                     File.Move(oldFileName, newFilePath);
                     return true;

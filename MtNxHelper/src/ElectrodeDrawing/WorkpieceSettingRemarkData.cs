@@ -119,15 +119,15 @@ namespace MtNxHelper.ElectrodeDrawing
 
             Type typeZ = typeof(WorkpieceSettingZTypeEnum);
             string strRemarkZ = typeZ.GetField(WorkpieceSettingZType.ToString()).GetItemDispName();
-            // Both branches write the same text: the Z type's display name plus the box top
-            // WcsMaxZ to 3 decimals. For example, 15.2 gives "<name>=15.200".
+            // The Z type's display name plus the height of that face of the box, the top WcsMaxZ
+            // or the bottom WcsMinZ, to 3 decimals. For example, 15.2 gives "<name>=15.200".
             if (WorkpieceSettingZType == WorkpieceSettingZTypeEnum.Top)
             {
                 RemarkZ = string.Format("{0}={1}", strRemarkZ, Math.Round(box.WcsMaxZ, 3).ToString("f3"));
             }
             else
             {
-                RemarkZ = string.Format("{0}={1}", strRemarkZ, Math.Round(box.WcsMaxZ, 3).ToString("f3"));
+                RemarkZ = string.Format("{0}={1}", strRemarkZ, Math.Round(box.WcsMinZ, 3).ToString("f3"));
             }
         }
     }

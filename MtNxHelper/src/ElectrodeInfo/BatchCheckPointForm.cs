@@ -303,8 +303,8 @@ namespace MtNxHelper.ElectrodeInfo
             //保存checkpoint到文件
             curIndex = 0;
             // Saving runs only after every electrode has been generated. Each part is destroyed in
-            // finally even when saving throws, and save errors are swallowed. Progress still
-            // counts against curCount, so with 5 processed and 2 failed it stops at 3/5.
+            // finally even when saving throws, and a failed save marks its row as failed. Progress
+            // still counts against curCount, so with 5 processed and 2 failed it stops at 3/5.
             foreach (var checkOutPart in checkOutParts)
             {
                 curIndex++;
@@ -314,8 +314,14 @@ namespace MtNxHelper.ElectrodeInfo
                 {
                     checkOutPart.SaveCheckPointToFile(cbUpload.Checked);
                 }
-                catch (System.Exception)
+                catch (System.Exception ex)
                 {
+                    var item = needProcess.First(i => (i.Tag as ElectrodeInfoData).Attribute.Electorde_ID == checkOutPart.EleAttribute.Electorde_ID);
+                    item.Checked = true;
+                    item.SubItems[2].Text = "X";
+                    item.BackColor = Color.Red;
+                    (item.Tag as ElectrodeInfoData).IsGenerated = false;
+                    (item.Tag as ElectrodeInfoData).ElectrodeErrorInfo = ex.Message;
                 }
                 finally
                 {

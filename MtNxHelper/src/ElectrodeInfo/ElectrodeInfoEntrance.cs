@@ -382,7 +382,7 @@ namespace MtNxHelper.ElectrodeInfo
         public static List<ElectrodeInfoData> GetElectrodeGraphicDatas()
         {
             // The drawing sheets are copied once so that every electrode group can filter them by
-            // name below.
+            // name below: a sheet's name starts with its electrode id and "_".
             List<DrawingSheet> drawingSheets = [];
             foreach (DrawingSheet item in Session.GetSession().Parts.Display.DrawingSheets)
             {
@@ -403,7 +403,7 @@ namespace MtNxHelper.ElectrodeInfo
                         Attribute = MtNxHelper.Utils.PropertyTool.GetProperty<ElectrodeAttribute>(body),
                         Bodys = dic.Value
                     },
-                    Sheets = drawingSheets.Where(score => score.Name.Contains(dic.Key)).ToList(),
+                    Sheets = drawingSheets.Where(score => score.Name.StartsWith(dic.Key + "_")).ToList(),
                 };
 
                 electrodeInfos.Add(electrodeInfo);

@@ -306,11 +306,11 @@ namespace MtNxHelper.ElectrodeInfo
             else if (valueType == typeof(double) || valueType == typeof(float) || valueType == typeof(decimal))
             {
                 cell.DataType = CellValues.Number;
-                // Fractional numbers are written with two decimals, so 3.14159 is stored as 3.14.
-                // The "F2" format follows the current culture's decimal separator.
-                if (value is double d) cell.CellValue = new CellValue(d.ToString("F2"));
-                if (value is float f) cell.CellValue = new CellValue(f.ToString("F2"));
-                if (value is decimal dec) cell.CellValue = new CellValue(dec.ToString("F2"));
+                // Fractional numbers are written with two decimals, so 3.14159 is stored as 3.14,
+                // always with a decimal point as the file format needs.
+                if (value is double d) cell.CellValue = new CellValue(d.ToString("F2", System.Globalization.CultureInfo.InvariantCulture));
+                if (value is float f) cell.CellValue = new CellValue(f.ToString("F2", System.Globalization.CultureInfo.InvariantCulture));
+                if (value is decimal dec) cell.CellValue = new CellValue(dec.ToString("F2", System.Globalization.CultureInfo.InvariantCulture));
             }
             else if (valueType == typeof(DateTime))
             {
@@ -321,8 +321,8 @@ namespace MtNxHelper.ElectrodeInfo
             else if (valueType == typeof(bool))
             {
                 cell.DataType = CellValues.Boolean;
-                // Excel booleans are written as lower-case "true" or "false".
-                cell.CellValue = new CellValue(value.ToString().ToLower());
+                // Spreadsheet booleans are written as 1 or 0.
+                cell.CellValue = new CellValue((bool)value ? "1" : "0");
             }
             else
             {

@@ -335,7 +335,7 @@ namespace MtNxHelper.PostProcess
                         // Consecutive depth entries for the same tool widen the earlier tool's Z
                         // range rather than overwriting it.
                         lastToolData.ZAxisigMaximum = Math.Max(lastToolData.ZAxisigMaximum, depthData.CutMaxZ + zOffset);
-                        lastToolData.ZAxisigMinimum = Math.Max(lastToolData.ZAxisigMinimum, depthData.CutMinZ + zOffset);
+                        lastToolData.ZAxisigMinimum = Math.Min(lastToolData.ZAxisigMinimum, depthData.CutMinZ + zOffset);
                     }
                     else if (lastDepthData != null && lastDepthData.ToolNumber == toolData.ToolNumber)
                     {
@@ -462,10 +462,10 @@ namespace MtNxHelper.PostProcess
                 }
                 foreach (var newProgramBill in item.ProgramBills)
                 {
-                    // Bills in one packet are keyed by ResId. A later bill with the same ResId and
-                    // the same row count is merged into the earlier one. A different row count
-                    // replaces the earlier one.
-                    var oldBill = programBillPacket.ProgramBills.Where(b => b.ResId == newProgramBill.ResId).FirstOrDefault();
+                    // Bills in one packet are keyed by ResId and bill name. A later bill with the
+                    // same key and the same row count is merged into the earlier one. A different
+                    // row count replaces the earlier one.
+                    var oldBill = programBillPacket.ProgramBills.Where(b => b.ResId == newProgramBill.ResId && b.ResName == newProgramBill.ResName).FirstOrDefault();
                     if (oldBill == null || oldBill.ProgramRows.Count() != newProgramBill.ProgramRows.Count())
                     {
                         if (oldBill != null)

@@ -38,12 +38,12 @@ namespace MtNxHelper.Utils
             {
                 var targetProperty = targetProperties[i];
                 // Matching is by name only; a same-named property of a different type makes
-                // SetValue throw, and a read-only target property throws as well.
+                // SetValue throw. A read-only target property is skipped.
                 var srcPropertyInfo = from v in source.GetType().GetProperties()
                                       where v.Name == targetProperty.Name
                                       select v;
                 // Target properties with no same-named source property keep their current value.
-                if (srcPropertyInfo.Count() > 0)
+                if (srcPropertyInfo.Count() > 0 && targetProperty.CanWrite)
                 {
                     var propertyInfo = srcPropertyInfo.First();
                     var srcPropertyValue = propertyInfo.GetValue(source);

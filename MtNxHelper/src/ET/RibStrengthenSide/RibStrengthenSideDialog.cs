@@ -151,6 +151,7 @@ namespace MtNxHelper.ET.RibStrengthenSide
                     // The cast relies on the enum options appearing in the same order as
                     // CreateTypeEnum: Rectangle first, then Circular.
                     Data.CreateType = (RibStrengthenSideData.CreateTypeEnum)enum0.GetProperties().GetEnum("Value");
+                    SwitchingEnum();
                 }
                 else if (block == doubleOffset)
                 {
