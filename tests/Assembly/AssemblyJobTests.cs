@@ -49,6 +49,29 @@ namespace Tests.Assembly
         }
 
         [Fact]
+        public void ElectrodeComponentIsSavedBesideAFileWithoutExtension()
+        {
+            var run = Run("M001-P01.prt", "Mt_Electrode_Create_Component", "CreateComponentDialog.stringMouldNumber=M001\nCreateComponentDialog.stringPartNumber=P01\n",
+                folder => File.WriteAllText(Path.Combine(folder, "work", "NOTES"), "kept"));
+
+            Assert.True(File.Exists(Path.Combine(run.Folder, "work", "M001-P01-E.prt")));
+            Assert.EndsWith("work/M001-P01-E.prt", PartFile.Get(run.Saved.Of("component").Single(), "file"));
+        }
+
+        [Fact]
+        public void ElectrodeComponentLeavesOutTheComponentsClearedByResetOrByTheObjectType()
+        {
+            // M001-CORE picked and cleared by Reset, then in the next showing picked and cleared by switching to bodies.
+            var run = Run("M001-TOP.prt", "Mt_Electrode_Create_Component",
+                "CreateComponentDialog.selection_Object=M001-CORE\nCreateComponentDialog.buttonUndo=click\nCreateComponentDialog.stringMouldNumber=M001\nCreateComponentDialog.stringPartNumber=P01\nCreateComponentDialog=Ok\n" +
+                "CreateComponentDialog.selection_Object=M001-CORE\nCreateComponentDialog.enumObjectType=Body\nCreateComponentDialog.stringMouldNumber=M001\nCreateComponentDialog.stringPartNumber=P02\nCreateComponentDialog=Ok\n");
+
+            Assert.Single(run.Saved.Of("component", "M001-P01-E"));
+            Assert.Single(run.Saved.Of("component", "M001-P02-E"));
+            Assert.Empty(run.Saved.Of("component", "M001-CORE"));
+        }
+
+        [Fact]
         public void ComponentWithoutPartNumberShowsItsMessage()
         {
             // OK with nothing typed, then with the mould number alone.

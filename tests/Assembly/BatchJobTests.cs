@@ -33,6 +33,19 @@ namespace Tests.Assembly
         }
 
         [Fact]
+        public void RenameKeepsAnotherPartAlreadyAtTheNewFileName()
+        {
+            // work/M002-P01.prt is another part, a copy of M001-CORE.
+            var run = Run("M001-P01.prt", "Mt_Electrode_Rename", "ElectrodeRenameDialog.stringFind=M001\nElectrodeRenameDialog.stringReplace=M002\n",
+                folder => File.Copy(Path.Combine(folder, "work", "M001-CORE.prt"), Path.Combine(folder, "work", "M002-P01.prt")));
+
+            Assert.Contains("The file already exists", run.Output);
+            Assert.Single(new PartFile(Path.Combine(run.Folder, "work", "M002-P01.prt")).Of("body", "CORE"));
+            // The renamed part keeps its file name.
+            Assert.Single(new PartFile(Path.Combine(run.Folder, "work", "M001-P01.prt")).Of("body", "M002-E2"));
+        }
+
+        [Fact]
         public void RenameWithoutSearchTextShowsItsMessage()
         {
             var run = Run("M001-P01.prt", "Mt_Electrode_Rename", "ElectrodeRenameDialog.stringFind=\nElectrodeRenameDialog=Ok\n");

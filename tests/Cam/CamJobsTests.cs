@@ -133,6 +133,43 @@ namespace Tests.Cam
         }
 
         [Fact]
+        public void NewAndCopiedLibrariesBecomeTheLibraryTheNextToolGoesInto()
+        {
+            var run = Run(Path.Combine("Cam", "E1.prt"), "Mt_Tool_Library",
+                "ToolLibraryDialog.tree_controlLibrary=select Default", "ToolLibraryDialog.buttonNew=click",
+                "InputStringDialog.tbValue=EDM7", "InputStringDialog=Ok",
+                "ToolLibraryDialog.buttonAddTool=click", "CreateToolDialog.stringName=D6", "CreateToolDialog.doubleDiameter=6", "CreateToolDialog=Ok",
+                "ToolLibraryDialog.tree_controlLibrary=select Default", "ToolLibraryDialog.buttonCopy=click",
+                "InputStringDialog.tbValue=Copy", "InputStringDialog=Ok",
+                "ToolLibraryDialog.buttonAddTool=click", "CreateToolDialog.stringName=D8", "CreateToolDialog.doubleDiameter=8", "CreateToolDialog=Ok",
+                "ToolLibraryDialog=Ok");
+
+            Assert.Contains("<ToolName>D6</ToolName>", File.ReadAllText(Resource(run, "Library", "EDM7.tlb")));
+            Assert.Contains("<ToolName>D8</ToolName>", File.ReadAllText(Resource(run, "Library", "Copy.tlb")));
+            string original = File.ReadAllText(Resource(run, "Library", "Default.tlb"));
+            Assert.DoesNotContain("<ToolName>D6</ToolName>", original);
+            Assert.DoesNotContain("<ToolName>D8</ToolName>", original);
+        }
+
+        [Fact]
+        public void RenamingALibraryWhoseNewFileCannotBeWrittenKeepsTheOldFile()
+        {
+            // A folder named EDM7.tlb in the library folder blocks the new file.
+            var run = NxHostRun.Start(Path.Combine("Cam", "E1.prt"), "Mt_Tool_Library", string.Join("\n",
+                "ToolLibraryDialog.tree_controlLibrary=select Default", "ToolLibraryDialog.buttonRename=click",
+                "InputStringDialog.tbValue=EDM7", "InputStringDialog=Ok",
+                "ToolLibraryDialog.buttonAddTool=click", "CreateToolDialog.stringName=D6", "CreateToolDialog.doubleDiameter=6", "CreateToolDialog=Ok",
+                "ToolLibraryDialog=Ok"),
+                folder => Directory.CreateDirectory(Path.Combine(folder, "application", "Resource", "Library", "EDM7.tlb")));
+
+            // The library keeps its name, so the next tool is saved into its file.
+            Assert.Contains("<ToolName>D10</ToolName>", File.ReadAllText(Resource(run, "Library", "Default.tlb")));
+            Assert.Contains("<ToolName>D6</ToolName>", File.ReadAllText(Resource(run, "Library", "Default.tlb")));
+            Assert.Contains("Save Tool Library: ", run.Output);
+            Assert.DoesNotContain("Library Rename Success", run.Output);
+        }
+
+        [Fact]
         public void HolderLibraryCreatesEditsCopiesRenamesAndDeletesHolderFiles()
         {
             var run = Run(Path.Combine("Cam", "E1.prt"), "Mt_Holder_Library",
@@ -153,6 +190,20 @@ namespace Tests.Cam
             string hsk = File.ReadAllText(Resource(run, "HolderLibrary", "HSK63.hld"));
             Assert.Matches("<ID>1</ID>\\s*<Length>20</Length>\\s*<LowerDiameter>50</LowerDiameter>\\s*<TaperAngle>14.036", hsk);
             Assert.Matches("<ID>2</ID>\\s*<Length>20</Length>\\s*<LowerDiameter>50</LowerDiameter>\\s*<TaperAngle>14.036", hsk);
+        }
+
+        [Fact]
+        public void ACancelledOrEmptyHolderRenameKeepsTheHolder()
+        {
+            var run = Run(Path.Combine("Cam", "E1.prt"), "Mt_Holder_Library",
+                "HolderLibraryDialog.tree_controlHolders=select BT40-ER32",
+                "HolderLibraryDialog.buttonRename=click", "InputStringDialog=Cancel",
+                "HolderLibraryDialog.buttonRename=click", "InputStringDialog.tbValue=", "InputStringDialog=Ok",
+                "HolderLibraryDialog=Ok");
+
+            var files = Directory.GetFiles(Path.GetDirectoryName(Resource(run, "HolderLibrary", "x"))).Select(Path.GetFileName);
+            Assert.Equal(new[] { "BT40-ER32.hld" }, files);
+            Assert.Contains("<HolderName>BT40-ER32</HolderName>", File.ReadAllText(Resource(run, "HolderLibrary", "BT40-ER32.hld")));
         }
 
         [Fact]
@@ -190,6 +241,34 @@ namespace Tests.Cam
             var texts = run.Saved.Of("note").Where(n => PartFile.Get(n, "sheet") == sheet).Select(n => PartFile.Get(n, "text")).ToList();
             Assert.Contains("Program Bill", texts);
             Assert.Contains("-29.900", texts);
+        }
+
+        [Fact]
+        public void PostProcessPacksAndUploadsEachBillOfAPartWithTwoProgramGroups()
+        {
+            // E1 as a steel part: E1_R1 in group E1_A and E1_R2 in group E1_B, two bills of one part.
+            var run = NxHostRun.Start(Path.Combine("Cam", "E1.prt"), "Mt_Post_Process", "PostProcessDialog.togglePackage=true\nPostProcessDialog=Ok", folder =>
+            {
+                string part = Path.Combine(folder, "work", "E1.prt");
+                File.WriteAllText(part, File.ReadAllText(part).Replace("name=E1_R\tparent=4", "name=E1_A\tparent=4\nncgroup\t17\tname=E1_B\tparent=4")
+                    .Replace("name=E1_R2\tparent=5", "name=E1_R2\tparent=17"));
+            });
+
+            ProgramBillPacket packet;
+            using (var stream = File.OpenRead(Directory.GetFiles(run.Folder, "E1.xml", SearchOption.AllDirectories).Single()))
+            {
+                packet = (ProgramBillPacket)new DataContractSerializer(typeof(ProgramBillPacket)).ReadObject(stream);
+            }
+
+            Assert.Equal(new[] { "E1_A", "E1_B" }, packet.ProgramBills.Select(b => b.ResName));
+            Assert.Equal(new[] { "E1_A", "E1_R1", "E1_B", "E1_R2" }, packet.ProgramBills.SelectMany(b => b.ProgramRows).Select(r => r.ProgramGroupName));
+            List<ProgramBillPacket> kept;
+            using (var stream = File.OpenRead(Path.Combine(run.Folder, "application", "ServerStore", "ProgramBillPacket.xml")))
+            {
+                kept = (List<ProgramBillPacket>)new DataContractSerializer(typeof(List<ProgramBillPacket>)).ReadObject(stream);
+            }
+
+            Assert.Equal(new[] { "E1_A", "E1_B" }, kept.Single().ProgramBills.Select(b => b.ResName));
         }
 
         [Fact]

@@ -94,6 +94,25 @@ namespace Tests.ElectrodeDrawing
             Assert.Contains(run.Saved.Of("point"), p => PartFile.Get(p, "at") == "120,0,40");
         }
 
+        [Fact]
+        public void DrawingWithTheBottomZSettingRemarksTheWorkpiecesBottomHeight()
+        {
+            // The title block's Z remark label is added to the settings; BOT (1) is chosen in the workpiece setting.
+            var run = NxHostRun.Start(Part, "Mt_Electrode_Drawing",
+                "ElectrodeDrawingDialog.tree_control0=select M001-P01-E01\nElectrodeDrawingDialog.buttonWorkpieceRemark=click\n" +
+                "WorkpieceSettingRemarkDialog.enumRemarkZ=1\nWorkpieceSettingRemarkDialog=Ok\nElectrodeDrawingDialog=Ok\n", folder =>
+                {
+                    LayerMode(folder);
+                    string config = Path.Combine(folder, "application", "SystemConfig.xml");
+                    File.WriteAllText(config, File.ReadAllText(config).Replace("</ViewLabels>", "<ViewLable><AlignmentPosition>MiddleLeft</AlignmentPosition>" +
+                        "<FontName>blockfont</FontName><FontSize>3.5</FontSize><GeneralTextAspectRatio>1</GeneralTextAspectRatio><LabelPositionX>300</LabelPositionX>" +
+                        "<LabelPositionY>40</LabelPositionY><Name></Name><ViewLableType>图框备注Z</ViewLableType></ViewLable></ViewLabels>"));
+                });
+
+            // The WORKPIECE spans z 0..40: its bottom is 0, on each electrode's sheet.
+            Assert.Equal(new[] { "底面=0.000", "底面=0.000" }, run.Saved.Of("note").Select(n => PartFile.Get(n, "text")).Where(t => t.StartsWith("底面")));
+        }
+
         /// <summary>Layer mode, with the part's text changed before the run (pairs of old and new text).</summary>
         private static System.Action<string> LayerModeWith(params string[] fromTo)
         {

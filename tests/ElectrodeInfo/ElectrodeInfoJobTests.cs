@@ -57,6 +57,26 @@ namespace Tests.ElectrodeInfo
         }
 
         [Fact]
+        public void ExplorerExportsEachElectrodesOwnSheetsAsPdfWhenOneIdStartsAnother()
+        {
+            // The drawing part's electrodes renamed E1 and E10 (layer mode): sheets M001-P01-E1_... and M001-P01-E10_...
+            var run = NxHostRun.Start(Path.Combine("ElectrodeDrawing", "M001-P01.prt"), "Mt_Electrode_Drawing,Mt_Electrode_Explorer",
+                "ElectrodeDrawingDialog=Ok\nElectrodeExplorerForm.tsmExportPDF=click\n" +
+                "ElectrodeExplorerForm.lvElectrodes=M001-P01-E1\nElectrodeExplorerForm.tsmExportPDF=click\nElectrodeExplorerForm=Cancel", folder =>
+                {
+                    EditConfig(folder, "<ElectrodeManagementType>Component<", "<ElectrodeManagementType>Layer<");
+                    string part = Path.Combine(folder, "work", "M001-P01.prt");
+                    File.WriteAllText(part, File.ReadAllText(part).Replace("M001-P01-E01", "M001-P01-E1").Replace("M001-P01-E02", "M001-P01-E10"));
+                });
+
+            string bill = File.ReadAllText(Path.Combine(run.Folder, "home", "data", "MtImsLibrary", "Bill", "Coordinate", "M001-P01-E1.xml"));
+            Assert.Equal(new[] { "M001-P01-E1_M001_WORKPIECE.pdf" }, Regex.Matches(bill, "<FileName>([^<]*)</FileName>").Cast<Match>().Select(m => m.Groups[1].Value));
+            Assert.Single(Regex.Matches(run.Output, "Export electrode M001-P01-E10_"));
+            // Exporting E1 alone again leaves E10's PDF.
+            Assert.Single(Directory.GetFiles(run.Folder, "M001-P01-E10_M001_WORKPIECE.pdf", SearchOption.AllDirectories));
+        }
+
+        [Fact]
         public void ExplorerExportWithNothingCheckedShowsItsMessage()
         {
             var run = Run("Mt_Electrode_Explorer", "ElectrodeExplorerForm.lvElectrodes=\nElectrodeExplorerForm.tsmExportPart=click\nElectrodeExplorerForm=Cancel");
@@ -108,6 +128,41 @@ namespace Tests.ElectrodeInfo
             Assert.NotEqual(-5000, layout.FormLocation.X);
         }
 
+        [Fact]
+        public void MaterialListExportUnderACommaCultureWritesNumbersWithAPointAndBooleansAsOneOrZero()
+        {
+            string lang = Environment.GetEnvironmentVariable("LANG"), all = Environment.GetEnvironmentVariable("LC_ALL");
+            NxHostRun run;
+            try
+            {
+                Environment.SetEnvironmentVariable("LANG", "de_DE.UTF-8");
+                Environment.SetEnvironmentVariable("LC_ALL", "de_DE.UTF-8");
+                // Column H tells whether the electrode has semi-finishing (true/false), column I is twice its weight.
+                run = Run("Mt_Electrode_Material", "ElectrodeMaterialListFormTest.tsExport=click\nMessageBox=Ok", folder => EditConfig(folder, "</TableColumns>",
+                    "<TableColumn><Alignment>Center</Alignment><Bold>false</Bold><FontName></FontName><FontSize>9</FontSize><DisplayText>Semi</DisplayText>" +
+                    "<Expression>{Semi_Finish_Count}&gt;0</Expression><FormatString></FormatString><Index>7</Index><Name></Name><TotalType>None</TotalType><Width>60</Width></TableColumn>" +
+                    "<TableColumn><Alignment>Center</Alignment><Bold>false</Bold><FontName></FontName><FontSize>9</FontSize><DisplayText>2W</DisplayText>" +
+                    "<Expression>{Weight}*2</Expression><FormatString></FormatString><Index>8</Index><Name></Name><TotalType>None</TotalType><Width>60</Width></TableColumn></TableColumns>"));
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("LANG", lang);
+                Environment.SetEnvironmentVariable("LC_ALL", all);
+            }
+
+            string bills = Path.Combine(run.Folder, "home", "data", "MtImsLibrary", "Bill", "Material");
+            using (var xlsx = SpreadsheetDocument.Open(Directory.GetFiles(bills, "*.xlsx").Single(), false))
+            {
+                var cells = xlsx.WorkbookPart.WorksheetParts.Single().Worksheet.Descendants<Cell>().ToList();
+                string At(string reference) => cells.Single(c => c.CellReference == reference).CellValue.Text;
+
+                Assert.Equal("2.00", At("D7"));
+                Assert.All(cells.Where(c => c.DataType?.Value == CellValues.Number), c => Assert.Matches(@"^-?\d+(\.\d+)?$", c.CellValue.Text));
+                Assert.Equal(new[] { "0", "0" }, new[] { At("H5"), At("H6") });
+                Assert.Equal(new[] { "0.81", "3.22" }, new[] { At("I5"), At("I6") });
+            }
+        }
+
         private static void UseCustomerData(string folder, Action action)
         {
             CustomerData.Folder = folder;
@@ -141,6 +196,24 @@ namespace Tests.ElectrodeInfo
             Assert.DoesNotContain("Form BatchCheckPointForm.", run.Output);
             var points = XDocument.Load(Path.Combine(run.Folder, "work", "E1.cpt")).Root.Elements();
             Assert.NotEmpty(points.Single(e => e.Name.LocalName == "ShapePoints").Elements());
+        }
+
+        [Fact]
+        public void BatchCheckPointLeavesAnElectrodeWhosePointsCouldNotBeSavedToBeCheckedAgain()
+        {
+            var run = Run("Mt_Batch_Check_Point", string.Join("\n", "BatchCheckPointForm.tsLoadElectrode=click", "FileDialog=E1.prt;E2.prt",
+                "BatchCheckPointForm.tsGenerate=click", "BatchCheckPointForm.lvElectrodes=E1,E2", "BatchCheckPointForm.tsCheckPoint=click",
+                "ElectrodeCheckPointDialog=Ok", "ElectrodeCheckPointDialog=Ok"), folder =>
+                {
+                    // E2 is a copy of E1; a folder stands where its points file E2.cpt goes.
+                    string work = Path.Combine(folder, "work");
+                    CopyElectrodePart(work);
+                    File.WriteAllText(Path.Combine(work, "E2.prt"), Regex.Replace(File.ReadAllText(Path.Combine(work, "E1.prt")), @"=E1\b", "=E2"));
+                    Directory.CreateDirectory(Path.Combine(work, "E2.cpt"));
+                });
+
+            // Checking E1's points goes on to E2, left checked and not generated, whose save fails again.
+            Assert.Contains("ElectordeCheckPoint CheckPoint: " + Path.Combine(run.Folder, "work", "E2.cpt"), run.Output);
         }
 
         [Fact]

@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using Tests.Support;
@@ -75,6 +77,16 @@ namespace Tests.Tools
             // Circular: a cylinder of diameter 6 about the face's bottom centre, the proposed 4 high.
             Assert.Contains(run.Saved.Of("feature.body"), f => PartFile.Get(f, "p.type") == "CYLINDER" && PartFile.Get(f, "p.diameter") == "6");
             AssertBox(ribs[1], "52,29,20", "58,35,24");
+        }
+
+        [Fact]
+        public void CircularSideRibWithNoDiameterTypedTakesTheRibsDiagonal()
+        {
+            var run = Run("Rib.prt", "Mt_Rib_Strengthen_Side", "Select=RIBSIDE", "RibStrengthenSideDialog.enum0=Circular", "RibStrengthenSideDialog=Ok");
+
+            // The rib is 30 x 4: the diameter is its diagonal 2 * sqrt(15² + 2²), not the rectangle's default 4.
+            var cylinder = run.Saved.Of("feature.body").Single(f => PartFile.Get(f, "p.type") == "CYLINDER");
+            Assert.Equal(2 * Math.Sqrt(229), double.Parse(PartFile.Get(cylinder, "p.diameter"), CultureInfo.InvariantCulture), 6);
         }
 
         [Fact]

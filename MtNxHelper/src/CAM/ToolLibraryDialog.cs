@@ -1386,6 +1386,7 @@ namespace MtNxHelper.CAM
                 if (libraryData?.ToolLibrary != null)
                 {
                     // 保存旧名称以便更新文件
+                    string oldLibraryName = libraryData.ToolLibrary.Name;
                     string oldLibraryFilePath = CamResourceManager.GetToolLibraryFilePath(libraryData.ToolLibrary.Name);
 
                     // 更新刀具库名称
@@ -1397,10 +1398,10 @@ namespace MtNxHelper.CAM
                     // 保存刀具库到新名称的文件
                     CamResourceManager.SaveToolLibrary(libraryData);
                     // SaveToolLibrary shows its own error and does not throw, so a missing new
-                    // file means the save failed: the old file is kept and the name stays changed
-                    // in memory.
+                    // file means the save failed: the old file and the old name are kept.
                     if (!System.IO.File.Exists(newLibraryFilePath))
                     {
+                        libraryData.ToolLibrary.Name = oldLibraryName;
                         return;
                     }
 

@@ -632,7 +632,6 @@ namespace MtNxHelper.ElectrodeAssembly
                 {
                     Data.ObjectType = (SelectObjectTypeEnum)enumObjectType.GetProperties().GetEnum("Value");
                     SelectFilters();
-                    Data.SelectObjects = new TaggedObject[] { };
                 }
                 else if (block == selection_Object)
                 {
@@ -780,7 +779,8 @@ namespace MtNxHelper.ElectrodeAssembly
         }
         public void SelectFilters()
         {
-            // Each branch sets its own selection mask and always clears the current selection.
+            // Each branch sets its own selection mask and always clears the current selection,
+            // in the dialog and in Data.
             if (Data.ObjectType == SelectObjectTypeEnum.Component)
             {
                 selection_Object.SetSelectionFilter(NXOpen.Selection.SelectionAction.ClearAndEnableSpecific, new NXOpen.Selection.MaskTriple[]
@@ -800,6 +800,7 @@ namespace MtNxHelper.ElectrodeAssembly
                 selection_Object.PointOverlay = false;
                 selection_Object.GetProperties().SetTaggedObjectVector("SelectedObjects", new TaggedObject[] { });
             }
+            Data.SelectObjects = new TaggedObject[] { };
         }
     }
 }

@@ -176,7 +176,7 @@ namespace MtNxHelper.ElectrodeBatch
                     {
                         // A file already at the target path is another part: it is kept, and this
                         // part keeps its file name.
-                        UI.GetUI().NXMessageBox.Show("Rename Part", NXOpen.NXMessageBox.DialogType.Error, newFilePath + " " + ElectrodeExplorerRes.The_file_already_exists_Please_delete_the_file_and_try_again);
+                        UI.GetUI().NXMessageBox.Show("Rename Part", NXOpen.NXMessageBox.DialogType.Error, newFilePath + " " + ToolsRes.The_file_already_exists);
                         return false;
                     }
                     File.Move(oldFileName, newFilePath);

@@ -613,10 +613,10 @@ namespace MtNxHelper.ElectrodeDrawing
                 if (Directory.Exists(file.DirectoryName))
                 {
 
-                    // Every PDF whose name starts with the electrode ID is deleted, which covers
-                    // one file per sheet. Delete failures are collected and shown together in one
-                    // message.
-                    string[] files = Directory.GetFiles(file.DirectoryName, string.Format("{0}*.pdf", item.Attribute.Electorde_ID));
+                    // Every PDF whose name starts with the electrode ID and "_" is deleted, which
+                    // covers one file per sheet. Delete failures are collected and shown together
+                    // in one message.
+                    string[] files = Directory.GetFiles(file.DirectoryName, string.Format("{0}_*.pdf", item.Attribute.Electorde_ID));
                     if (files != null && files.Length > 0)
                     {
                         foreach (var f in files)

@@ -316,7 +316,7 @@ namespace MtNxHelper.ElectrodeInfo
                 }
                 catch (System.Exception ex)
                 {
-                    var item = needProcess.First(i => (i.Tag as ElectrodeInfoData).Attribute.Electorde_ID == checkOutPart.EleAttribute.Electorde_ID);
+                    var item = needProcess.First(i => (i.Tag as ElectrodeInfoData).ElectrodePart == checkOutPart.DisplayPart);
                     item.Checked = true;
                     item.SubItems[2].Text = "X";
                     item.BackColor = Color.Red;

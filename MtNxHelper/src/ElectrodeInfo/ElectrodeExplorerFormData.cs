@@ -151,13 +151,13 @@ namespace MtNxHelper.ElectrodeInfo
             foreach (var item in SelectElectrodes)
             {
                 // The path is built from the electrode ID only to find its folder; the pattern
-                // "ID*.pdf" then removes every sheet PDF starting with that ID, e.g. "E01*.pdf"
-                // also matches "E010_1.pdf".
+                // "ID_*.pdf" then removes every sheet PDF of that ID, as sheets are named
+                // "ID_<part names>", and leaves "E010_1.pdf" to E010.
                 string pdfFile = LocalFileManager.GetElectrodeDrawingPdfFilePath(item.Attribute.Electorde_ID);
                 FileInfo pdfFileInfo = new FileInfo(pdfFile);
                 if (Directory.Exists(pdfFileInfo.DirectoryName))
                 {
-                    var Files = Directory.GetFiles(pdfFileInfo.DirectoryName, $"{item.Attribute.Electorde_ID}*.pdf");
+                    var Files = Directory.GetFiles(pdfFileInfo.DirectoryName, $"{item.Attribute.Electorde_ID}_*.pdf");
                     if (Files != null && Files.Length > 0)
                     {
                         foreach (var file in Files)

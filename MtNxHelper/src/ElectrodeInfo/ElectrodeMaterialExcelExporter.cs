@@ -513,7 +513,8 @@ namespace MtNxHelper.ElectrodeInfo
         /// <summary>
         /// Replaces each {Property} in the expression with that property's value, then evaluates
         /// the result with DataTable.Compute. For example, "{A}*{B}" with A=2 and B=3 evaluates to
-        /// 6. An unknown or null property leaves its placeholder in place.
+        /// 6. Values are written with a decimal point, as Compute reads them. An unknown or null
+        /// property leaves its placeholder in place.
         /// </summary>
         private object GetExpressionValue(string expression, object field)
         {
@@ -527,7 +528,7 @@ namespace MtNxHelper.ElectrodeInfo
                 object value = GetPropertyValue(field, match.Groups[1].Value);
                 if (value != null)
                 {
-                    processedExpression = processedExpression.Replace(match.Groups[0].Value, value.ToString());
+                    processedExpression = processedExpression.Replace(match.Groups[0].Value, Convert.ToString(value, System.Globalization.CultureInfo.InvariantCulture));
                 }
             }
             try
