@@ -179,6 +179,18 @@ ElectrodeNonStandardDialog=Ok");
         }
 
         [Fact]
+        public void DeleteBase_OfBothPlacementsOfAnElectrodePart_DeletesItsComponentsOnce()
+        {
+            // #1137 and #1248: the electrode body's occurrences in the two components.
+            var run = NxHostRun.Start("ElectrodeBase/M002-P05-TWICE.prt", "Mt_Delete_Electrode_Base", "Select=#1137,#1248",
+                folder => File.Copy(Path.Combine(NxHostRun.Root, "tests", "Data", "Assembly", "M002-P05-E01.prt"), Path.Combine(folder, "work", "M002-P05-E01.prt")));
+
+            Assert.Empty(run.Saved.Of("component"));
+            Assert.Single(run.Saved.Of("body"));
+            Assert.True(File.Exists(Path.Combine(run.Folder, "work", "Delete", "M002-P05-E01.prt")));
+        }
+
+        [Fact]
         public void DeleteProperty_RemovesTheTypeAndTheDatumFaceAttributes()
         {
             var run = Run(Electrodes, "Mt_Delete_Electrode_Property", "Select=M002-P05-E01");

@@ -62,8 +62,6 @@ namespace MtNxHelper.ElectrodeAssembly
         public bool DeleteComponent(MtComponent component) {
             if (mtComponents.Contains(component)) {
                 mtComponents.Remove(component);
-                // A child deleted before may have left its parent as the work part.
-                Session.GetSession().Parts.SetWork(Session.GetSession().Parts.Display);
                 return RemoveNxComponent(component.NxComponent);
             }
             // Returns false when the entry is in neither the top-level list nor its parent's child

@@ -32,6 +32,10 @@ namespace MtNxHelper.ElectrodeBase
             foreach (Tag eleTag1 in eleTags)
             {
                 NXObject nxObject = ufs.GetObjectManager().GetTaggedObject(eleTag1) as NXObject;
+                // A picked copy of an electrode already handled went with that electrode's
+                // identical components.
+                if (nxObject == null)
+                    continue;
                 string name = nxObject.Name;
                 Body body1 = nxObject as Body;
                 // The layer is read before the component is closed, since the object may not be
