@@ -163,8 +163,9 @@ namespace Tests.Cam
                 folder => Directory.CreateDirectory(Path.Combine(folder, "application", "Resource", "Library", "EDM7.tlb")));
 
             // The library keeps its name, so the next tool is saved into its file.
-            Assert.Contains("<ToolName>D10</ToolName>", File.ReadAllText(Resource(run, "Library", "Default.tlb")));
-            Assert.Contains("<ToolName>D6</ToolName>", File.ReadAllText(Resource(run, "Library", "Default.tlb")));
+            string library = File.ReadAllText(Resource(run, "Library", "Default.tlb"));
+            Assert.Contains("<ToolName>D10</ToolName>", library);
+            Assert.Contains("<ToolName>D6</ToolName>", library);
             Assert.Contains("Save Tool Library: ", run.Output);
             Assert.DoesNotContain("Library Rename Success", run.Output);
         }

@@ -317,11 +317,12 @@ namespace MtNxHelper.ElectrodeInfo
                 catch (System.Exception ex)
                 {
                     var item = needProcess.First(i => (i.Tag as ElectrodeInfoData).ElectrodePart == checkOutPart.DisplayPart);
+                    var eleInfo = item.Tag as ElectrodeInfoData;
                     item.Checked = true;
                     item.SubItems[2].Text = "X";
                     item.BackColor = Color.Red;
-                    (item.Tag as ElectrodeInfoData).IsGenerated = false;
-                    (item.Tag as ElectrodeInfoData).ElectrodeErrorInfo = ex.Message;
+                    eleInfo.IsGenerated = false;
+                    eleInfo.ElectrodeErrorInfo = ex.Message;
                 }
                 finally
                 {
